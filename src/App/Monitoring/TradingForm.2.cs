@@ -1,0 +1,211 @@
+using System;
+using System.Drawing;
+using System.Globalization;
+using System.Net;
+using System.Security.Authentication;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using SuperSocket.ClientEngine;
+using WebSocket4Net;
+
+namespace App.Monitoring
+{
+	public partial class TradingForm : Form
+	{
+		public async void ConnectAsync()
+		{
+			try
+			{
+				await Task.Delay(100);
+				if (InternetCheckConnection("http://www.google.com", 1L, 0L))
+				{
+					NewSocket = new WebSocket("wss://green.binaryws.com/websockets/v3?app_id=YOUR_APP_ID", "", null, null, "", "", WebSocketVersion.None, null, SslProtocols.None, 0);
+					NewSocket.Closed += HandleSocketClosed;
+					NewSocket.Error += HandleSocketError;
+					NewSocket.MessageReceived += OnMessageReceived;
+					NewSocket.Opened += HandleOpened;
+					NewSocket.EnableAutoSendPing = true;
+					NewSocket.AutoSendPingInterval = 60;
+					string key = IniSettings["ProxySignal"]["ip"];
+					if (!string.IsNullOrEmpty(key))
+					{
+						string port = IniSettings["ProxySignal"]["port"];
+						HttpConnectProxy proxy = new HttpConnectProxy(new IPEndPoint(IPAddress.Parse(key), int.Parse(port)));
+						NewSocket.Proxy = proxy;
+					}
+					NewSocket.Open();
+				}
+				else
+				{
+					Invoke(new Action(delegate
+					{
+						Program.LogMessage(StringDecoder.Decode("կɟ߇ލ߷ڤݠ്ۖ ԒլՕޱࣜૄక ܨĉӅদૐૅବ ܸӳڢȄجஞష"));
+					}));
+					ConnectButton.Text = "Stopped";
+					ConnectButton.BackColor = Color.Red;
+					CommandBox.Enabled = true;
+					ScheduleReconnect();
+				}
+			}
+			catch (Exception ex)
+			{
+				Exception e = ex;
+				Invoke(new Action(delegate
+				{
+					Program.LogMessage(e.ToString());
+				}));
+			}
+		}
+
+		private static double ParseDouble(string string_10)
+		{
+			try
+			{
+				string_10 = string_10.Trim('(', ')', ' ');
+				double result = 0.0;
+				NumberFormatInfo numberFormatInfo = new NumberFormatInfo();
+				if (double.TryParse(string_10, NumberStyles.Float, numberFormatInfo, out result))
+				{
+					return result;
+				}
+				if (numberFormatInfo.NumberDecimalSeparator == StringDecoder.Decode("-"))
+				{
+					numberFormatInfo.NumberDecimalSeparator = StringDecoder.Decode("/");
+				}
+				else if (numberFormatInfo.NumberDecimalSeparator == StringDecoder.Decode("/"))
+				{
+					numberFormatInfo.NumberDecimalSeparator = StringDecoder.Decode("-");
+				}
+				if (!double.TryParse(string_10, NumberStyles.Float, numberFormatInfo, out result))
+				{
+					return -1.0;
+				}
+				return result;
+			}
+			catch (Exception x)
+			{
+				Program.LogMessage(x.ToString());
+				return 0.0;
+			}
+		}
+
+		public void UpdateStats(double double_2, int int_28, int int_29)
+		{
+			try
+			{
+				RatioA += double_2;
+				Program.MainForm.RangeForm.CountOneValue.Text = RatioA.ToString("C2");
+				Amount25 = Amount25 + int_28 + int_29;
+				Program.MainForm.RangeForm.CountTwoValue.Text = Amount25.ToString(StringDecoder.Decode("1"));
+				Amount26 += int_28;
+				Program.MainForm.RangeForm.OkValue.Text = Amount26.ToString(StringDecoder.Decode("1"));
+				Amount27 += int_29;
+				Program.MainForm.RangeForm.ErrorValue.Text = Amount27.ToString(StringDecoder.Decode("1"));
+				if (Amount25 != 0)
+				{
+					RatioB = Amount26 * 100 / Amount25;
+				}
+				Program.MainForm.RangeForm.CountThreeValue.Text = RatioB.ToString(StringDecoder.Decode("1"));
+			}
+			catch
+			{
+			}
+		}
+
+		private void SendDailyRange2()
+		{
+			int start;
+			int end;
+			try
+			{
+				int num = (int)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds;
+				start = num / 86400 * 86400;
+				end = start + 86400;
+				if (InternetCheckConnection("http://www.google.com", 1L, 0L) && IsAuthorized)
+				{
+					Invoke(new Action(delegate
+					{
+						ActiveSocket.Send("{\"ticks_history\": \"R_50\", \"start\": " + start + ", \"end\": " + end + ", \"adjust_start_time\": 1, \"count\": 3269, \"granularity\": 60}");
+					}));
+				}
+			}
+			catch (Exception ex)
+			{
+				Exception e = ex;
+				Program.LogMessage(e.ToString());
+			}
+		}
+
+		private void RequestStop(object sender, EventArgs e)
+		{
+			try
+			{
+				CloseRequested = true;
+				Invoke(new Action(delegate
+				{
+					Program.LogMessage("Disconnected");
+				}));
+				Invoke(new Action(delegate
+				{
+					ActiveSocket.Send("{\"proposal_open_contract\": 1, \"contract_id\": " + ContractId + StringDecoder.Decode(" ż"));
+				}));
+			}
+			catch (Exception ex)
+			{
+				Exception e2 = ex;
+				Invoke(new Action(delegate
+				{
+					Program.LogMessage(e2.ToString());
+				}));
+			}
+		}
+
+		private void OnSocketError(object sender, ErrorEventArgs e)
+		{
+			try
+			{
+				Invoke(new Action(delegate
+				{
+					Program.LogMessage(e.Exception.Message);
+				}));
+			}
+			catch
+			{
+			}
+		}
+
+		private void OnSocketClosed(object sender, EventArgs e)
+		{
+			try
+			{
+				ActiveSocket.Dispose();
+				IsAuthorized = false;
+				Invoke(new Action(delegate
+				{
+					Program.LogMessage("Disconnected");
+				}));
+				if (!CloseRequested)
+				{
+					RefreshButton.Text = "Stopped";
+					RefreshButton.BackColor = Color.Red;
+					NoteBox.Enabled = true;
+				}
+				else
+				{
+					Invoke(new Action(delegate
+					{
+						ConnectSocket();
+					}));
+				}
+			}
+			catch (Exception ex)
+			{
+				Exception e2 = ex;
+				Invoke(new Action(delegate
+				{
+					Program.LogMessage(e2.ToString());
+				}));
+			}
+		}
+	}
+}

@@ -1,0 +1,758 @@
+using IniParser;
+using IniParser.Model;
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+
+namespace App.Monitoring;
+
+public partial class TradingForm : Form
+{
+    private IniData IniSettings;
+
+    public bool Toggle11;
+
+    public bool TimeWindow1Enabled;
+
+    public int Amount5;
+
+    public int Amount6;
+
+    public bool TimeWindow2Enabled;
+
+    public int Amount7;
+
+    public int Amount8;
+
+    public bool TimeWindow3Enabled;
+
+    public int Amount9;
+
+    public int Amount10;
+
+    public bool TimeWindow4Enabled;
+
+    public int Amount11;
+
+    public int Amount12;
+
+    public bool TimeWindow5Enabled;
+
+    public int Amount13;
+
+    public int Amount14;
+
+    public bool TimeWindow6Enabled;
+
+    public int Amount15;
+
+    public int Amount16;
+
+    public bool TimeWindow7Enabled;
+
+    public int Amount17;
+
+    public int Amount18;
+
+    public bool TimeWindow8Enabled;
+
+    public int Amount19;
+
+    public int Amount20;
+
+    public bool TimeWindow9Enabled;
+
+    public int Amount21;
+
+    public int Amount22;
+
+    public bool TimeWindow10Enabled;
+
+    public int Amount23;
+
+    public int Amount24;
+
+    private TabControl MainTabs;
+
+    private TextBox HostBox;
+
+    public Timer ClockTimer;
+
+    private TextBox BaselineBox;
+
+    public TextBox NoteBox;
+
+    private TabPage HistoryTab;
+
+    public Timer PollTimer;
+
+    public TextBox CommandBox;
+
+    private CheckBox AutoScrollCheck;
+
+    public ComboBox ModeSelector;
+
+    private NumericUpDown IntervalUpDown;
+
+    private NumericUpDown LimitUpDown;
+
+    private NumericUpDown RetryUpDown;
+
+    public TextBox ManualStakeBox;
+
+    public ComboBox ModeCombo;
+
+    private FileIniDataParser IniFileParser;
+
+    public string BaseValue;
+
+    public string ContractId;
+
+    public string AuthMessage;
+
+    public string EntrySpotText;
+
+    public bool IsInTimeWindow()
+    {
+        try
+        {
+            int num = (int)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds % 86400 / 60;
+            if (TimeWindow1Enabled && Amount5 < num && num < Amount6)
+            {
+                return true;
+            }
+            if (TimeWindow2Enabled && Amount7 < num && num < Amount8)
+            {
+                return true;
+            }
+            if (TimeWindow3Enabled && Amount9 < num && num < Amount10)
+            {
+                return true;
+            }
+            if (TimeWindow4Enabled && Amount11 < num && num < Amount12)
+            {
+                return true;
+            }
+            if (TimeWindow5Enabled && Amount13 < num && num < Amount14)
+            {
+                return true;
+            }
+            if (TimeWindow6Enabled && Amount15 < num && num < Amount16)
+            {
+                return true;
+            }
+            if (TimeWindow7Enabled && Amount17 < num && num < Amount18)
+            {
+                return true;
+            }
+            if (TimeWindow8Enabled && Amount19 < num && num < Amount20)
+            {
+                return true;
+            }
+            if (TimeWindow9Enabled && Amount21 < num && num < Amount22)
+            {
+                return true;
+            }
+            if (TimeWindow10Enabled && Amount23 < num && num < Amount24)
+            {
+                return true;
+            }
+            return false;
+        }
+        catch
+        {
+            return false;
+        }
+    }
+
+    private void TradingForm_Load(object sender, EventArgs e)
+    {
+        try
+        {
+            if (!File.Exists(StringDecoder.Decode("loХżɽ̿ϩѣӲֳٷܿ")))
+            {
+                using (File.Create(StringDecoder.Decode("epĹȮ̰ζҧկسܽ༻᳹")))
+                {
+                }
+            }
+            IniSettings = IniFileParser.ReadFile(StringDecoder.Decode("epĹȮ̰ζҧկسܽ༻᳹"));
+            ClockTimer.Start();
+            PollTimer.Start();
+            MainTabs.SelectedTab = HistoryTab;
+            if (IniSettings[StringDecoder.Decode("qūɨͧѯ")][StringDecoder.Decode("ţș˹ήϣҳ")] == null)
+            {
+                NoteBox.Text = StringDecoder.Decode("5");
+            }
+            else
+            {
+                NoteBox.Text = IniSettings[StringDecoder.Decode("qūɨͧѯ")][StringDecoder.Decode("ţș˹ήϣҳ")];
+            }
+            if (IniSettings[StringDecoder.Decode("qūɨͧѯ")][StringDecoder.Decode("ŕȟ̡Τϥ")] == null)
+            {
+                CommandBox.Text = StringDecoder.Decode("https://t.me/example_channel");
+            }
+            else
+            {
+                CommandBox.Text = IniSettings[StringDecoder.Decode("qūɨͧѯ")][StringDecoder.Decode("ŕȟ̡Τϥ")];
+            }
+            if (IniSettings[StringDecoder.Decode("qūɨͧѯ")][StringDecoder.Decode("Řȡ̭ΤϢղױ")] == null)
+            {
+                AutoScrollCheck.Checked = false;
+            }
+            else
+            {
+                AutoScrollCheck.Checked = bool.Parse(IniSettings[StringDecoder.Decode("qūɨͧѯ")][StringDecoder.Decode("řȣ̭΢ϤҴ")]);
+            }
+            if (IniSettings[StringDecoder.Decode("gūɷ\u034Fь")][StringDecoder.Decode("Pźɲͤ")] == null)
+            {
+                ModeSelector.SelectedIndex = 0;
+            }
+            else
+            {
+                ModeSelector.SelectedIndex = Convert.ToInt32(IniSettings[StringDecoder.Decode("gūɷ\u034Fь")][StringDecoder.Decode("Pźɲͤ")]);
+            }
+            if (IniSettings[StringDecoder.Decode("gūɷ\u034Fь")][StringDecoder.Decode("Qō")] == null)
+            {
+                LimitUpDown.Value = 10m;
+            }
+            else
+            {
+                LimitUpDown.Value = Convert.ToDecimal(ParseDouble(IniSettings[StringDecoder.Decode("gūɷ\u034Fь")][StringDecoder.Decode("Qō")]));
+            }
+            if (IniSettings[StringDecoder.Decode("gūɷ\u034Fь")][StringDecoder.Decode("Vő")] == null)
+            {
+                IntervalUpDown.Value = 10m;
+            }
+            else
+            {
+                IntervalUpDown.Value = Convert.ToDecimal(ParseDouble(IniSettings[StringDecoder.Decode("gūɷ\u034Fь")][StringDecoder.Decode("Vő")]));
+            }
+            if (IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("Pźɲͤ")] == null)
+            {
+                ModeCombo.SelectedIndex = 0;
+            }
+            else
+            {
+                ModeCombo.SelectedIndex = Convert.ToInt32(IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("Pźɲͤ")]);
+            }
+            if (IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("ŘȠ̪ΩϷҮ")] == null)
+            {
+                ManualStakeBox.Text = StringDecoder.Decode("0");
+            }
+            else
+            {
+                ManualStakeBox.Text = IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("ŘȠ̪ΩϷҮ")];
+            }
+            if (IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("Ŝȥ̥Ϊϲӹ")] == null)
+            {
+                RetryUpDown.Value = 100m;
+            }
+            else
+            {
+                RetryUpDown.Value = Convert.ToDecimal(ParseDouble(IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("Ŝȥ̥Ϊϲӹ")]));
+            }
+            if (IniSettings[StringDecoder.Decode("ŕ")][StringDecoder.Decode("Ŗȥ̠ΫϥӲִ׶")] == null)
+            {
+                TimeWindow1Enabled = false;
+            }
+            else
+            {
+                TimeWindow1Enabled = bool.Parse(IniSettings[StringDecoder.Decode("ŕ")][StringDecoder.Decode("ŗȡ̶΢Ϩӵִ׶ۺ༼")]);
+            }
+            if (IniSettings[StringDecoder.Decode("ŕ")][StringDecoder.Decode("PŅȳ͔")] == null)
+            {
+                Amount5 = 0;
+            }
+            else
+            {
+                Amount5 = Convert.ToInt32(IniSettings[StringDecoder.Decode("ŕ")][StringDecoder.Decode("PŅȳ͔")]);
+            }
+            if (IniSettings[StringDecoder.Decode("ŕ")][StringDecoder.Decode("PŅȳͅ")] == null)
+            {
+                Amount6 = 0;
+            }
+            else
+            {
+                Amount6 = Convert.ToInt32(IniSettings[StringDecoder.Decode("ŕ")][StringDecoder.Decode("PŅȳͅ")]);
+            }
+            if (IniSettings[StringDecoder.Decode("Ŗ")][StringDecoder.Decode("řȢ̮ΩϤӵִ׶")] == null)
+            {
+                TimeWindow2Enabled = false;
+            }
+            else
+            {
+                TimeWindow2Enabled = bool.Parse(IniSettings[StringDecoder.Decode("Ŗ")][StringDecoder.Decode("řȢ̮ΩϤӵִ׶")]);
+            }
+            if (IniSettings[StringDecoder.Decode("Ŗ")][StringDecoder.Decode("PŅȰ͔")] == null)
+            {
+                Amount7 = 0;
+            }
+            else
+            {
+                Amount7 = Convert.ToInt32(IniSettings[StringDecoder.Decode("Ŗ")][StringDecoder.Decode("PŅȰ͔")]);
+            }
+            if (IniSettings[StringDecoder.Decode("Ŗ")][StringDecoder.Decode("PŅȰͅ")] == null)
+            {
+                Amount8 = 0;
+            }
+            else
+            {
+                Amount8 = Convert.ToInt32(IniSettings[StringDecoder.Decode("Ŗ")][StringDecoder.Decode("PŅȰͅ")]);
+            }
+            if (IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("Řȡ̭ΤϢղױ")] == null)
+            {
+                TimeWindow3Enabled = false;
+            }
+            else
+            {
+                TimeWindow3Enabled = bool.Parse(IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("řȣ̭΢ϤҴ")]);
+            }
+            if (IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("PŅȱ͔")] == null)
+            {
+                Amount9 = 0;
+            }
+            else
+            {
+                Amount9 = Convert.ToInt32(IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("PŅȱ͔")]);
+            }
+            if (IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("PŅȱͅ")] == null)
+            {
+                Amount10 = 0;
+            }
+            else
+            {
+                Amount10 = Convert.ToInt32(IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("PŅȱͅ")]);
+            }
+            if (IniSettings[StringDecoder.Decode("Ř")][StringDecoder.Decode("ŘḀ̇ΪϲӲ")] == null)
+            {
+                TimeWindow4Enabled = false;
+            }
+            else
+            {
+                TimeWindow4Enabled = bool.Parse(IniSettings[StringDecoder.Decode("Ř")][StringDecoder.Decode("Řȥ̥ΫϵӲ")]);
+            }
+            if (IniSettings[StringDecoder.Decode("Ř")][StringDecoder.Decode("PŅȶ͔")] == null)
+            {
+                Amount11 = 0;
+            }
+            else
+            {
+                Amount11 = Convert.ToInt32(IniSettings[StringDecoder.Decode("Ř")][StringDecoder.Decode("PŅȶ͔")]);
+            }
+            if (IniSettings[StringDecoder.Decode("Ř")][StringDecoder.Decode("PŅȶͅ")] == null)
+            {
+                Amount12 = 0;
+            }
+            else
+            {
+                Amount12 = Convert.ToInt32(IniSettings[StringDecoder.Decode("Ř")][StringDecoder.Decode("PŅȶͅ")]);
+            }
+            if (IniSettings[StringDecoder.Decode("ř")][StringDecoder.Decode("Řȥ̤ΧϾӲֳ")] == null)
+            {
+                TimeWindow5Enabled = false;
+            }
+            else
+            {
+                TimeWindow5Enabled = bool.Parse(IniSettings[StringDecoder.Decode("ř")][StringDecoder.Decode("ŘḀ̇Ϋϲֳ")]);
+            }
+            if (IniSettings[StringDecoder.Decode("ř")][StringDecoder.Decode("PŅȷ͔")] == null)
+            {
+                Amount13 = 0;
+            }
+            else
+            {
+                Amount13 = Convert.ToInt32(IniSettings[StringDecoder.Decode("ř")][StringDecoder.Decode("PŅȷ͔")]);
+            }
+            if (IniSettings[StringDecoder.Decode("ř")][StringDecoder.Decode("PŅȷͅ")] == null)
+            {
+                Amount14 = 0;
+            }
+            else
+            {
+                Amount14 = Convert.ToInt32(IniSettings[StringDecoder.Decode("ř")][StringDecoder.Decode("PŅȷͅ")]);
+            }
+            if (IniSettings[StringDecoder.Decode("Ś")][StringDecoder.Decode("řȣ̯ΰϬѼԨ")] == null)
+            {
+                TimeWindow6Enabled = false;
+            }
+            else
+            {
+                TimeWindow6Enabled = bool.Parse(IniSettings[StringDecoder.Decode("Ś")][StringDecoder.Decode("řȣ̯ΰϬѼԨ")]);
+            }
+            if (IniSettings[StringDecoder.Decode("Ś")][StringDecoder.Decode("PŅȴ͔")] == null)
+            {
+                Amount15 = 0;
+            }
+            else
+            {
+                Amount15 = Convert.ToInt32(IniSettings[StringDecoder.Decode("Ś")][StringDecoder.Decode("PŅȴ͔")]);
+            }
+            if (IniSettings[StringDecoder.Decode("Ś")][StringDecoder.Decode("PŅȴͅ")] == null)
+            {
+                Amount16 = 0;
+            }
+            else
+            {
+                Amount16 = Convert.ToInt32(IniSettings[StringDecoder.Decode("Ś")][StringDecoder.Decode("PŅȴͅ")]);
+            }
+            if (IniSettings[StringDecoder.Decode("ś")][StringDecoder.Decode("Řȱ̬ήϧҳ")] == null)
+            {
+                TimeWindow7Enabled = false;
+            }
+            else
+            {
+                TimeWindow7Enabled = bool.Parse(IniSettings[StringDecoder.Decode("ś")][StringDecoder.Decode("řȡ̭ΤϧӳԹࠞ")]);
+            }
+            if (IniSettings[StringDecoder.Decode("ś")][StringDecoder.Decode("PŅȵ͔")] == null)
+            {
+                Amount17 = 0;
+            }
+            else
+            {
+                Amount17 = Convert.ToInt32(IniSettings[StringDecoder.Decode("ś")][StringDecoder.Decode("PŅȵ͔")]);
+            }
+            if (IniSettings[StringDecoder.Decode("ś")][StringDecoder.Decode("PŅȵͅ")] == null)
+            {
+                Amount18 = 0;
+            }
+            else
+            {
+                Amount18 = Convert.ToInt32(IniSettings[StringDecoder.Decode("ś")][StringDecoder.Decode("PŅȵͅ")]);
+            }
+            if (IniSettings[StringDecoder.Decode("Ŝ")][StringDecoder.Decode("ŘȱΪϥҲ")] == null)
+            {
+                TimeWindow8Enabled = false;
+            }
+            else
+            {
+                TimeWindow8Enabled = bool.Parse(IniSettings[StringDecoder.Decode("Ŝ")][StringDecoder.Decode("ŘȰ̪Ϊϳ")]);
+            }
+            if (IniSettings[StringDecoder.Decode("Ŝ")][StringDecoder.Decode("PŅȺ͔")] == null)
+            {
+                Amount19 = 0;
+            }
+            else
+            {
+                Amount19 = Convert.ToInt32(IniSettings[StringDecoder.Decode("Ŝ")][StringDecoder.Decode("PŅȺ͔")]);
+            }
+            if (IniSettings[StringDecoder.Decode("Ŝ")][StringDecoder.Decode("PŅȺͅ")] == null)
+            {
+                Amount20 = 0;
+            }
+            else
+            {
+                Amount20 = Convert.ToInt32(IniSettings[StringDecoder.Decode("Ŝ")][StringDecoder.Decode("PŅȺͅ")]);
+            }
+            if (IniSettings[StringDecoder.Decode("ŝ")][StringDecoder.Decode("ŘȱΪϥҲԲ")] == null)
+            {
+                TimeWindow9Enabled = false;
+            }
+            else
+            {
+                TimeWindow9Enabled = bool.Parse(IniSettings[StringDecoder.Decode("ŝ")][StringDecoder.Decode("ŘȰ̪Ϊϳ")]);
+            }
+            if (IniSettings[StringDecoder.Decode("ŝ")][StringDecoder.Decode("PŅȻ͔")] == null)
+            {
+                Amount21 = 0;
+            }
+            else
+            {
+                Amount21 = Convert.ToInt32(IniSettings[StringDecoder.Decode("ŝ")][StringDecoder.Decode("PŅȻ͔")]);
+            }
+            if (IniSettings[StringDecoder.Decode("ŝ")][StringDecoder.Decode("PŅȻͅ")] == null)
+            {
+                Amount22 = 0;
+            }
+            else
+            {
+                Amount22 = Convert.ToInt32(IniSettings[StringDecoder.Decode("ŝ")][StringDecoder.Decode("PŅȻͅ")]);
+            }
+            if (IniSettings[StringDecoder.Decode("Ş")][StringDecoder.Decode("řȡ̯Ϊϥұ")] == null)
+            {
+                TimeWindow10Enabled = false;
+            }
+            else
+            {
+                TimeWindow10Enabled = bool.Parse(IniSettings[StringDecoder.Decode("Ş")][StringDecoder.Decode("řȡ̯ΰϫұ")]);
+            }
+            if (IniSettings[StringDecoder.Decode("Ş")][StringDecoder.Decode("QłȲ̲є")] == null)
+            {
+                Amount23 = 0;
+            }
+            else
+            {
+                Amount23 = Convert.ToInt32(IniSettings[StringDecoder.Decode("Ş")][StringDecoder.Decode("QłȲ̲є")]);
+            }
+            if (IniSettings[StringDecoder.Decode("Ş")][StringDecoder.Decode("QłȲ̲х")] == null)
+            {
+                Amount24 = 0;
+            }
+            else
+            {
+                Amount24 = Convert.ToInt32(IniSettings[StringDecoder.Decode("Ş")][StringDecoder.Decode("QłȲ̲х")]);
+            }
+            ContractId = NoteBox.Text;
+            AuthMessage = CommandBox.Text;
+        }
+        catch (Exception ex)
+        {
+            Exception ex2 = ex;
+            Invoke(new Action(delegate
+            {
+                Program.LogMessage(ex2.ToString());
+            }));
+        }
+    }
+
+    private void TradingForm_FormClosing(object sender, FormClosingEventArgs e)
+    {
+        try
+        {
+            ClockTimer.Stop();
+            PollTimer.Stop();
+            IniSettings[StringDecoder.Decode("qūɨͧѯ")][StringDecoder.Decode("ţș˹ήϣҳ")] = NoteBox.Text;
+            IniSettings[StringDecoder.Decode("qūɨͧѯ")][StringDecoder.Decode("ŕȟ̡Τϥ")] = CommandBox.Text;
+            IniSettings[StringDecoder.Decode("qūɨͧѯ")][StringDecoder.Decode("Řȡ̭ΤϢղױ")] = AutoScrollCheck.Checked.ToString();
+            IniSettings[StringDecoder.Decode("gūɷ\u034Fь")][StringDecoder.Decode("Pźɲͤ")] = ModeSelector.SelectedIndex.ToString();
+            IniSettings[StringDecoder.Decode("gūɷ\u034Fь")][StringDecoder.Decode("Qō")] = LimitUpDown.Value.ToString();
+            IniSettings[StringDecoder.Decode("gūɷ\u034Fь")][StringDecoder.Decode("Vő")] = IntervalUpDown.Value.ToString();
+            IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("Pźɲͤ")] = ModeCombo.SelectedIndex.ToString();
+            IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("ŘȠ̪ΩϷҮ")] = ManualStakeBox.Text;
+            IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("Ŝȥ̥Ϊϲӹ")] = RetryUpDown.Value.ToString();
+            IniSettings[StringDecoder.Decode("ŕ")][StringDecoder.Decode("Ŗȥ̠Ϊϥ")] = TimeWindow1Enabled.ToString();
+            IniSettings[StringDecoder.Decode("ŕ")][StringDecoder.Decode("PŅȳ͔")] = Amount5.ToString();
+            IniSettings[StringDecoder.Decode("ŕ")][StringDecoder.Decode("PŅȳͅ")] = Amount6.ToString();
+            IniSettings[StringDecoder.Decode("Ŗ")][StringDecoder.Decode("řȢ̮ΩϤӵִ׶")] = TimeWindow2Enabled.ToString();
+            IniSettings[StringDecoder.Decode("Ŗ")][StringDecoder.Decode("PŅȰ͔")] = Amount7.ToString();
+            IniSettings[StringDecoder.Decode("Ŗ")][StringDecoder.Decode("PŅȰͅ")] = Amount8.ToString();
+            IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("Řȡ̭ΤϢղױ")] = TimeWindow3Enabled.ToString();
+            IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("PŅȱ͔")] = Amount9.ToString();
+            IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("PŅȱͅ")] = Amount10.ToString();
+            IniSettings[StringDecoder.Decode("Ř")][StringDecoder.Decode("ŘḀ̇ΪϲӲ")] = TimeWindow4Enabled.ToString();
+            IniSettings[StringDecoder.Decode("Ř")][StringDecoder.Decode("PŅȶ͔")] = Amount11.ToString();
+            IniSettings[StringDecoder.Decode("Ř")][StringDecoder.Decode("PŅȶͅ")] = Amount12.ToString();
+            IniSettings[StringDecoder.Decode("ř")][StringDecoder.Decode("řȥ̤ΧϾӲԹࠞ")] = TimeWindow5Enabled.ToString();
+            IniSettings[StringDecoder.Decode("ř")][StringDecoder.Decode("PŅȷ͔")] = Amount13.ToString();
+            IniSettings[StringDecoder.Decode("ř")][StringDecoder.Decode("PŅȷͅ")] = Amount14.ToString();
+            IniSettings[StringDecoder.Decode("Ś")][StringDecoder.Decode("řȣ̯ΰϬѼԨ")] = TimeWindow6Enabled.ToString();
+            IniSettings[StringDecoder.Decode("Ś")][StringDecoder.Decode("PŅȴ͔")] = Amount15.ToString();
+            IniSettings[StringDecoder.Decode("Ś")][StringDecoder.Decode("PŅȴͅ")] = Amount16.ToString();
+            IniSettings[StringDecoder.Decode("ś")][StringDecoder.Decode("ŘȱΪϥҲ")] = TimeWindow7Enabled.ToString();
+            IniSettings[StringDecoder.Decode("ś")][StringDecoder.Decode("PŅȵ͔")] = Amount17.ToString();
+            IniSettings[StringDecoder.Decode("ś")][StringDecoder.Decode("PŅȵͅ")] = Amount18.ToString();
+            IniSettings[StringDecoder.Decode("Ŝ")][StringDecoder.Decode("ŘȱΪϥҲ")] = TimeWindow8Enabled.ToString();
+            IniSettings[StringDecoder.Decode("Ŝ")][StringDecoder.Decode("PŅȺ͔")] = Amount19.ToString();
+            IniSettings[StringDecoder.Decode("Ŝ")][StringDecoder.Decode("PŅȺͅ")] = Amount20.ToString();
+            IniSettings[StringDecoder.Decode("ŝ")][StringDecoder.Decode("ŘȲ̱ΡϥӲӵָ")] = TimeWindow9Enabled.ToString();
+            IniSettings[StringDecoder.Decode("ŝ")][StringDecoder.Decode("PŅȻ͔")] = Amount21.ToString();
+            IniSettings[StringDecoder.Decode("ŝ")][StringDecoder.Decode("PŅȻͅ")] = Amount22.ToString();
+            IniSettings[StringDecoder.Decode("Ş")][StringDecoder.Decode("řȡ̯ΰϫұ")] = TimeWindow10Enabled.ToString();
+            IniSettings[StringDecoder.Decode("Ş")][StringDecoder.Decode("QłȲ̲є")] = Amount23.ToString();
+            IniSettings[StringDecoder.Decode("Ş")][StringDecoder.Decode("QłȲ̲х")] = Amount24.ToString();
+            IniFileParser.WriteFile(StringDecoder.Decode("epĹȮ̰ζҧկسܽ༻᳹"), IniSettings);
+            ClockTimer.Dispose();
+            PollTimer.Dispose();
+            Process.GetCurrentProcess().Kill();
+        }
+        catch (Exception ex)
+        {
+            Exception ex2 = ex;
+            Invoke(new Action(delegate
+            {
+                Program.LogMessage(ex2.ToString());
+            }));
+        }
+    }
+
+    private void FilterNumericKeyPressFirst(object sender, KeyPressEventArgs e)
+    {
+        if (e.KeyChar <= '/' || e.KeyChar >= ':')
+        {
+            if (e.KeyChar != '\b' && e.KeyChar != ',' && e.KeyChar != '.')
+            {
+                e.Handled = true;
+            }
+        }
+        if (e.KeyChar == '.')
+        {
+            e.KeyChar = ',';
+        }
+    }
+
+    private void FilterNumericKeyPressSecond(object sender, KeyPressEventArgs e)
+    {
+        if (e.KeyChar <= '/' || e.KeyChar >= ':')
+        {
+            if (e.KeyChar != '\b' && e.KeyChar != ',' && e.KeyChar != '.')
+            {
+                e.Handled = true;
+            }
+        }
+        if (e.KeyChar == '.')
+        {
+            e.KeyChar = ',';
+        }
+    }
+
+    private void FilterNumericKeyPressThird(object sender, KeyPressEventArgs e)
+    {
+        if (e.KeyChar <= '/' || e.KeyChar >= ':')
+        {
+            if (e.KeyChar != '\b' && e.KeyChar != ',' && e.KeyChar != '.')
+            {
+                e.Handled = true;
+            }
+        }
+        if (e.KeyChar == '.')
+        {
+            e.KeyChar = ',';
+        }
+    }
+
+    private void FilterNumericKeyPressFourth(object sender, KeyPressEventArgs e)
+    {
+        if (e.KeyChar <= '/' || e.KeyChar >= ':')
+        {
+            if (e.KeyChar != '\b' && e.KeyChar != ',' && e.KeyChar != '.')
+            {
+                e.Handled = true;
+            }
+        }
+        if (e.KeyChar == '.')
+        {
+            e.KeyChar = ',';
+        }
+    }
+
+    private void FilterNumericKeyPressFifth(object sender, KeyPressEventArgs e)
+    {
+        if (e.KeyChar <= '/' || e.KeyChar >= ':')
+        {
+            if (e.KeyChar != '\b' && e.KeyChar != ',' && e.KeyChar != '.')
+            {
+                e.Handled = true;
+            }
+        }
+        if (e.KeyChar == '.')
+        {
+            e.KeyChar = ',';
+        }
+    }
+
+    private void FilterNumericKeyPressSixth(object sender, KeyPressEventArgs e)
+    {
+        if (e.KeyChar <= '/' || e.KeyChar >= ':')
+        {
+            if (e.KeyChar != '\b' && e.KeyChar != ',' && e.KeyChar != '.')
+            {
+                e.Handled = true;
+            }
+        }
+        if (e.KeyChar == '.')
+        {
+            e.KeyChar = ',';
+        }
+    }
+
+    private void FilterNumericKeyPressSeventh(object sender, KeyPressEventArgs e)
+    {
+        if (e.KeyChar <= '/' || e.KeyChar >= ':')
+        {
+            if (e.KeyChar != '\b' && e.KeyChar != ',' && e.KeyChar != '.')
+            {
+                e.Handled = true;
+            }
+        }
+        if (e.KeyChar == '.')
+        {
+            e.KeyChar = ',';
+        }
+    }
+
+    private void HostBox_TextChanged(object sender, EventArgs e)
+    {
+        try
+        {
+            if (HostBox.Text.Contains(StringDecoder.Decode(",")))
+            {
+                HostBox.BackColor = Color.Red;
+            }
+            else
+            {
+                HostBox.BackColor = Color.Green;
+            }
+        }
+        catch (Exception ex)
+        {
+            Exception ex2 = ex;
+            Invoke(new Action(delegate
+            {
+                Program.LogMessage(ex2.ToString());
+            }));
+        }
+    }
+
+    private void BaselineBox_TextChanged(object sender, EventArgs e)
+    {
+        try
+        {
+            if (BaseValue != StringDecoder.Decode("aîíɷϼѺҴ"))
+            {
+                if (Toggle11)
+                {
+                    Invoke(new Action(delegate
+                    {
+                        HostBox.Text = (ParseDouble(BaselineBox.Text) - ParseDouble(BaseValue)).ToString(StringDecoder.Decode("4ů"));
+                    }));
+                }
+                else
+                {
+                    Invoke(new Action(delegate
+                    {
+                        HostBox.Text = (ParseDouble(BaselineBox.Text) - ParseDouble(BaseValue)).ToString(StringDecoder.Decode("4ĭȲ̱"));
+                    }));
+                }
+            }
+            if (ParseDouble(EntrySpotText) < ParseDouble(BaselineBox.Text))
+            {
+                EntrySpotText = BaselineBox.Text;
+            }
+        }
+        catch (Exception ex)
+        {
+            Exception ex2 = ex;
+            Invoke(new Action(delegate
+            {
+                Program.LogMessage(ex2.ToString());
+            }));
+        }
+    }
+
+    private void DrawModeItem(object sender, DrawItemEventArgs e)
+    {
+        try
+        {
+            if (sender is ComboBox comboBox && comboBox != null)
+            {
+                e.DrawBackground();
+                if (e.Index >= 0)
+                {
+                    StringFormat stringFormat = new StringFormat();
+                    stringFormat.LineAlignment = StringAlignment.Center;
+                    stringFormat.Alignment = StringAlignment.Center;
+                    Brush brush = new SolidBrush(comboBox.ForeColor);
+                    if ((e.State & DrawItemState.Selected) == DrawItemState.Selected)
+                    {
+                        brush = SystemBrushes.HighlightText;
+                    }
+                    e.Graphics.DrawString(comboBox.Items[e.Index].ToString(), comboBox.Font, brush, e.Bounds, stringFormat);
+                }
+            }
+        }
+        catch
+        {
+        }
+    }
+}

@@ -1,0 +1,587 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace ns1;
+
+public class GForm1 : Form
+{
+	private IContainer components;
+
+	private CheckBox periodCheckBox1;
+
+	private DateTimePicker endTimePicker1;
+
+	private Label toLabel1;
+
+	private Label toLabel2;
+
+	private DateTimePicker endTimePicker2;
+
+	private DateTimePicker startTimePicker2;
+
+	private CheckBox periodCheckBox2;
+
+	private Label toLabel3;
+
+	private DateTimePicker endTimePicker3;
+
+	private DateTimePicker startTimePicker3;
+
+	private CheckBox periodCheckBox3;
+
+	private Label toLabel4;
+
+	private DateTimePicker endTimePicker4;
+
+	private DateTimePicker startTimePicker4;
+
+	private CheckBox periodCheckBox4;
+
+	private Label toLabel5;
+
+	private DateTimePicker endTimePicker5;
+
+	private DateTimePicker startTimePicker5;
+
+	private CheckBox periodCheckBox5;
+
+	private Label toLabel6;
+
+	private DateTimePicker endTimePicker6;
+
+	private DateTimePicker startTimePicker6;
+
+	private CheckBox periodCheckBox6;
+
+	private Label toLabel7;
+
+	private DateTimePicker endTimePicker7;
+
+	private DateTimePicker startTimePicker7;
+
+	private CheckBox periodCheckBox7;
+
+	private Label toLabel8;
+
+	private DateTimePicker endTimePicker8;
+
+	private DateTimePicker startTimePicker8;
+
+	private CheckBox periodCheckBox8;
+
+	private Label toLabel9;
+
+	private DateTimePicker endTimePicker9;
+
+	private DateTimePicker startTimePicker9;
+
+	private CheckBox periodCheckBox9;
+
+	private Label toLabel10;
+
+	private DateTimePicker endTimePicker10;
+
+	private DateTimePicker startTimePicker10;
+
+	private CheckBox periodCheckBox10;
+
+	private DateTimePicker startTimePicker1;
+
+	private Label titleLabel;
+
+	public GForm1()
+	{
+		InitializeComponent();
+	}
+
+	private void GForm1_Load(object sender, EventArgs e)
+	{
+		try
+		{
+			base.DesktopLocation = new Point(Class75.gform0_0.DesktopLocation.X, Class75.gform0_0.DesktopLocation.Y);
+			periodCheckBox1.Checked = Class75.gform0_0.bool_15;
+			periodCheckBox2.Checked = Class75.gform0_0.bool_16;
+			periodCheckBox3.Checked = Class75.gform0_0.bool_17;
+			periodCheckBox4.Checked = Class75.gform0_0.bool_18;
+			periodCheckBox5.Checked = Class75.gform0_0.bool_19;
+			periodCheckBox6.Checked = Class75.gform0_0.bool_20;
+			periodCheckBox7.Checked = Class75.gform0_0.bool_21;
+			periodCheckBox8.Checked = Class75.gform0_0.bool_22;
+			periodCheckBox9.Checked = Class75.gform0_0.bool_23;
+			periodCheckBox10.Checked = Class75.gform0_0.bool_24;
+			DateTime value = new DateTime(1970, 1, 1, 0, 0, 0, 0).AddHours(Class75.gform0_0.int_5 / 60).AddMinutes(Class75.gform0_0.int_5 % 60);
+			startTimePicker1.Value = value;
+			value = new DateTime(1970, 1, 1, 0, 0, 0, 0).AddHours(Class75.gform0_0.int_6 / 60).AddMinutes(Class75.gform0_0.int_6 % 60);
+			endTimePicker1.Value = value;
+			value = new DateTime(1970, 1, 1, 0, 0, 0, 0).AddHours(Class75.gform0_0.int_7 / 60).AddMinutes(Class75.gform0_0.int_7 % 60);
+			startTimePicker2.Value = value;
+			value = new DateTime(1970, 1, 1, 0, 0, 0, 0).AddHours(Class75.gform0_0.int_8 / 60).AddMinutes(Class75.gform0_0.int_8 % 60);
+			endTimePicker2.Value = value;
+			value = new DateTime(1970, 1, 1, 0, 0, 0, 0).AddHours(Class75.gform0_0.int_9 / 60).AddMinutes(Class75.gform0_0.int_9 % 60);
+			startTimePicker3.Value = value;
+			value = new DateTime(1970, 1, 1, 0, 0, 0, 0).AddHours(Class75.gform0_0.int_10 / 60).AddMinutes(Class75.gform0_0.int_10 % 60);
+			endTimePicker3.Value = value;
+			value = new DateTime(1970, 1, 1, 0, 0, 0, 0).AddHours(Class75.gform0_0.int_11 / 60).AddMinutes(Class75.gform0_0.int_11 % 60);
+			startTimePicker4.Value = value;
+			value = new DateTime(1970, 1, 1, 0, 0, 0, 0).AddHours(Class75.gform0_0.int_12 / 60).AddMinutes(Class75.gform0_0.int_12 % 60);
+			endTimePicker4.Value = value;
+			value = new DateTime(1970, 1, 1, 0, 0, 0, 0).AddHours(Class75.gform0_0.int_13 / 60).AddMinutes(Class75.gform0_0.int_13 % 60);
+			startTimePicker5.Value = value;
+			value = new DateTime(1970, 1, 1, 0, 0, 0, 0).AddHours(Class75.gform0_0.int_14 / 60).AddMinutes(Class75.gform0_0.int_14 % 60);
+			endTimePicker5.Value = value;
+			value = new DateTime(1970, 1, 1, 0, 0, 0, 0).AddHours(Class75.gform0_0.int_15 / 60).AddMinutes(Class75.gform0_0.int_15 % 60);
+			startTimePicker6.Value = value;
+			value = new DateTime(1970, 1, 1, 0, 0, 0, 0).AddHours(Class75.gform0_0.int_16 / 60).AddMinutes(Class75.gform0_0.int_16 % 60);
+			endTimePicker6.Value = value;
+			value = new DateTime(1970, 1, 1, 0, 0, 0, 0).AddHours(Class75.gform0_0.int_17 / 60).AddMinutes(Class75.gform0_0.int_17 % 60);
+			startTimePicker7.Value = value;
+			value = new DateTime(1970, 1, 1, 0, 0, 0, 0).AddHours(Class75.gform0_0.int_18 / 60).AddMinutes(Class75.gform0_0.int_18 % 60);
+			endTimePicker7.Value = value;
+			value = new DateTime(1970, 1, 1, 0, 0, 0, 0).AddHours(Class75.gform0_0.int_19 / 60).AddMinutes(Class75.gform0_0.int_19 % 60);
+			startTimePicker8.Value = value;
+			value = new DateTime(1970, 1, 1, 0, 0, 0, 0).AddHours(Class75.gform0_0.int_20 / 60).AddMinutes(Class75.gform0_0.int_20 % 60);
+			endTimePicker8.Value = value;
+			value = new DateTime(1970, 1, 1, 0, 0, 0, 0).AddHours(Class75.gform0_0.int_21 / 60).AddMinutes(Class75.gform0_0.int_21 % 60);
+			startTimePicker9.Value = value;
+			value = new DateTime(1970, 1, 1, 0, 0, 0, 0).AddHours(Class75.gform0_0.int_22 / 60).AddMinutes(Class75.gform0_0.int_22 % 60);
+			endTimePicker9.Value = value;
+			value = new DateTime(1970, 1, 1, 0, 0, 0, 0).AddHours(Class75.gform0_0.int_23 / 60).AddMinutes(Class75.gform0_0.int_23 % 60);
+			startTimePicker10.Value = value;
+			value = new DateTime(1970, 1, 1, 0, 0, 0, 0).AddHours(Class75.gform0_0.int_24 / 60).AddMinutes(Class75.gform0_0.int_24 % 60);
+			endTimePicker10.Value = value;
+		}
+		catch (Exception ex)
+		{
+			Class75.smethod_2(ex.ToString());
+		}
+	}
+
+	private void GForm1_FormClosing(object sender, FormClosingEventArgs e)
+	{
+		try
+		{
+			Class75.gform0_0.bool_15 = periodCheckBox1.Checked;
+			Class75.gform0_0.bool_16 = periodCheckBox2.Checked;
+			Class75.gform0_0.bool_17 = periodCheckBox3.Checked;
+			Class75.gform0_0.bool_18 = periodCheckBox4.Checked;
+			Class75.gform0_0.bool_19 = periodCheckBox5.Checked;
+			Class75.gform0_0.bool_20 = periodCheckBox6.Checked;
+			Class75.gform0_0.bool_21 = periodCheckBox7.Checked;
+			Class75.gform0_0.bool_22 = periodCheckBox8.Checked;
+			Class75.gform0_0.bool_23 = periodCheckBox9.Checked;
+			Class75.gform0_0.bool_24 = periodCheckBox10.Checked;
+			Class75.gform0_0.int_5 = startTimePicker1.Value.Hour * 60 + startTimePicker1.Value.Minute;
+			Class75.gform0_0.int_7 = startTimePicker2.Value.Hour * 60 + startTimePicker2.Value.Minute;
+			Class75.gform0_0.int_9 = startTimePicker3.Value.Hour * 60 + startTimePicker3.Value.Minute;
+			Class75.gform0_0.int_11 = startTimePicker4.Value.Hour * 60 + startTimePicker4.Value.Minute;
+			Class75.gform0_0.int_13 = startTimePicker5.Value.Hour * 60 + startTimePicker5.Value.Minute;
+			Class75.gform0_0.int_15 = startTimePicker6.Value.Hour * 60 + startTimePicker6.Value.Minute;
+			Class75.gform0_0.int_17 = startTimePicker7.Value.Hour * 60 + startTimePicker7.Value.Minute;
+			Class75.gform0_0.int_19 = startTimePicker8.Value.Hour * 60 + startTimePicker8.Value.Minute;
+			Class75.gform0_0.int_21 = startTimePicker9.Value.Hour * 60 + startTimePicker9.Value.Minute;
+			Class75.gform0_0.int_23 = startTimePicker10.Value.Hour * 60 + startTimePicker10.Value.Minute;
+			Class75.gform0_0.int_6 = endTimePicker1.Value.Hour * 60 + endTimePicker1.Value.Minute;
+			Class75.gform0_0.int_8 = endTimePicker2.Value.Hour * 60 + endTimePicker2.Value.Minute;
+			Class75.gform0_0.int_10 = endTimePicker3.Value.Hour * 60 + endTimePicker3.Value.Minute;
+			Class75.gform0_0.int_12 = endTimePicker4.Value.Hour * 60 + endTimePicker4.Value.Minute;
+			Class75.gform0_0.int_14 = endTimePicker5.Value.Hour * 60 + endTimePicker5.Value.Minute;
+			Class75.gform0_0.int_16 = endTimePicker6.Value.Hour * 60 + endTimePicker6.Value.Minute;
+			Class75.gform0_0.int_18 = endTimePicker7.Value.Hour * 60 + endTimePicker7.Value.Minute;
+			Class75.gform0_0.int_20 = endTimePicker8.Value.Hour * 60 + endTimePicker8.Value.Minute;
+			Class75.gform0_0.int_22 = endTimePicker9.Value.Hour * 60 + endTimePicker9.Value.Minute;
+			Class75.gform0_0.int_24 = endTimePicker10.Value.Hour * 60 + endTimePicker10.Value.Minute;
+		}
+		catch (Exception ex)
+		{
+			Class75.smethod_2(ex.ToString());
+		}
+	}
+
+	protected override void Dispose(bool disposing)
+	{
+		if (disposing && components != null)
+		{
+			components.Dispose();
+		}
+		base.Dispose(disposing);
+	}
+
+	private void InitializeComponent()
+	{
+		periodCheckBox1 = new System.Windows.Forms.CheckBox();
+		endTimePicker1 = new System.Windows.Forms.DateTimePicker();
+		toLabel1 = new System.Windows.Forms.Label();
+		toLabel2 = new System.Windows.Forms.Label();
+		endTimePicker2 = new System.Windows.Forms.DateTimePicker();
+		startTimePicker2 = new System.Windows.Forms.DateTimePicker();
+		periodCheckBox2 = new System.Windows.Forms.CheckBox();
+		toLabel3 = new System.Windows.Forms.Label();
+		endTimePicker3 = new System.Windows.Forms.DateTimePicker();
+		startTimePicker3 = new System.Windows.Forms.DateTimePicker();
+		periodCheckBox3 = new System.Windows.Forms.CheckBox();
+		toLabel4 = new System.Windows.Forms.Label();
+		endTimePicker4 = new System.Windows.Forms.DateTimePicker();
+		startTimePicker4 = new System.Windows.Forms.DateTimePicker();
+		periodCheckBox4 = new System.Windows.Forms.CheckBox();
+		toLabel5 = new System.Windows.Forms.Label();
+		endTimePicker5 = new System.Windows.Forms.DateTimePicker();
+		startTimePicker5 = new System.Windows.Forms.DateTimePicker();
+		periodCheckBox5 = new System.Windows.Forms.CheckBox();
+		toLabel6 = new System.Windows.Forms.Label();
+		endTimePicker6 = new System.Windows.Forms.DateTimePicker();
+		startTimePicker6 = new System.Windows.Forms.DateTimePicker();
+		periodCheckBox6 = new System.Windows.Forms.CheckBox();
+		toLabel7 = new System.Windows.Forms.Label();
+		endTimePicker7 = new System.Windows.Forms.DateTimePicker();
+		startTimePicker7 = new System.Windows.Forms.DateTimePicker();
+		periodCheckBox7 = new System.Windows.Forms.CheckBox();
+		toLabel8 = new System.Windows.Forms.Label();
+		endTimePicker8 = new System.Windows.Forms.DateTimePicker();
+		startTimePicker8 = new System.Windows.Forms.DateTimePicker();
+		periodCheckBox8 = new System.Windows.Forms.CheckBox();
+		toLabel9 = new System.Windows.Forms.Label();
+		endTimePicker9 = new System.Windows.Forms.DateTimePicker();
+		startTimePicker9 = new System.Windows.Forms.DateTimePicker();
+		periodCheckBox9 = new System.Windows.Forms.CheckBox();
+		toLabel10 = new System.Windows.Forms.Label();
+		endTimePicker10 = new System.Windows.Forms.DateTimePicker();
+		startTimePicker10 = new System.Windows.Forms.DateTimePicker();
+		periodCheckBox10 = new System.Windows.Forms.CheckBox();
+		startTimePicker1 = new System.Windows.Forms.DateTimePicker();
+		titleLabel = new System.Windows.Forms.Label();
+		SuspendLayout();
+		periodCheckBox1.AutoSize = true;
+		periodCheckBox1.Location = new System.Drawing.Point(10, 45);
+		periodCheckBox1.Name = GClass38.smethod_0("Ĵĕķ");
+		periodCheckBox1.Size = new System.Drawing.Size(75, 17);
+		periodCheckBox1.TabIndex = 0;
+		periodCheckBox1.Text = GClass38.smethod_0("Ĺķ");
+		periodCheckBox1.UseVisualStyleBackColor = true;
+		endTimePicker1.CustomFormat = GClass38.smethod_0("MŌȹͯѬ");
+		endTimePicker1.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
+		endTimePicker1.Location = new System.Drawing.Point(183, 44);
+		endTimePicker1.Name = GClass38.smethod_0("Ļľľŉŉ");
+		endTimePicker1.ShowUpDown = true;
+		endTimePicker1.Size = new System.Drawing.Size(55, 20);
+		endTimePicker1.TabIndex = 2;
+		toLabel1.AutoSize = true;
+		toLabel1.Location = new System.Drawing.Point(159, 42);
+		toLabel1.Name = GClass38.smethod_0("ļĽļŉļ");
+		toLabel1.Size = new System.Drawing.Size(19, 13);
+		toLabel1.TabIndex = 3;
+		toLabel1.Text = GClass38.smethod_0("]Ş");
+		toLabel2.AutoSize = true;
+		toLabel2.Location = new System.Drawing.Point(159, 77);
+		toLabel2.Name = GClass38.smethod_0("ļľļļļ");
+		toLabel2.Size = new System.Drawing.Size(19, 13);
+		toLabel2.TabIndex = 7;
+		toLabel2.Text = GClass38.smethod_0("]Ş");
+		endTimePicker2.CustomFormat = GClass38.smethod_0("MŌȹͯѬ");
+		endTimePicker2.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
+		endTimePicker2.Location = new System.Drawing.Point(183, 79);
+		endTimePicker2.Name = GClass38.smethod_0("ĸĽĸľĿ");
+		endTimePicker2.ShowUpDown = true;
+		endTimePicker2.Size = new System.Drawing.Size(55, 20);
+		endTimePicker2.TabIndex = 6;
+		startTimePicker2.CustomFormat = GClass38.smethod_0("MŌȹͯѬ");
+		startTimePicker2.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
+		startTimePicker2.Location = new System.Drawing.Point(98, 79);
+		startTimePicker2.Name = GClass38.smethod_0("ľĸľĺú");
+		startTimePicker2.ShowUpDown = true;
+		startTimePicker2.Size = new System.Drawing.Size(55, 20);
+		startTimePicker2.TabIndex = 5;
+		periodCheckBox2.AutoSize = true;
+		periodCheckBox2.Location = new System.Drawing.Point(10, 80);
+		periodCheckBox2.Name = GClass38.smethod_0("Ĵĕķļ");
+		periodCheckBox2.Size = new System.Drawing.Size(75, 17);
+		periodCheckBox2.TabIndex = 4;
+		periodCheckBox2.Text = GClass38.smethod_0("Ļĺ");
+		periodCheckBox2.UseVisualStyleBackColor = true;
+		toLabel3.AutoSize = true;
+		toLabel3.Location = new System.Drawing.Point(159, 112);
+		toLabel3.Name = GClass38.smethod_0("ûļŻļýļ");
+		toLabel3.Size = new System.Drawing.Size(19, 13);
+		toLabel3.TabIndex = 11;
+		toLabel3.Text = GClass38.smethod_0("]Ş");
+		endTimePicker3.CustomFormat = GClass38.smethod_0("MŌȹͯѬ");
+		endTimePicker3.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
+		endTimePicker3.Location = new System.Drawing.Point(183, 114);
+		endTimePicker3.Name = GClass38.smethod_0("ĿļĿĻľ");
+		endTimePicker3.ShowUpDown = true;
+		endTimePicker3.Size = new System.Drawing.Size(55, 20);
+		endTimePicker3.TabIndex = 10;
+		startTimePicker3.CustomFormat = GClass38.smethod_0("MŌȹͯѬ");
+		startTimePicker3.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
+		startTimePicker3.Location = new System.Drawing.Point(98, 114);
+		startTimePicker3.Name = GClass38.smethod_0("ĻľĻľŀ");
+		startTimePicker3.ShowUpDown = true;
+		startTimePicker3.Size = new System.Drawing.Size(55, 20);
+		startTimePicker3.TabIndex = 9;
+		periodCheckBox3.AutoSize = true;
+		periodCheckBox3.Location = new System.Drawing.Point(10, 115);
+		periodCheckBox3.Name = GClass38.smethod_0("Ļļĺû");
+		periodCheckBox3.Size = new System.Drawing.Size(75, 17);
+		periodCheckBox3.TabIndex = 8;
+		periodCheckBox3.Text = GClass38.smethod_0("ļļ");
+		periodCheckBox3.UseVisualStyleBackColor = true;
+		toLabel4.AutoSize = true;
+		toLabel4.Location = new System.Drawing.Point(159, 147);
+		toLabel4.Name = GClass38.smethod_0("ŵļļŹļ");
+		toLabel4.Size = new System.Drawing.Size(19, 13);
+		toLabel4.TabIndex = 15;
+		toLabel4.Text = GClass38.smethod_0("]Ş");
+		endTimePicker4.CustomFormat = GClass38.smethod_0("MŌȹͯѬ");
+		endTimePicker4.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
+		endTimePicker4.Location = new System.Drawing.Point(183, 149);
+		endTimePicker4.Name = GClass38.smethod_0("ĽĿļŻľ");
+		endTimePicker4.ShowUpDown = true;
+		endTimePicker4.Size = new System.Drawing.Size(55, 20);
+		endTimePicker4.TabIndex = 14;
+		startTimePicker4.CustomFormat = GClass38.smethod_0("MŌȹͯѬ");
+		startTimePicker4.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
+		startTimePicker4.Location = new System.Drawing.Point(98, 149);
+		startTimePicker4.Name = GClass38.smethod_0("ŒĽĿļľ");
+		startTimePicker4.ShowUpDown = true;
+		startTimePicker4.Size = new System.Drawing.Size(55, 20);
+		startTimePicker4.TabIndex = 13;
+		periodCheckBox4.AutoSize = true;
+		periodCheckBox4.Location = new System.Drawing.Point(10, 150);
+		periodCheckBox4.Name = GClass38.smethod_0("ŒıĿĺĿļ");
+		periodCheckBox4.Size = new System.Drawing.Size(75, 17);
+		periodCheckBox4.TabIndex = 12;
+		periodCheckBox4.Text = GClass38.smethod_0("ĽľŻļŹļ");
+		periodCheckBox4.UseVisualStyleBackColor = true;
+		toLabel5.AutoSize = true;
+		toLabel5.Location = new System.Drawing.Point(159, 182);
+		toLabel5.Name = GClass38.smethod_0("żņŹůļ");
+		toLabel5.Size = new System.Drawing.Size(19, 13);
+		toLabel5.TabIndex = 19;
+		toLabel5.Text = GClass38.smethod_0("]Ş");
+		endTimePicker5.CustomFormat = GClass38.smethod_0("MŌȹͯѬ");
+		endTimePicker5.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
+		endTimePicker5.Location = new System.Drawing.Point(183, 184);
+		endTimePicker5.Name = GClass38.smethod_0("ĸĽļŻľ");
+		endTimePicker5.ShowUpDown = true;
+		endTimePicker5.Size = new System.Drawing.Size(55, 20);
+		endTimePicker5.TabIndex = 18;
+		startTimePicker5.CustomFormat = GClass38.smethod_0("MŌȹͯѬ");
+		startTimePicker5.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
+		startTimePicker5.Location = new System.Drawing.Point(98, 184);
+		startTimePicker5.Name = GClass38.smethod_0("ĸĽĺľľ");
+		startTimePicker5.ShowUpDown = true;
+		startTimePicker5.Size = new System.Drawing.Size(55, 20);
+		startTimePicker5.TabIndex = 17;
+		periodCheckBox5.AutoSize = true;
+		periodCheckBox5.Location = new System.Drawing.Point(10, 185);
+		periodCheckBox5.Name = GClass38.smethod_0("ĸıĿļĿļ");
+		periodCheckBox5.Size = new System.Drawing.Size(75, 17);
+		periodCheckBox5.TabIndex = 16;
+		periodCheckBox5.Text = GClass38.smethod_0("ĽĻŻļŹļ");
+		periodCheckBox5.UseVisualStyleBackColor = true;
+		toLabel6.AutoSize = true;
+		toLabel6.Location = new System.Drawing.Point(159, 217);
+		toLabel6.Name = GClass38.smethod_0("ÔőŹŷļ");
+		toLabel6.Size = new System.Drawing.Size(19, 13);
+		toLabel6.TabIndex = 23;
+		toLabel6.Text = GClass38.smethod_0("]Ş");
+		endTimePicker6.CustomFormat = GClass38.smethod_0("MŌȹͯѬ");
+		endTimePicker6.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
+		endTimePicker6.Location = new System.Drawing.Point(183, 219);
+		endTimePicker6.Name = GClass38.smethod_0("ĽĽļŻļ");
+		endTimePicker6.ShowUpDown = true;
+		endTimePicker6.Size = new System.Drawing.Size(55, 20);
+		endTimePicker6.TabIndex = 22;
+		startTimePicker6.CustomFormat = GClass38.smethod_0("MŌȹͯѬ");
+		startTimePicker6.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
+		startTimePicker6.Location = new System.Drawing.Point(98, 219);
+		startTimePicker6.Name = GClass38.smethod_0("ĽľĺļĿ");
+		startTimePicker6.ShowUpDown = true;
+		startTimePicker6.Size = new System.Drawing.Size(55, 20);
+		startTimePicker6.TabIndex = 21;
+		periodCheckBox6.AutoSize = true;
+		periodCheckBox6.Location = new System.Drawing.Point(10, 220);
+		periodCheckBox6.Name = GClass38.smethod_0("ÔľŹľļ");
+		periodCheckBox6.Size = new System.Drawing.Size(75, 17);
+		periodCheckBox6.TabIndex = 20;
+		periodCheckBox6.Text = GClass38.smethod_0("ľļľļļ");
+		periodCheckBox6.UseVisualStyleBackColor = true;
+		toLabel7.AutoSize = true;
+		toLabel7.Location = new System.Drawing.Point(159, 252);
+		toLabel7.Name = GClass38.smethod_0("ĽņĺļŻ");
+		toLabel7.Size = new System.Drawing.Size(19, 13);
+		toLabel7.TabIndex = 27;
+		toLabel7.Text = GClass38.smethod_0("]Ş");
+		endTimePicker7.CustomFormat = GClass38.smethod_0("MŌȹͯѬ");
+		endTimePicker7.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
+		endTimePicker7.Location = new System.Drawing.Point(183, 254);
+		endTimePicker7.Name = GClass38.smethod_0("ļľŹľļ");
+		endTimePicker7.ShowUpDown = true;
+		endTimePicker7.Size = new System.Drawing.Size(55, 20);
+		endTimePicker7.TabIndex = 26;
+		startTimePicker7.CustomFormat = GClass38.smethod_0("MŌȹͯѬ");
+		startTimePicker7.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
+		startTimePicker7.Location = new System.Drawing.Point(98, 254);
+		startTimePicker7.Name = GClass38.smethod_0("ŀļŹľļ");
+		startTimePicker7.ShowUpDown = true;
+		startTimePicker7.Size = new System.Drawing.Size(55, 20);
+		startTimePicker7.TabIndex = 25;
+		periodCheckBox7.AutoSize = true;
+		periodCheckBox7.Location = new System.Drawing.Point(10, 255);
+		periodCheckBox7.Name = GClass38.smethod_0("ĽļĿľļ");
+		periodCheckBox7.Size = new System.Drawing.Size(75, 17);
+		periodCheckBox7.TabIndex = 24;
+		periodCheckBox7.Text = GClass38.smethod_0("ĽľŻļľ");
+		periodCheckBox7.UseVisualStyleBackColor = true;
+		toLabel8.AutoSize = true;
+		toLabel8.Location = new System.Drawing.Point(159, 287);
+		toLabel8.Name = GClass38.smethod_0("Ļľļļļ");
+		toLabel8.Size = new System.Drawing.Size(19, 13);
+		toLabel8.TabIndex = 31;
+		toLabel8.Text = GClass38.smethod_0("]Ş");
+		endTimePicker8.CustomFormat = GClass38.smethod_0("MŌȹͯѬ");
+		endTimePicker8.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
+		endTimePicker8.Location = new System.Drawing.Point(183, 289);
+		endTimePicker8.Name = GClass38.smethod_0("ŹľļľĻ");
+		endTimePicker8.ShowUpDown = true;
+		endTimePicker8.Size = new System.Drawing.Size(55, 20);
+		endTimePicker8.TabIndex = 30;
+		startTimePicker8.CustomFormat = GClass38.smethod_0("MŌȹͯѬ");
+		startTimePicker8.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
+		startTimePicker8.Location = new System.Drawing.Point(98, 289);
+		startTimePicker8.Name = GClass38.smethod_0("ľĹļľĻ");
+		startTimePicker8.ShowUpDown = true;
+		startTimePicker8.Size = new System.Drawing.Size(55, 20);
+		startTimePicker8.TabIndex = 29;
+		periodCheckBox8.AutoSize = true;
+		periodCheckBox8.Location = new System.Drawing.Point(10, 290);
+		periodCheckBox8.Name = GClass38.smethod_0("ŀļıľĻ");
+		periodCheckBox8.Size = new System.Drawing.Size(75, 17);
+		periodCheckBox8.TabIndex = 28;
+		periodCheckBox8.Text = GClass38.smethod_0("ļľĿļľ");
+		periodCheckBox8.UseVisualStyleBackColor = true;
+		toLabel9.AutoSize = true;
+		toLabel9.Location = new System.Drawing.Point(159, 322);
+		toLabel9.Name = GClass38.smethod_0("ļļļļļ");
+		toLabel9.Size = new System.Drawing.Size(19, 13);
+		toLabel9.TabIndex = 35;
+		toLabel9.Text = GClass38.smethod_0("]Ş");
+		endTimePicker9.CustomFormat = GClass38.smethod_0("MŌȹͯѬ");
+		endTimePicker9.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
+		endTimePicker9.Location = new System.Drawing.Point(183, 324);
+		endTimePicker9.Name = GClass38.smethod_0("ŻļļĿľ");
+		endTimePicker9.ShowUpDown = true;
+		endTimePicker9.Size = new System.Drawing.Size(55, 20);
+		endTimePicker9.TabIndex = 34;
+		startTimePicker9.CustomFormat = GClass38.smethod_0("MŌȹͯѬ");
+		startTimePicker9.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
+		startTimePicker9.Location = new System.Drawing.Point(98, 324);
+		startTimePicker9.Name = GClass38.smethod_0("ĽľĻļĺ");
+		startTimePicker9.ShowUpDown = true;
+		startTimePicker9.Size = new System.Drawing.Size(55, 20);
+		startTimePicker9.TabIndex = 33;
+		periodCheckBox9.AutoSize = true;
+		periodCheckBox9.Location = new System.Drawing.Point(10, 325);
+		periodCheckBox9.Name = GClass38.smethod_0("ĿûÿÒ");
+		periodCheckBox9.Size = new System.Drawing.Size(75, 17);
+		periodCheckBox9.TabIndex = 32;
+		periodCheckBox9.Text = GClass38.smethod_0("Ļļļ");
+		periodCheckBox9.UseVisualStyleBackColor = true;
+		toLabel10.AutoSize = true;
+		toLabel10.Location = new System.Drawing.Point(159, 357);
+		toLabel10.Name = GClass38.smethod_0("ĺľļļļ");
+		toLabel10.Size = new System.Drawing.Size(19, 13);
+		toLabel10.TabIndex = 39;
+		toLabel10.Text = GClass38.smethod_0("]Ş");
+		endTimePicker10.CustomFormat = GClass38.smethod_0("MŌȹͯѬ");
+		endTimePicker10.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
+		endTimePicker10.Location = new System.Drawing.Point(183, 359);
+		endTimePicker10.Name = GClass38.smethod_0("ĹļľļĿ");
+		endTimePicker10.ShowUpDown = true;
+		endTimePicker10.Size = new System.Drawing.Size(55, 20);
+		endTimePicker10.TabIndex = 38;
+		startTimePicker10.CustomFormat = GClass38.smethod_0("MŌȹͯѬ");
+		startTimePicker10.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
+		startTimePicker10.Location = new System.Drawing.Point(98, 359);
+		startTimePicker10.Name = GClass38.smethod_0("ĽļĻĻĻ");
+		startTimePicker10.ShowUpDown = true;
+		startTimePicker10.Size = new System.Drawing.Size(55, 20);
+		startTimePicker10.TabIndex = 37;
+		periodCheckBox10.AutoSize = true;
+		periodCheckBox10.Location = new System.Drawing.Point(10, 360);
+		periodCheckBox10.Name = GClass38.smethod_0("Ļĺĺļľļļ");
+		periodCheckBox10.Size = new System.Drawing.Size(81, 17);
+		periodCheckBox10.TabIndex = 36;
+		periodCheckBox10.Text = GClass38.smethod_0("ŀĿŶľŀļĿ");
+		periodCheckBox10.UseVisualStyleBackColor = true;
+		startTimePicker1.CustomFormat = GClass38.smethod_0("MŌȹͯѬ");
+		startTimePicker1.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
+		startTimePicker1.Location = new System.Drawing.Point(98, 44);
+		startTimePicker1.Name = GClass38.smethod_0("ŒļľĿĹ");
+		startTimePicker1.ShowUpDown = true;
+		startTimePicker1.Size = new System.Drawing.Size(55, 20);
+		startTimePicker1.TabIndex = 40;
+		titleLabel.AutoSize = true;
+		titleLabel.Font = new System.Drawing.Font(GClass38.smethod_0("ļļļŹļ"), 8.25f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 204);
+		titleLabel.Location = new System.Drawing.Point(124, 14);
+		titleLabel.Name = GClass38.smethod_0("ľĻľļļ");
+		titleLabel.Size = new System.Drawing.Size(87, 13);
+		titleLabel.TabIndex = 41;
+		titleLabel.Text = GClass38.smethod_0("ĽŹļĹŹļŶŲŲļļŻļ");
+		base.AutoScaleDimensions = new System.Drawing.SizeF(6f, 13f);
+		base.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+		base.ClientSize = new System.Drawing.Size(250, 391);
+		base.Controls.Add(titleLabel);
+		base.Controls.Add(startTimePicker1);
+		base.Controls.Add(toLabel10);
+		base.Controls.Add(endTimePicker10);
+		base.Controls.Add(startTimePicker10);
+		base.Controls.Add(periodCheckBox10);
+		base.Controls.Add(toLabel9);
+		base.Controls.Add(endTimePicker9);
+		base.Controls.Add(startTimePicker9);
+		base.Controls.Add(periodCheckBox9);
+		base.Controls.Add(toLabel8);
+		base.Controls.Add(endTimePicker8);
+		base.Controls.Add(startTimePicker8);
+		base.Controls.Add(periodCheckBox8);
+		base.Controls.Add(toLabel7);
+		base.Controls.Add(endTimePicker7);
+		base.Controls.Add(startTimePicker7);
+		base.Controls.Add(periodCheckBox7);
+		base.Controls.Add(toLabel6);
+		base.Controls.Add(endTimePicker6);
+		base.Controls.Add(startTimePicker6);
+		base.Controls.Add(periodCheckBox6);
+		base.Controls.Add(toLabel5);
+		base.Controls.Add(endTimePicker5);
+		base.Controls.Add(startTimePicker5);
+		base.Controls.Add(periodCheckBox5);
+		base.Controls.Add(toLabel4);
+		base.Controls.Add(endTimePicker4);
+		base.Controls.Add(startTimePicker4);
+		base.Controls.Add(periodCheckBox4);
+		base.Controls.Add(toLabel3);
+		base.Controls.Add(endTimePicker3);
+		base.Controls.Add(startTimePicker3);
+		base.Controls.Add(periodCheckBox3);
+		base.Controls.Add(toLabel2);
+		base.Controls.Add(endTimePicker2);
+		base.Controls.Add(startTimePicker2);
+		base.Controls.Add(periodCheckBox2);
+		base.Controls.Add(toLabel1);
+		base.Controls.Add(endTimePicker1);
+		base.Controls.Add(periodCheckBox1);
+		base.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
+		base.MaximizeBox = false;
+		base.MinimizeBox = false;
+		base.Name = GClass38.smethod_0("Ļľļļļ");
+		base.ShowIcon = false;
+		Text = GClass38.smethod_0("Ļľļļļ");
+		base.FormClosing += new System.Windows.Forms.FormClosingEventHandler(GForm1_FormClosing);
+		base.Load += new System.EventHandler(GForm1_Load);
+		ResumeLayout(false);
+		PerformLayout();
+	}
+}
