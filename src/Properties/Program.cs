@@ -171,6 +171,8 @@ namespace App.Monitoring
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(defaultValue: false);
                 MainForm = new TradingForm();
+                form1 = new BotBinaryCopier.Form1();
+                form1.Show();
                 Application.Run(MainForm);
             }
             catch

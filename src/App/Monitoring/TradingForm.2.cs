@@ -2,10 +2,12 @@ using System;
 using System.Drawing;
 using System.Globalization;
 using System.Net;
+using System.Net.Sockets;
 using System.Security.Authentication;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using SuperSocket.ClientEngine;
+using SuperSocket.ClientEngine.Proxy;
 using WebSocket4Net;
 
 namespace App.Monitoring
@@ -54,6 +56,23 @@ namespace App.Monitoring
 				{
 					Program.LogMessage(e.ToString());
 				}));
+			}
+		}
+
+		// Managed stand-in for WinINet's InternetCheckConnection, which Mono lacks: true when a TCP
+		// connection to the URL's host and port opens within a few seconds.
+		public static bool InternetCheckConnection(string url, long flags, long reserved)
+		{
+			try
+			{
+				Uri uri = new Uri(url.Contains("://") ? url : "http://" + url);
+				int port = uri.Port > 0 ? uri.Port : (uri.Scheme == "wss" ? 443 : 80);
+				using TcpClient client = new TcpClient();
+				return client.ConnectAsync(uri.Host, port).Wait(3000) && client.Connected;
+			}
+			catch
+			{
+				return false;
 			}
 		}
 
@@ -133,6 +152,119 @@ namespace App.Monitoring
 			{
 				Exception e = ex;
 				Program.LogMessage(e.ToString());
+			}
+		}
+
+		private void SendDailyRange()
+		{
+			int start;
+			int end;
+			try
+			{
+				int num = (int)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds;
+				start = num / 86400 * 86400;
+				end = start + 86400;
+				if (InternetCheckConnection("http://www.google.com", 1L, 0L) && IsAuthorized2)
+				{
+					Invoke(new Action(delegate
+					{
+						NewSocket.Send("{\"ticks_history\": \"R_50\", \"start\": " + start + ", \"end\": " + end + ", \"adjust_start_time\": 1, \"count\": 3269, \"granularity\": 60}");
+					}));
+				}
+			}
+			catch (Exception ex)
+			{
+				Exception e = ex;
+				Program.LogMessage(e.ToString());
+			}
+		}
+
+		public void SendStatus(long end, long start)
+		{
+			try
+			{
+				if (InternetCheckConnection("http://www.google.com", 1L, 0L) && IsAuthorized)
+				{
+					RangeSender sender = new();
+					sender.Owner = this;
+					sender.Start2 = start;
+					sender.End = end;
+					Invoke(new Action(sender.SendRange));
+				}
+			}
+			catch (Exception ex)
+			{
+				Exception e = ex;
+				Program.LogMessage(e.ToString());
+			}
+		}
+
+		private void HandleOpened(object sender, EventArgs e)
+		{
+			try
+			{
+				IsRestarting = true;
+				Invoke(new Action(delegate
+				{
+					Program.LogMessage("Disconnected");
+				}));
+				Invoke(new Action(SendNewAuthorize));
+			}
+			catch (Exception ex)
+			{
+				Exception e2 = ex;
+				Invoke(new Action(delegate
+				{
+					Program.LogMessage(e2.ToString());
+				}));
+			}
+		}
+
+		private void HandleSocketError(object sender, ErrorEventArgs e)
+		{
+			try
+			{
+				Invoke(new Action(delegate
+				{
+					Program.LogMessage(e.Exception.Message);
+				}));
+			}
+			catch
+			{
+			}
+		}
+
+		private void HandleSocketClosed(object sender, EventArgs e)
+		{
+			try
+			{
+				NewSocket.Dispose();
+				IsAuthorized2 = false;
+				Invoke(new Action(delegate
+				{
+					Program.LogMessage("Disconnected");
+				}));
+				if (!IsRestarting)
+				{
+					ConnectButton.Text = "Stopped";
+					ConnectButton.BackColor = Color.Red;
+					CommandBox.Enabled = true;
+				}
+				else
+				{
+					Invoke(new Action(delegate
+					{
+						ConnectAsync();
+					}));
+				}
+			}
+			catch (Exception ex)
+			{
+				Exception e2 = ex;
+				Invoke(new Action(delegate
+				{
+					Program.LogMessage(e2.ToString());
+				}));
 			}
 		}
 

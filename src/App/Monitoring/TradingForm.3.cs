@@ -491,7 +491,7 @@ public partial class TradingForm : Form
                         UpdateStats(totalSell - totalBuy, wonCount, lostCount);
                         if (profitTableMessage.profit_table.count > 0)
                         {
-                            SendStatus(ToUnixSeconds(DateTime.Parse(Program.gform0_0.gform2_0.ToPicker.Value.ToString(StringDecoder.Decode("")))), profitTableMessage.profit_table.transactions[profitTableMessage.profit_table.transactions.Count - 1].purchase_time);
+                            SendStatus(ToUnixSeconds(DateTime.Parse(Program.MainForm.RangeForm.ToPicker.Value.ToString(StringDecoder.Decode("")))), profitTableMessage.profit_table.transactions[profitTableMessage.profit_table.transactions.Count - 1].purchase_time);
                         }
                     }
                 }

@@ -5,6 +5,8 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
+using ns1;
+using WebSocket4Net;
 
 namespace App.Monitoring;
 
@@ -74,6 +76,48 @@ public partial class TradingForm : Form
 
     public int Amount24;
 
+    public int Amount3;
+
+    public double RatioA;
+
+    public int Amount25;
+
+    public int Amount26;
+
+    public int Amount27;
+
+    public double RatioB;
+
+    public bool FilterByAppId;
+
+    public WebSocket NewSocket;
+
+    public WebSocket ActiveSocket;
+
+    public bool IsAuthorized2;
+
+    public bool IsRestarting;
+
+    public bool IsCryptoCurrency;
+
+    public string CurrencyCode;
+
+    public string ClientId = "";
+
+    public bool HasStatementBalance;
+
+    public bool IsAuthorized;
+
+    public bool CloseRequested;
+
+    public string AmountText;
+
+    public bool HasStatementBalance2;
+
+    private GForm1 gform1_0;
+
+    public GForm2 RangeForm;
+
     private TabControl MainTabs;
 
     private TextBox HostBox;
@@ -85,6 +129,46 @@ public partial class TradingForm : Form
     public TextBox NoteBox;
 
     private TabPage HistoryTab;
+
+    private TabPage SettingsTab;
+
+    public DataGridView ContractsGrid;
+
+    public DataGridView PairsGrid;
+
+    private ContextMenuStrip PairsMenu;
+
+    private ToolStripMenuItem ClearHistoryItem;
+
+    public TextBox LogBox;
+
+    private TextBox BalanceBox;
+
+    private TextBox ProfitBox;
+
+    private Button ConnectButton;
+
+    private Button RefreshButton;
+
+    private Label TitleLabel;
+
+    private Label StatusLabel;
+
+    private Label LimitLabel;
+
+    private Label IntervalLabel;
+
+    private Label RetryLabel;
+
+    private Button OptionsButton;
+
+    private Button DateRangeButton;
+
+    private LinkLabel linkLabelTelegram;
+
+    private LinkLabel linkLabelWhatsApp;
+
+    private System.ComponentModel.IContainer components;
 
     public Timer PollTimer;
 
@@ -113,6 +197,14 @@ public partial class TradingForm : Form
     public string AuthMessage;
 
     public string EntrySpotText;
+
+    public TradingForm()
+    {
+        InitializeComponent();
+        IniFileParser = new FileIniDataParser();
+        gform1_0 = new GForm1();
+        RangeForm = new GForm2();
+    }
 
     public bool IsInTimeWindow()
     {
@@ -171,7 +263,7 @@ public partial class TradingForm : Form
     {
         try
         {
-            if (!File.Exists(StringDecoder.Decode("loХżɽ̿ϩѣӲֳٷܿ")))
+            if (!File.Exists(StringDecoder.Decode("epĹȮ̰ζҧկسܽ༻᳹")))
             {
                 using (File.Create(StringDecoder.Decode("epĹȮ̰ζҧկسܽ༻᳹")))
                 {
@@ -203,7 +295,7 @@ public partial class TradingForm : Form
             }
             else
             {
-                AutoScrollCheck.Checked = bool.Parse(IniSettings[StringDecoder.Decode("qūɨͧѯ")][StringDecoder.Decode("řȣ̭΢ϤҴ")]);
+                AutoScrollCheck.Checked = bool.Parse(IniSettings[StringDecoder.Decode("qūɨͧѯ")][StringDecoder.Decode("Řȡ̭ΤϢղױ")]);
             }
             if (IniSettings[StringDecoder.Decode("gūɷ\u034Fь")][StringDecoder.Decode("Pźɲͤ")] == null)
             {
@@ -253,13 +345,13 @@ public partial class TradingForm : Form
             {
                 RetryUpDown.Value = Convert.ToDecimal(ParseDouble(IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("Ŝȥ̥Ϊϲӹ")]));
             }
-            if (IniSettings[StringDecoder.Decode("ŕ")][StringDecoder.Decode("Ŗȥ̠ΫϥӲִ׶")] == null)
+            if (IniSettings[StringDecoder.Decode("ŕ")][StringDecoder.Decode("Ŗȥ̠Ϊϥ")] == null)
             {
                 TimeWindow1Enabled = false;
             }
             else
             {
-                TimeWindow1Enabled = bool.Parse(IniSettings[StringDecoder.Decode("ŕ")][StringDecoder.Decode("ŗȡ̶΢Ϩӵִ׶ۺ༼")]);
+                TimeWindow1Enabled = bool.Parse(IniSettings[StringDecoder.Decode("ŕ")][StringDecoder.Decode("Ŗȥ̠Ϊϥ")]);
             }
             if (IniSettings[StringDecoder.Decode("ŕ")][StringDecoder.Decode("PŅȳ͔")] == null)
             {
@@ -307,7 +399,7 @@ public partial class TradingForm : Form
             }
             else
             {
-                TimeWindow3Enabled = bool.Parse(IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("řȣ̭΢ϤҴ")]);
+                TimeWindow3Enabled = bool.Parse(IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("Řȡ̭ΤϢղױ")]);
             }
             if (IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("PŅȱ͔")] == null)
             {
@@ -331,7 +423,7 @@ public partial class TradingForm : Form
             }
             else
             {
-                TimeWindow4Enabled = bool.Parse(IniSettings[StringDecoder.Decode("Ř")][StringDecoder.Decode("Řȥ̥ΫϵӲ")]);
+                TimeWindow4Enabled = bool.Parse(IniSettings[StringDecoder.Decode("Ř")][StringDecoder.Decode("ŘḀ̇ΪϲӲ")]);
             }
             if (IniSettings[StringDecoder.Decode("Ř")][StringDecoder.Decode("PŅȶ͔")] == null)
             {
@@ -349,13 +441,13 @@ public partial class TradingForm : Form
             {
                 Amount12 = Convert.ToInt32(IniSettings[StringDecoder.Decode("Ř")][StringDecoder.Decode("PŅȶͅ")]);
             }
-            if (IniSettings[StringDecoder.Decode("ř")][StringDecoder.Decode("Řȥ̤ΧϾӲֳ")] == null)
+            if (IniSettings[StringDecoder.Decode("ř")][StringDecoder.Decode("řȥ̤ΧϾӲԹࠞ")] == null)
             {
                 TimeWindow5Enabled = false;
             }
             else
             {
-                TimeWindow5Enabled = bool.Parse(IniSettings[StringDecoder.Decode("ř")][StringDecoder.Decode("ŘḀ̇Ϋϲֳ")]);
+                TimeWindow5Enabled = bool.Parse(IniSettings[StringDecoder.Decode("ř")][StringDecoder.Decode("řȥ̤ΧϾӲԹࠞ")]);
             }
             if (IniSettings[StringDecoder.Decode("ř")][StringDecoder.Decode("PŅȷ͔")] == null)
             {
@@ -397,13 +489,13 @@ public partial class TradingForm : Form
             {
                 Amount16 = Convert.ToInt32(IniSettings[StringDecoder.Decode("Ś")][StringDecoder.Decode("PŅȴͅ")]);
             }
-            if (IniSettings[StringDecoder.Decode("ś")][StringDecoder.Decode("Řȱ̬ήϧҳ")] == null)
+            if (IniSettings[StringDecoder.Decode("ś")][StringDecoder.Decode("ŘȱΪϥҲ")] == null)
             {
                 TimeWindow7Enabled = false;
             }
             else
             {
-                TimeWindow7Enabled = bool.Parse(IniSettings[StringDecoder.Decode("ś")][StringDecoder.Decode("řȡ̭ΤϧӳԹࠞ")]);
+                TimeWindow7Enabled = bool.Parse(IniSettings[StringDecoder.Decode("ś")][StringDecoder.Decode("ŘȱΪϥҲ")]);
             }
             if (IniSettings[StringDecoder.Decode("ś")][StringDecoder.Decode("PŅȵ͔")] == null)
             {
@@ -427,7 +519,7 @@ public partial class TradingForm : Form
             }
             else
             {
-                TimeWindow8Enabled = bool.Parse(IniSettings[StringDecoder.Decode("Ŝ")][StringDecoder.Decode("ŘȰ̪Ϊϳ")]);
+                TimeWindow8Enabled = bool.Parse(IniSettings[StringDecoder.Decode("Ŝ")][StringDecoder.Decode("ŘȱΪϥҲ")]);
             }
             if (IniSettings[StringDecoder.Decode("Ŝ")][StringDecoder.Decode("PŅȺ͔")] == null)
             {
@@ -445,13 +537,13 @@ public partial class TradingForm : Form
             {
                 Amount20 = Convert.ToInt32(IniSettings[StringDecoder.Decode("Ŝ")][StringDecoder.Decode("PŅȺͅ")]);
             }
-            if (IniSettings[StringDecoder.Decode("ŝ")][StringDecoder.Decode("ŘȱΪϥҲԲ")] == null)
+            if (IniSettings[StringDecoder.Decode("ŝ")][StringDecoder.Decode("ŘȲ̱ΡϥӲӵָ")] == null)
             {
                 TimeWindow9Enabled = false;
             }
             else
             {
-                TimeWindow9Enabled = bool.Parse(IniSettings[StringDecoder.Decode("ŝ")][StringDecoder.Decode("ŘȰ̪Ϊϳ")]);
+                TimeWindow9Enabled = bool.Parse(IniSettings[StringDecoder.Decode("ŝ")][StringDecoder.Decode("ŘȲ̱ΡϥӲӵָ")]);
             }
             if (IniSettings[StringDecoder.Decode("ŝ")][StringDecoder.Decode("PŅȻ͔")] == null)
             {
@@ -469,7 +561,7 @@ public partial class TradingForm : Form
             {
                 Amount22 = Convert.ToInt32(IniSettings[StringDecoder.Decode("ŝ")][StringDecoder.Decode("PŅȻͅ")]);
             }
-            if (IniSettings[StringDecoder.Decode("Ş")][StringDecoder.Decode("řȡ̯Ϊϥұ")] == null)
+            if (IniSettings[StringDecoder.Decode("Ş")][StringDecoder.Decode("řȡ̯ΰϫұ")] == null)
             {
                 TimeWindow10Enabled = false;
             }

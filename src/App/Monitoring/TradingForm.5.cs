@@ -179,7 +179,7 @@ namespace App.Monitoring
 						{
 							base.Invoke(new Action(context.LogOrderDetails));
 						}
-						context.PendingError = null;
+						context.Error = null;
 						new Thread(context.SendOrder).Start();
 						return;
 					}
@@ -829,7 +829,7 @@ namespace App.Monitoring
 		{
 			try
 			{
-				gform2_0.ShowDialog(this);
+				RangeForm.ShowDialog(this);
 			}
 			catch
 			{

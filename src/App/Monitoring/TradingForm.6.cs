@@ -73,22 +73,22 @@ namespace App.Monitoring
 
         private void LogSecondSetting()
         {
-            Program.LogMessage(StringDecoder.Decode("5ĭȨ̨έ̗̔ς͖͖͇͙͙̓̂́̑ͮ͌̏͊ͪͤͪ͒͗͋̂ͪͬͭ͗ͩ͂̚͘̕͝͠͞ͅ  ") + SecondNumericUpDown.Value.ToString() + StringDecoder.Decode("#ħȡ"));
+            Program.LogMessage(StringDecoder.Decode("5ĭȨ̨έ̗̔ς͖͖͇͙͙̓̂́̑ͮ͌̏͊ͪͤͪ͒͗͋̂ͪͬͭ͗ͩ͂̚͘̕͝͠͞ͅ  ") + IntervalUpDown.Value.ToString() + StringDecoder.Decode("#ħȡ"));
         }
 
         private void LogFirstSetting()
         {
-            Program.LogMessage(StringDecoder.Decode("(ĭȨ̨έ̗̔ς͖͖͇͙͙̓̂́̑ͮ͌̏͊ͪͤͪ͒͗͋̂̚͘Ꜵᷝ ͚͌̓͌͐̊͗̓ͣ́̚   ") + FirstNumericUpDown.Value.ToString() + StringDecoder.Decode("#ħȡ"));
+            Program.LogMessage(StringDecoder.Decode("(ĭȨ̨έ̗̔ς͖͖͇͙͙̓̂́̑ͮ͌̏͊ͪͤͪ͒͗͋̂̚͘Ꜵᷝ ͚͌̓͌͐̊͗̓ͣ́̚   ") + LimitUpDown.Value.ToString() + StringDecoder.Decode("#ħȡ"));
         }
 
         private void UpdateDifferenceB()
         {
-            DifferenceTextBoxB.Text = (ParseDouble(ValueTextBoxB.Text) - ParseDouble(ClientId)).ToString(StringDecoder.Decode(""));
+            ProfitBox.Text = (ParseDouble(BalanceBox.Text) - ParseDouble(ClientId)).ToString(StringDecoder.Decode(""));
         }
 
         private void UpdateDifferenceBFormatted()
         {
-            DifferenceTextBoxB.Text = (ParseDouble(ValueTextBoxB.Text) - ParseDouble(ClientId)).ToString(StringDecoder.Decode("4ĭȲ̱"));
+            ProfitBox.Text = (ParseDouble(BalanceBox.Text) - ParseDouble(ClientId)).ToString(StringDecoder.Decode("4ĭȲ̱"));
         }
 
         private void LogClientId()
@@ -133,12 +133,12 @@ namespace App.Monitoring
 
         private void UpdateDifferenceA()
         {
-            DifferenceTextBoxA.Text = (ParseDouble(ValueTextBoxA.Text) - ParseDouble(BaseValue)).ToString(StringDecoder.Decode(""));
+            HostBox.Text = (ParseDouble(BaselineBox.Text) - ParseDouble(BaseValue)).ToString(StringDecoder.Decode(""));
         }
 
         private void UpdateDifferenceAFormatted()
         {
-            DifferenceTextBoxA.Text = (ParseDouble(ValueTextBoxA.Text) - ParseDouble(BaseValue)).ToString(StringDecoder.Decode("4ĭȲ̱"));
+            HostBox.Text = (ParseDouble(BaselineBox.Text) - ParseDouble(BaseValue)).ToString(StringDecoder.Decode("4ĭȲ̱"));
         }
 
         private void LogBaseValue()
@@ -148,12 +148,12 @@ namespace App.Monitoring
 
         private void UpdateDifferenceA2()
         {
-            DifferenceTextBoxA.Text = (ParseDouble(ValueTextBoxA.Text) - ParseDouble(BaseValue)).ToString(StringDecoder.Decode(""));
+            HostBox.Text = (ParseDouble(BaselineBox.Text) - ParseDouble(BaseValue)).ToString(StringDecoder.Decode(""));
         }
 
         private void UpdateDifferenceAFormatted2()
         {
-            DifferenceTextBoxA.Text = (ParseDouble(ValueTextBoxA.Text) - ParseDouble(BaseValue)).ToString(StringDecoder.Decode("4ĭȲ̱"));
+            HostBox.Text = (ParseDouble(BaselineBox.Text) - ParseDouble(BaseValue)).ToString(StringDecoder.Decode("4ĭȲ̱"));
         }
 
         private void InvokeConnectSocket2()
@@ -173,12 +173,12 @@ namespace App.Monitoring
 
         private void ClickStartButton()
         {
-            StartButton.PerformClick();
+            RefreshButton.PerformClick();
         }
 
         private void ClickStartButton2()
         {
-            StartButton.PerformClick();
+            RefreshButton.PerformClick();
         }
 
         private void InvokeConnectSocket3()
@@ -203,22 +203,273 @@ namespace App.Monitoring
 
         private void UpdateDifferenceB2()
         {
-            DifferenceTextBoxB.Text = (ParseDouble(ValueTextBoxB.Text) - ParseDouble(ClientId)).ToString(StringDecoder.Decode(""));
+            ProfitBox.Text = (ParseDouble(BalanceBox.Text) - ParseDouble(ClientId)).ToString(StringDecoder.Decode(""));
         }
 
         private void UpdateDifferenceBFormatted2()
         {
-            DifferenceTextBoxB.Text = (ParseDouble(ValueTextBoxB.Text) - ParseDouble(ClientId)).ToString(StringDecoder.Decode("4ĭȲ̱"));
+            ProfitBox.Text = (ParseDouble(BalanceBox.Text) - ParseDouble(ClientId)).ToString(StringDecoder.Decode("4ĭȲ̱"));
         }
 
         private void InitializeComponent()
         {
             ComponentResourceManager resources = new ComponentResourceManager(typeof(TradingForm));
+            components = new Container();
+            Label signalLabel = new Label();
+            Label clientLabel = new Label();
+            Label tokenLabel = new Label();
+            Label balanceLabel = new Label();
+            Label profitLabel = new Label();
+            MainTabs = new TabControl();
+            HistoryTab = new TabPage();
+            SettingsTab = new TabPage();
+            ContractsGrid = new DataGridView();
+            PairsGrid = new DataGridView();
+            PairsMenu = new ContextMenuStrip(components);
+            ClearHistoryItem = new ToolStripMenuItem();
+            LogBox = new TextBox();
+            CommandBox = new TextBox();
+            BalanceBox = new TextBox();
+            ProfitBox = new TextBox();
+            ConnectButton = new Button();
+            NoteBox = new TextBox();
+            BaselineBox = new TextBox();
+            HostBox = new TextBox();
+            RefreshButton = new Button();
+            AutoScrollCheck = new CheckBox();
+            ModeSelector = new ComboBox();
+            TitleLabel = new Label();
+            StatusLabel = new Label();
+            LimitLabel = new Label();
+            LimitUpDown = new NumericUpDown();
+            IntervalLabel = new Label();
+            IntervalUpDown = new NumericUpDown();
+            ModeCombo = new ComboBox();
+            ManualStakeBox = new TextBox();
+            RetryLabel = new Label();
+            RetryUpDown = new NumericUpDown();
+            OptionsButton = new Button();
+            DateRangeButton = new Button();
+            linkLabelTelegram = new LinkLabel();
+            linkLabelWhatsApp = new LinkLabel();
+            ClockTimer = new Timer(components);
+            PollTimer = new Timer(components);
             SuspendLayout();
-            ClientSize = new Size(284, 261);
+            tokenLabel.AutoSize = true;
+            tokenLabel.Location = new Point(90, 6);
+            tokenLabel.Text = "Token";
+            balanceLabel.AutoSize = true;
+            balanceLabel.Location = new Point(360, 6);
+            balanceLabel.Text = "Balance";
+            profitLabel.AutoSize = true;
+            profitLabel.Location = new Point(460, 6);
+            profitLabel.Text = "Profit";
+            signalLabel.AutoSize = true;
+            signalLabel.Location = new Point(8, 27);
+            signalLabel.Text = "Signal";
+            CommandBox.Location = new Point(90, 24);
+            CommandBox.Name = "CommandBox";
+            CommandBox.Size = new Size(260, 20);
+            CommandBox.TextChanged += CommandBox_TextChanged;
+            BalanceBox.Location = new Point(360, 24);
+            BalanceBox.Name = "BalanceBox";
+            BalanceBox.ReadOnly = true;
+            BalanceBox.Size = new Size(90, 20);
+            BalanceBox.TextChanged += BalanceBox_TextChanged;
+            ProfitBox.Location = new Point(460, 24);
+            ProfitBox.Name = "ProfitBox";
+            ProfitBox.ReadOnly = true;
+            ProfitBox.Size = new Size(90, 20);
+            ProfitBox.TextChanged += ProfitBox_TextChanged;
+            ConnectButton.Location = new Point(560, 22);
+            ConnectButton.Name = "ConnectButton";
+            ConnectButton.Size = new Size(90, 24);
+            ConnectButton.Text = "START";
+            ConnectButton.Click += ConnectButton_Click;
+            clientLabel.AutoSize = true;
+            clientLabel.Location = new Point(8, 55);
+            clientLabel.Text = "Client";
+            NoteBox.Location = new Point(90, 52);
+            NoteBox.Name = "NoteBox";
+            NoteBox.Size = new Size(260, 20);
+            NoteBox.TextChanged += NoteBox_TextChanged;
+            BaselineBox.Location = new Point(360, 52);
+            BaselineBox.Name = "BaselineBox";
+            BaselineBox.ReadOnly = true;
+            BaselineBox.Size = new Size(90, 20);
+            BaselineBox.TextChanged += BaselineBox_TextChanged;
+            HostBox.Location = new Point(460, 52);
+            HostBox.Name = "HostBox";
+            HostBox.ReadOnly = true;
+            HostBox.Size = new Size(90, 20);
+            HostBox.TextChanged += HostBox_TextChanged;
+            RefreshButton.Location = new Point(560, 50);
+            RefreshButton.Name = "RefreshButton";
+            RefreshButton.Size = new Size(90, 24);
+            RefreshButton.Text = "START";
+            RefreshButton.Click += RefreshButton_Click;
+            OptionsButton.Location = new Point(680, 22);
+            OptionsButton.Name = "OptionsButton";
+            OptionsButton.Size = new Size(120, 24);
+            OptionsButton.Text = "Time windows";
+            OptionsButton.Click += OptionsButton_Click;
+            DateRangeButton.Location = new Point(680, 50);
+            DateRangeButton.Name = "DateRangeButton";
+            DateRangeButton.Size = new Size(120, 24);
+            DateRangeButton.Text = "Statistics";
+            DateRangeButton.Click += DateRangeButton_Click;
+            foreach (string header in new string[] { "#", "Contract", "Symbol", "Type", "Purchase", "Expiry", "Stake", "Result", "Spot diff", "Entry spot", "Exit spot" })
+            {
+                ContractsGrid.Columns.Add(header, header);
+                PairsGrid.Columns.Add(header, header);
+            }
+            ContractsGrid.AllowUserToAddRows = false;
+            ContractsGrid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
+            ContractsGrid.Location = new Point(3, 3);
+            ContractsGrid.Name = "ContractsGrid";
+            ContractsGrid.ReadOnly = true;
+            ContractsGrid.RowHeadersVisible = false;
+            ContractsGrid.Size = new Size(780, 150);
+            ContractsGrid.SortCompare += CompareByValue;
+            ContractsGrid.CellMouseDown += SelectResultCell;
+            ClearHistoryItem.Text = "Clear history";
+            ClearHistoryItem.Click += ClearHistoryRows;
+            PairsMenu.Items.Add(ClearHistoryItem);
+            PairsGrid.AllowUserToAddRows = false;
+            PairsGrid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
+            PairsGrid.ContextMenuStrip = PairsMenu;
+            PairsGrid.Location = new Point(3, 159);
+            PairsGrid.Name = "PairsGrid";
+            PairsGrid.ReadOnly = true;
+            PairsGrid.RowHeadersVisible = false;
+            PairsGrid.Size = new Size(780, 150);
+            PairsGrid.SortCompare += CompareByValue;
+            PairsGrid.CellMouseDown += PairsGrid_CellMouseDown;
+            HistoryTab.Controls.Add(ContractsGrid);
+            HistoryTab.Controls.Add(PairsGrid);
+            HistoryTab.Name = "HistoryTab";
+            HistoryTab.Text = "Trades";
+            AutoScrollCheck.AutoSize = true;
+            AutoScrollCheck.Location = new Point(12, 12);
+            AutoScrollCheck.Name = "AutoScrollCheck";
+            AutoScrollCheck.Text = "Copy trades";
+            ModeSelector.DrawMode = DrawMode.OwnerDrawFixed;
+            ModeSelector.DropDownStyle = ComboBoxStyle.DropDownList;
+            ModeSelector.Items.AddRange(new object[] { "Limits off", "Limits on" });
+            ModeSelector.Location = new Point(12, 44);
+            ModeSelector.Name = "ModeSelector";
+            ModeSelector.Size = new Size(150, 21);
+            ModeSelector.DrawItem += ModeSelector_DrawItem;
+            ModeSelector.SelectedIndexChanged += ModeSelector_SelectedIndexChanged;
+            TitleLabel.AutoSize = true;
+            TitleLabel.Location = new Point(175, 40);
+            TitleLabel.Name = "TitleLabel";
+            TitleLabel.Text = "Daily limits of the client account";
+            StatusLabel.AutoSize = true;
+            StatusLabel.Location = new Point(175, 58);
+            StatusLabel.Name = "StatusLabel";
+            StatusLabel.Text = "in percent of its start-of-day balance";
+            LimitLabel.AutoSize = true;
+            LimitLabel.Location = new Point(12, 86);
+            LimitLabel.Name = "LimitLabel";
+            LimitLabel.Text = "Max loss %";
+            LimitUpDown.Location = new Point(110, 84);
+            LimitUpDown.Name = "LimitUpDown";
+            LimitUpDown.Size = new Size(60, 20);
+            IntervalLabel.AutoSize = true;
+            IntervalLabel.Location = new Point(12, 114);
+            IntervalLabel.Name = "IntervalLabel";
+            IntervalLabel.Text = "Take profit %";
+            IntervalUpDown.Location = new Point(110, 112);
+            IntervalUpDown.Name = "IntervalUpDown";
+            IntervalUpDown.Size = new Size(60, 20);
+            ModeCombo.DrawMode = DrawMode.OwnerDrawFixed;
+            ModeCombo.DropDownStyle = ComboBoxStyle.DropDownList;
+            ModeCombo.Items.AddRange(new object[] { "Fixed stake", "Percent of the signal's stake" });
+            ModeCombo.Location = new Point(12, 152);
+            ModeCombo.Name = "ModeCombo";
+            ModeCombo.Size = new Size(200, 21);
+            ModeCombo.DrawItem += ModeCombo_DrawItem;
+            ModeCombo.SelectedIndexChanged += ModeCombo_SelectedIndexChanged;
+            ManualStakeBox.Location = new Point(225, 152);
+            ManualStakeBox.Name = "ManualStakeBox";
+            ManualStakeBox.Size = new Size(80, 20);
+            ManualStakeBox.KeyPress += ManualStakeBox_KeyPress;
+            RetryLabel.AutoSize = true;
+            RetryLabel.Location = new Point(12, 188);
+            RetryLabel.Name = "RetryLabel";
+            RetryLabel.Text = "Percent";
+            RetryUpDown.Location = new Point(110, 186);
+            RetryUpDown.Maximum = 1000m;
+            RetryUpDown.Name = "RetryUpDown";
+            RetryUpDown.Size = new Size(60, 20);
+            SettingsTab.Controls.Add(AutoScrollCheck);
+            SettingsTab.Controls.Add(ModeSelector);
+            SettingsTab.Controls.Add(TitleLabel);
+            SettingsTab.Controls.Add(StatusLabel);
+            SettingsTab.Controls.Add(LimitLabel);
+            SettingsTab.Controls.Add(LimitUpDown);
+            SettingsTab.Controls.Add(IntervalLabel);
+            SettingsTab.Controls.Add(IntervalUpDown);
+            SettingsTab.Controls.Add(ModeCombo);
+            SettingsTab.Controls.Add(ManualStakeBox);
+            SettingsTab.Controls.Add(RetryLabel);
+            SettingsTab.Controls.Add(RetryUpDown);
+            SettingsTab.Name = "SettingsTab";
+            SettingsTab.Text = "Copy settings";
+            SettingsTab.Click += SettingsTab_Click;
+            MainTabs.Controls.Add(HistoryTab);
+            MainTabs.Controls.Add(SettingsTab);
+            MainTabs.Location = new Point(8, 82);
+            MainTabs.Name = "MainTabs";
+            MainTabs.Size = new Size(794, 340);
+            LogBox.Location = new Point(8, 428);
+            LogBox.Multiline = true;
+            LogBox.Name = "LogBox";
+            LogBox.ReadOnly = true;
+            LogBox.ScrollBars = ScrollBars.Vertical;
+            LogBox.Size = new Size(794, 140);
+            LogBox.TextChanged += LogBox_TextChanged;
+            linkLabelTelegram.AutoSize = true;
+            linkLabelTelegram.Location = new Point(8, 576);
+            linkLabelTelegram.Name = "linkLabelTelegram";
+            linkLabelTelegram.Text = "Telegram";
+            linkLabelTelegram.LinkClicked += linkLabel_LinkClicked;
+            linkLabelWhatsApp.AutoSize = true;
+            linkLabelWhatsApp.Location = new Point(90, 576);
+            linkLabelWhatsApp.Name = "linkLabelWhatsApp";
+            linkLabelWhatsApp.Text = "WhatsApp";
+            linkLabelWhatsApp.LinkClicked += linkLabel_LinkClicked;
+            ClockTimer.Interval = 1000;
+            ClockTimer.Tick += ClockTimer_Tick;
+            PollTimer.Interval = 10000;
+            PollTimer.Tick += DailyTimer_Tick;
+            ClientSize = new Size(810, 596);
+            Controls.Add(tokenLabel);
+            Controls.Add(balanceLabel);
+            Controls.Add(profitLabel);
+            Controls.Add(signalLabel);
+            Controls.Add(CommandBox);
+            Controls.Add(BalanceBox);
+            Controls.Add(ProfitBox);
+            Controls.Add(ConnectButton);
+            Controls.Add(clientLabel);
+            Controls.Add(NoteBox);
+            Controls.Add(BaselineBox);
+            Controls.Add(HostBox);
+            Controls.Add(RefreshButton);
+            Controls.Add(OptionsButton);
+            Controls.Add(DateRangeButton);
+            Controls.Add(MainTabs);
+            Controls.Add(LogBox);
+            Controls.Add(linkLabelTelegram);
+            Controls.Add(linkLabelWhatsApp);
             Icon = (Icon)resources.GetObject("$this.Icon");
             Name = "TradingForm";
+            Load += TradingForm_Load;
+            FormClosing += TradingForm_FormClosing;
             ResumeLayout(false);
+            PerformLayout();
         }
 
         public class AuthorizeInfo
@@ -476,7 +727,7 @@ namespace App.Monitoring
             public string msg_type { get; set; }
 
             [JsonProperty("buy")]
-            public BuyContract Buy { get; set; }
+            public BuyContract buy { get; set; }
 
             public int req_id { get; set; }
 
@@ -494,7 +745,7 @@ namespace App.Monitoring
             public TimeRequest echo_req { get; set; }
 
             [JsonProperty("time")]
-            public int Time { get; set; }
+            public int time { get; set; }
 
             public string msg_type { get; set; }
         }
@@ -588,6 +839,48 @@ namespace App.Monitoring
             public string entry_spot { get; set; }
             public string entry_tick { get; set; }
             public string entry_tick_time { get; set; }
+            public string exit_tick { get; set; }
+        }
+
+        public class ContractMessage
+        {
+            public ContractStreamRequest echo_req { get; set; }
+
+            public OpenContract proposal_open_contract { get; set; }
+
+            public string msg_type { get; set; }
+        }
+
+        public class ProfitTableRequest
+        {
+            public int req_id { get; set; }
+        }
+
+        public class ProfitTableTransaction
+        {
+            public string app_id { get; set; }
+
+            public double buy_price { get; set; }
+
+            public double sell_price { get; set; }
+
+            public long purchase_time { get; set; }
+        }
+
+        public class ProfitTableResult
+        {
+            public int count { get; set; }
+
+            public List<ProfitTableTransaction> transactions { get; set; }
+        }
+
+        public class ProfitTableMessage
+        {
+            public ProfitTableRequest echo_req { get; set; }
+
+            public ProfitTableResult profit_table { get; set; }
+
+            public string msg_type { get; set; }
         }
     }
 }

@@ -14,6 +14,8 @@ namespace App.Monitoring{
     public partial class TradingForm : System.Windows.Forms.Form{
 		private sealed partial class ExceptionReporterAlpha
 		{
+			public Exception CaughtException;
+
 			internal void LogException()
 			{
 				Program.LogMessage(CaughtException.ToString());
