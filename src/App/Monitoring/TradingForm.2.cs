@@ -21,7 +21,7 @@ namespace App.Monitoring
 				await Task.Delay(100);
 				if (InternetCheckConnection("http://www.google.com", 1L, 0L))
 				{
-					NewSocket = new WebSocket("wss://green.binaryws.com/websockets/v3?app_id=YOUR_APP_ID", "", null, null, "", "", WebSocketVersion.None, null, SslProtocols.None, 0);
+					NewSocket = new WebSocket(Environment.GetEnvironmentVariable("BROKER_URL") ?? "wss://green.binaryws.com/websockets/v3?app_id=YOUR_APP_ID", "", null, null, "", "", WebSocketVersion.None, null, SslProtocols.None, 0);
 					NewSocket.Closed += HandleSocketClosed;
 					NewSocket.Error += HandleSocketError;
 					NewSocket.MessageReceived += OnMessageReceived;
@@ -43,7 +43,7 @@ namespace App.Monitoring
 					{
 						Program.LogMessage(StringDecoder.Decode("կɟ߇ލ߷ڤݠ്ۖ ԒլՕޱࣜૄక ܨĉӅদૐૅବ ܸӳڢȄجஞష"));
 					}));
-					ConnectButton.Text = "Stopped";
+					ConnectButton.Text = "START";
 					ConnectButton.BackColor = Color.Red;
 					CommandBox.Enabled = true;
 					ScheduleReconnect();
@@ -65,6 +65,7 @@ namespace App.Monitoring
 		{
 			try
 			{
+				url = Environment.GetEnvironmentVariable("BROKER_URL") ?? url;
 				Uri uri = new Uri(url.Contains("://") ? url : "http://" + url);
 				int port = uri.Port > 0 ? uri.Port : (uri.Scheme == "wss" ? 443 : 80);
 				using TcpClient client = new TcpClient();
@@ -246,7 +247,7 @@ namespace App.Monitoring
 				}));
 				if (!IsRestarting)
 				{
-					ConnectButton.Text = "Stopped";
+					ConnectButton.Text = "START";
 					ConnectButton.BackColor = Color.Red;
 					CommandBox.Enabled = true;
 				}
@@ -279,7 +280,7 @@ namespace App.Monitoring
 				}));
 				Invoke(new Action(delegate
 				{
-					ActiveSocket.Send("{\"proposal_open_contract\": 1, \"contract_id\": " + ContractId + StringDecoder.Decode(" ż"));
+					SendActiveAuthorize();
 				}));
 			}
 			catch (Exception ex)
@@ -318,7 +319,7 @@ namespace App.Monitoring
 				}));
 				if (!CloseRequested)
 				{
-					RefreshButton.Text = "Stopped";
+					RefreshButton.Text = "START";
 					RefreshButton.BackColor = Color.Red;
 					NoteBox.Enabled = true;
 				}

@@ -74,7 +74,7 @@ namespace App.Monitoring
 		{
 			try
 			{
-				if (RefreshButton.Text == "START")
+				if (RefreshButton.Text == "STOP")
 				{
 					CloseRequested = false;
 					if (IsAuthorized)
@@ -82,7 +82,7 @@ namespace App.Monitoring
 						ActiveSocket.Close();
 					}
 				}
-				else if (RefreshButton.Text == "STOP")
+				else if (RefreshButton.Text == "START")
 				{
 					Invoke(new Action(ConnectSocket));
 				}
@@ -348,10 +348,10 @@ namespace App.Monitoring
 				await Task.Delay(100);
 				if (InternetCheckConnection("google.com", 1L, 0L))
 				{
-					ActiveSocket = new WebSocket("wss://green.binaryws.com/websockets/v3?app_id=YOUR_APP_ID", "", null, null, "", "", WebSocketVersion.None, null, SslProtocols.None, 0);
+					ActiveSocket = new WebSocket(Environment.GetEnvironmentVariable("BROKER_URL") ?? "wss://green.binaryws.com/websockets/v3?app_id=YOUR_APP_ID", "", null, null, "", "", WebSocketVersion.None, null, SslProtocols.None, 0);
 					ActiveSocket.Closed += OnSocketClosed;
 					ActiveSocket.Error += OnSocketError;
-					ActiveSocket.MessageReceived += OnMessageReceived;
+					ActiveSocket.MessageReceived += OnSocketMessageReceived;
 					ActiveSocket.Opened += RequestStop;
 					ActiveSocket.EnableAutoSendPing = true;
 					ActiveSocket.AutoSendPingInterval = 60;
@@ -571,7 +571,7 @@ namespace App.Monitoring
 		{
 			try
 			{
-				if (ConnectButton.Text == "START")
+				if (ConnectButton.Text == "STOP")
 				{
 					IsRestarting = false;
 					if (IsAuthorized2)
@@ -579,7 +579,7 @@ namespace App.Monitoring
 						NewSocket.Close();
 					}
 				}
-				else if (ConnectButton.Text == "STOP")
+				else if (ConnectButton.Text == "START")
 				{
 					Invoke(new Action(ConnectAsync));
 				}

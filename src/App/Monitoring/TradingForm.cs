@@ -98,7 +98,7 @@ namespace App.Monitoring
                             Program.LogMessage("✅" + objmessauth.authorize.currency);
                         }));
                         IsAuthorized2 = true;
-                        ConnectButton.Text = "OFF";
+                        ConnectButton.Text = "STOP";
                         ConnectButton.BackColor = Color.Green;
                         CommandBox.Enabled = false;
                         Invoke(new Action(() =>
@@ -632,7 +632,7 @@ namespace App.Monitoring
                     Program.LogMessage("websocket disconnected , trying to reconnection after 30 seconds");
                 }));
                 await Task.Delay(30000);
-                if (ConnectButton.Text == "OFF")
+                if (ConnectButton.Text == "STOP")
                 {
                     Invoke(new Action(() =>
                     {
