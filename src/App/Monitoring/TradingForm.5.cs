@@ -157,7 +157,7 @@ namespace App.Monitoring
 						context.Order = order;
 						if (Toggle11)
 						{
-							context.Order.Quantity = ParseDouble(context.Order.Quantity).ToString("dd/MM/yyyy").Replace(StringDecoder.Decode("-"), StringDecoder.Decode("/"));
+							context.Order.Quantity = ParseDouble(context.Order.Quantity).ToString("0.00").Replace(StringDecoder.Decode("-"), StringDecoder.Decode("/"));
 						}
 						else
 						{

@@ -187,7 +187,7 @@ namespace App.Monitoring
                         }));
                     }
                 }
-                if (e.Message.Contains("\"action\":\"sell\"") && e.Message.Contains("💰") && !e.Message.Contains("\"error\":"))
+                if (e.Message.Contains("\"action\":\"sell\"") && !e.Message.Contains("\"error\":"))
                 {
                     try
                     {
@@ -278,7 +278,7 @@ namespace App.Monitoring
                         }));
                     }
                 }
-                if (e.Message.Contains("proposal_open_contract") && e.Message.Contains("💰") && e.Message.Contains("exceed"))
+                if (e.Message.Contains("proposal_open_contract") && e.Message.Contains("exceed"))
                 {
                     try
                     {
@@ -354,7 +354,7 @@ namespace App.Monitoring
                     }
                 }
 
-                if (e.Message.Contains("\"action\":\"buy\"") && e.Message.Contains("💰") && !e.Message.Contains("\"error\":"))
+                if (e.Message.Contains("\"action\":\"buy\"") && !e.Message.Contains("\"error\":"))
                 {
                     try
                     {
