@@ -1,25 +1,24 @@
 #!/usr/bin/env python3
 """Test helper: acts as a window manager would on the display in $DISPLAY.
-  window.py list          prints the name of each top-level window, one a line
-  window.py close NAME    sends WM_DELETE_WINDOW to the windows whose name contains NAME"""
+  window.py list        prints the id and name of each window, one a line
+  window.py close ID    sends WM_DELETE_WINDOW to the window with that id"""
 import sys
 from Xlib import X, display, protocol
 
 d = display.Display()
-root = d.screen().root
 delete = d.intern_atom("WM_DELETE_WINDOW")
 protocols = d.intern_atom("WM_PROTOCOLS")
 
 def windows(w):
     for child in w.query_tree().children:
-        name = child.get_wm_name()
-        if name:
-            yield child, name if isinstance(name, str) else name.decode("utf-8", "replace")
+        name = child.get_wm_name() or ""
+        yield child, name if isinstance(name, str) else name.decode("utf-8", "replace")
         yield from windows(child)
 
-for w, name in windows(root):
-    if sys.argv[1] == "list":
-        print(name)
-    elif sys.argv[2] in name:
-        w.send_event(protocol.event.ClientMessage(window=w, client_type=protocols, data=(32, [delete, X.CurrentTime, 0, 0, 0])), event_mask=X.NoEventMask)
-d.sync()
+if sys.argv[1] == "list":
+    for w, name in windows(d.screen().root):
+        print(w.id, name)
+else:
+    w = d.create_resource_object("window", int(sys.argv[2]))
+    w.send_event(protocol.event.ClientMessage(window=w, client_type=protocols, data=(32, [delete, X.CurrentTime, 0, 0, 0])), event_mask=X.NoEventMask)
+    d.sync()
