@@ -126,24 +126,26 @@ static class Broker
     static string Start()
     {
         int port = Ui.FreePort();
-        var process = Process.Start(new ProcessStartInfo("dotnet", $"run --project \"{Ui.RepoFile("stubs/Broker")}\" -- {port} {SignalToken}=CHF:1000 {ClientToken}=CHF:200")
+        Ui.Output("dotnet", $"build -v q \"{Ui.RepoFile("stubs/Broker")}\"", null);
+        var process = Process.Start(new ProcessStartInfo("timeout", $"600 dotnet \"{Ui.RepoFile("stubs/Broker/bin/Debug/net10.0/Broker.dll")}\" {port} {SignalToken}=CHF:1000 {ClientToken}=CHF:200")
         {
             UseShellExecute = false,
             RedirectStandardOutput = true,
         });
         AppDomain.CurrentDomain.ProcessExit += (sender, e) => process.Kill();
+        List<string> lines = Lines;
         process.OutputDataReceived += (sender, e) =>
         {
-            lock (Lines)
+            lock (lines)
             {
-                Lines.Add(e.Data);
+                lines.Add(e.Data);
             }
         };
         process.BeginOutputReadLine();
         var clock = Stopwatch.StartNew();
-        while (!Printed(line => line.StartsWith("listening")))
+        while (!Printed(line => line.Contains("listening")))
         {
-            Assert.True(clock.ElapsedSeconds() < 120, "the stand-in did not start");
+            Assert.True(clock.ElapsedSeconds() < 30, "the stand-in did not start");
             Thread.Sleep(100);
         }
         return $"ws://127.0.0.1:{port}/websockets/v3";
@@ -174,15 +176,35 @@ static class Broker
         }
     }
 
-    // A socket of the test's own to the stand-in, for the form to send on.
-    public static WebSocket Open()
+    // A socket of the test's own to the stand-in, for the form to send on, and the number the stand-in gives it.
+    public static (WebSocket Socket, string Connection) Open()
     {
         var socket = new WebSocket(Url);
         var opened = new ManualResetEvent(false);
         socket.Opened += (sender, e) => opened.Set();
         socket.Open();
         Assert.True(opened.WaitOne(10000), "no connection to the stand-in");
-        return socket;
+        int before = int.Parse(Newest());
+        socket.Send("{\"ping\":1}");
+        var clock = Stopwatch.StartNew();
+        while (int.Parse(Newest()) == before)
+        {
+            Assert.True(clock.ElapsedSeconds() < 10, "the stand-in did not answer");
+            Thread.Sleep(50);
+        }
+        return (socket, Newest());
+    }
+
+    // Waits until the stand-in has printed at least that many requests for the connection.
+    public static string[] WaitForRequests(string connection, int count)
+    {
+        var clock = Stopwatch.StartNew();
+        while (Requests(connection).Length < count)
+        {
+            Assert.True(clock.ElapsedSeconds() < 10, "the stand-in did not get the requests");
+            Thread.Sleep(50);
+        }
+        return Requests(connection);
     }
 
     static double ElapsedSeconds(this Stopwatch clock) => clock.Elapsed.TotalSeconds;

@@ -319,14 +319,14 @@ namespace App.Monitoring
                                         {
                                             ContractsGrid.Invoke(new Action(() =>
                                             {
-                                                ContractsGrid[8, i].Value = (Convert.ToInt32(sellingpoint.Replace("/", string.Empty)) - Convert.ToInt32(buyingpoint.Replace("/", string.Empty))).ToString();
+                                                ContractsGrid[8, i].Value = (Convert.ToInt32(sellingpoint.Replace(StringDecoder.Decode("/"), string.Empty)) - Convert.ToInt32(buyingpoint.Replace(StringDecoder.Decode("/"), string.Empty))).ToString();
                                             }));
                                         }
                                         if (e.Message.Contains("LOSS"))
                                         {
                                             ContractsGrid.Invoke(new Action(() =>
                                             {
-                                                ContractsGrid[8, i].Value = (Convert.ToInt32(buyingpoint.Replace("/", string.Empty)) - Convert.ToInt32(sellingpoint.Replace("/", string.Empty))).ToString();
+                                                ContractsGrid[8, i].Value = (Convert.ToInt32(buyingpoint.Replace(StringDecoder.Decode("/"), string.Empty)) - Convert.ToInt32(sellingpoint.Replace(StringDecoder.Decode("/"), string.Empty))).ToString();
                                             }));
                                         }
                                         ContractsGrid.Invoke(new Action(() =>
