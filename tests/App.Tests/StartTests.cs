@@ -66,7 +66,13 @@ public class StartTests
         }
         Assert.Equal(11, Ui.Run(() => Ui.Form.ContractsGrid.ColumnCount));
         Assert.Equal(11, Ui.Run(() => Ui.Form.PairsGrid.ColumnCount));
-        Assert.NotEmpty(Directory.GetFiles(Ui.Folder));
+        // Load again, as a first start in an empty folder does, whatever earlier tests set.
+        string folder = Ui.NewFolder();
+        Directory.SetCurrentDirectory(folder);
+        Ui.Run(() => Ui.Call(Ui.Form, "TradingForm_Load", Ui.Form, EventArgs.Empty));
+        Directory.SetCurrentDirectory(Ui.Folder);
+        Assert.NotEmpty(Directory.GetFiles(folder));
+        Assert.False(Ui.Run(() => Ui.Get<CheckBox>("AutoScrollCheck").Checked));
         Assert.Equal(0, Ui.Run(() => Ui.Get<ComboBox>("ModeSelector").SelectedIndex));
         Assert.Equal(0, Ui.Run(() => Ui.Get<ComboBox>("ModeCombo").SelectedIndex));
         Assert.Equal(10m, Ui.Run(() => Ui.Get<NumericUpDown>("LimitUpDown").Value));

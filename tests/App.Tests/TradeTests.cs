@@ -1,0 +1,188 @@
+using System.Drawing;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Windows.Forms;
+using App.Monitoring;
+using WebSocket4Net;
+using Xunit;
+
+namespace App.Tests;
+
+public class TradeTests
+{
+    const string Authorize = "{\"authorize\":{\"balance\":1000.5,\"currency\":\"CUR\",\"loginid\":\"CR1000\"},\"echo_req\":{\"authorize\":\"token\"},\"msg_type\":\"authorize\"}";
+
+    static string Buy(string id, string amount = "-5.00") => "{\"echo_req\":{\"transaction\":1,\"subscribe\":1},\"msg_type\":\"transaction\",\"transaction\":{\"action\":\"buy\",\"amount\":\"" + amount + "\",\"balance\":\"995.00\",\"contract_id\":\"" + id
+        + "\",\"symbol\":\"R_50\",\"longcode\":\"Win payout if Volatility 50 Index is strictly higher than entry spot plus 0.5 at 5 minutes after contract start time; the spot must exceed the barrier.\",\"transaction_time\":1700000000,\"date_expiry\":1700000300,\"purchase_time\":1700000000}}";
+
+    static string Sell(string id, string amount) => "{\"echo_req\":{\"transaction\":1,\"subscribe\":1},\"msg_type\":\"transaction\",\"transaction\":{\"action\":\"sell\",\"amount\":\"" + amount + "\",\"balance\":\"1009.50\",\"contract_id\":\"" + id
+        + "\",\"symbol\":\"R_50\",\"longcode\":\"Win payout if the spot must exceed the barrier.\",\"transaction_time\":1700000300,\"date_expiry\":1700000300}}";
+
+    // Opens the signal's and the client's sockets to the stand-in, which the connection check then asks too.
+    static (string Signal, string Client) Sockets()
+    {
+        System.Environment.SetEnvironmentVariable("BROKER_URL", Broker.Url);
+        var signal = Broker.Open();
+        var client = Broker.Open();
+        Ui.Run(() =>
+        {
+            Ui.Form.NewSocket = signal.Socket;
+            Ui.Form.ActiveSocket = client.Socket;
+            Ui.Form.IsAuthorized = true;
+            Ui.Form.IsCryptoCurrency = false;
+        });
+        return (signal.Connection, client.Connection);
+    }
+
+    static string Row(int column, string id) => Ui.Run(() => Ui.Form.ContractsGrid.Rows.Cast<DataGridViewRow>().Last(row => (string)row.Cells[1].Value == id).Cells[column].Value?.ToString());
+
+    [Fact]
+    public void TheAuthorizeAnswerShowsTheBalanceLocksTheTokenAndSubscribes()
+    {
+        var (signal, _) = Sockets();
+        Ui.Feed("OnMessageReceived", Authorize.Replace("CUR", "CHF"));
+        Assert.Equal("1000.500", Ui.Run(() => Ui.Get<TextBox>("BalanceBox").Text));
+        Assert.Equal("CHF", Ui.Form.CurrencyCode);
+        Assert.Equal("STOP", Ui.Run(() => Ui.Get<Button>("ConnectButton").Text));
+        Assert.Equal(Color.Green, Ui.Run(() => Ui.Get<Button>("ConnectButton").BackColor));
+        Assert.False(Ui.Run(() => Ui.Form.CommandBox.Enabled));
+        Assert.Equal(new[] { "ping", "transaction", "balance", "time", "ticks_history" }, Broker.WaitForRequests(signal, 5));
+        Ui.Feed("OnMessageReceived", Authorize.Replace("CUR", "BTC"));
+        Assert.Equal(1000.5.ToString("F"), Ui.Run(() => Ui.Get<TextBox>("BalanceBox").Text));
+    }
+
+    [Fact]
+    public void ASignalBuyIsShownAskedForAndCopiedByTheRules()
+    {
+        var (signal, client) = Sockets();
+        Ui.Run(() =>
+        {
+            Ui.Form.NoteBox.Text = Broker.ClientToken;
+            Ui.Get<CheckBox>("AutoScrollCheck").Checked = true;
+            Ui.Get<ComboBox>("ModeSelector").SelectedIndex = 0;
+            Ui.Get<ComboBox>("ModeCombo").SelectedIndex = 0;
+            Ui.Form.ManualStakeBox.Text = "2";
+            Ui.Form.Toggle11 = false;
+            Ui.Form.TimeWindow1Enabled = false;
+            Ui.Form.LogBox.Clear();
+        });
+        int orders = 1;
+        void Copied(bool copied)
+        {
+            if (copied)
+            {
+                Broker.WaitForRequests(client, ++orders);
+            }
+            Thread.Sleep(700);
+            Assert.Equal(orders, Broker.Requests(client).Length);
+        }
+
+        Ui.Feed("OnMessageReceived", Buy("501"));
+        Assert.Equal(new[] { "R_50", "TP_SELL", new System.DateTime(2023, 11, 14, 22, 13, 20).ToLongTimeString(), new System.DateTime(2023, 11, 14, 22, 18, 20).ToLongTimeString(), "5.000" }, new[] { 2, 3, 4, 5, 6 }.Select(column => Row(column, "501")));
+        Assert.Equal("proposal_open_contract", Broker.WaitForRequests(signal, 2)[1]);
+        Copied(true);
+
+        Ui.Run(() => Ui.Get<ComboBox>("ModeCombo").SelectedIndex = 1);
+        Ui.Run(() => Ui.Get<NumericUpDown>("RetryUpDown").Value = 0);
+        Ui.Feed("OnMessageReceived", Buy("502"));
+        Copied(false);
+        Ui.Run(() => Ui.Get<NumericUpDown>("RetryUpDown").Value = 50);
+        Ui.Feed("OnMessageReceived", Buy("503"));
+        Copied(true);
+
+        Ui.Run(() =>
+        {
+            int minute = (int)(System.DateTime.UtcNow - new System.DateTime(1970, 1, 1)).TotalSeconds % 86400 / 60;
+            Ui.Form.Amount5 = minute - 5;
+            Ui.Form.Amount6 = minute + 5;
+            Ui.Form.TimeWindow1Enabled = true;
+        });
+        Ui.Feed("OnMessageReceived", Buy("504"));
+        Copied(false);
+        Assert.Contains("you have open trade not selled", Ui.Log);
+        Ui.Run(() => Ui.Form.TimeWindow1Enabled = false);
+
+        Ui.Run(() =>
+        {
+            Ui.Get<ComboBox>("ModeSelector").SelectedIndex = 1;
+            Ui.Form.BaseValue = "100";
+            Ui.Get<TextBox>("BaselineBox").Text = "80";
+        });
+        Ui.Feed("OnMessageReceived", Buy("505"));
+        Ui.Run(() => Ui.Get<TextBox>("BaselineBox").Text = "120");
+        Ui.Feed("OnMessageReceived", Buy("506"));
+        Copied(false);
+        Assert.Contains("max loss 10 basildi", Ui.Log);
+        Assert.Contains("tip 10 basildi", Ui.Log);
+        Ui.Run(() => Ui.Get<TextBox>("BaselineBox").Text = "105");
+        Ui.Feed("OnMessageReceived", Buy("507"));
+        Copied(true);
+        Ui.Run(() => Ui.Get<ComboBox>("ModeSelector").SelectedIndex = 0);
+
+        Ui.Run(() =>
+        {
+            Ui.Form.Toggle11 = true;
+            Ui.Form.AmountText = StringDecoder.Decode("VőɅ");
+        });
+        Ui.Feed("OnMessageReceived", Buy("508", "-3.00"));
+        Copied(true);
+        Ui.Run(() => Ui.Form.Toggle11 = false);
+
+        Ui.Run(() => Ui.Form.NoteBox.Text = "");
+        Ui.Feed("OnMessageReceived", Buy("509"));
+        Copied(false);
+    }
+
+    [Fact]
+    public void ResultsAndBalancesReachTheRowsAndTheBalanceBox()
+    {
+        Sockets();
+        Ui.Run(() => Ui.Get<CheckBox>("AutoScrollCheck").Checked = false);
+        Ui.Feed("OnMessageReceived", Buy("601"));
+        Ui.Feed("OnMessageReceived", Buy("602"));
+        Ui.Feed("OnMessageReceived", Sell("601", "9.50"));
+        Ui.Feed("OnMessageReceived", Sell("602", "0"));
+        Assert.Equal("9.500", Row(7, "601"));
+        Assert.Equal("0.000", Row(7, "602"));
+        Assert.Equal(Color.Green, Ui.Run(() => Ui.Form.ContractsGrid.Rows.Cast<DataGridViewRow>().Last(row => (string)row.Cells[1].Value == "601").Cells[7].Style.BackColor));
+        Assert.Equal(Color.Red, Ui.Run(() => Ui.Form.ContractsGrid.Rows.Cast<DataGridViewRow>().Last(row => (string)row.Cells[1].Value == "602").Cells[7].Style.BackColor));
+        Assert.Equal("1009.500", Ui.Run(() => Ui.Get<TextBox>("BalanceBox").Text));
+
+        string contract = "{\"echo_req\":{\"proposal_open_contract\":1,\"contract_id\":601},\"msg_type\":\"proposal_open_contract\",\"proposal_open_contract\":{\"contract_id\":\"601\",\"bid_price\":\"7.25\",\"contract_type\":\"GAIN\",\"entry_spot\":\"123.45\",\"current_spot\":\"123.5\",\"exit_tick\":\"123.61\",\"longcode\":\"the spot must exceed the barrier\"}";
+        Ui.Feed("OnMessageReceived", contract + "}");
+        Assert.Equal(new[] { "7.25", "5", "123.45", "123.50" }, new[] { 7, 8, 9, 10 }.Select(column => Row(column, "601")));
+        Ui.Feed("OnMessageReceived", contract + ",\"is_sold\":1}");
+        Assert.Equal(new[] { "16", "123.61" }, new[] { 8, 10 }.Select(column => Row(column, "601")));
+
+        Ui.Feed("OnMessageReceived", "{\"balance\":{\"balance\":\"1200.25\",\"currency\":\"CHF\"},\"echo_req\":{\"balance\":1},\"msg_type\":\"balance\"}");
+        Assert.Equal("1200.250", Ui.Run(() => Ui.Get<TextBox>("BalanceBox").Text));
+        Ui.Feed("OnMessageReceived", "{\"buy\":{\"balance_after\":\"1190.25\",\"contract_id\":\"603\"},\"echo_req\":{\"buy\":1},\"msg_type\":\"buy\"}");
+        Assert.Equal("1190.250", Ui.Run(() => Ui.Get<TextBox>("BalanceBox").Text));
+    }
+
+    [Fact]
+    public void TheStatementSetsTheStartOfDayBalanceAndTheProfitFollowsTheBalance()
+    {
+        Sockets();
+        Ui.Run(() => Ui.Get<TextBox>("BalanceBox").Text = "1000.000");
+        Ui.Feed("OnMessageReceived", "{\"echo_req\":{\"statement\":1,\"req_id\":0},\"msg_type\":\"statement\",\"req_id\":0,\"statement\":{\"count\":2,\"transactions\":["
+            + "{\"action_type\":\"sell\",\"amount\":\"19.5\",\"balance_after\":\"1000\"},{\"action_type\":\"buy\",\"amount\":\"-10\",\"balance_after\":\"990\"}]},\"account_statement\":1}");
+        Assert.Equal("980.000", Ui.Form.ClientId);
+        Assert.True(Ui.Form.HasStatementBalance);
+        Assert.Contains("💰980.000", Ui.Log);
+        Assert.Equal("20.000", Ui.Run(() => Ui.Get<TextBox>("ProfitBox").Text));
+        Ui.Feed("OnMessageReceived", "{\"balance\":{\"balance\":\"1010\",\"currency\":\"CHF\"},\"echo_req\":{\"balance\":1},\"msg_type\":\"balance\"}");
+        Assert.Equal(30.0.ToString(StringDecoder.Decode("4ĭȲ̱")), Ui.Run(() => Ui.Get<TextBox>("ProfitBox").Text));
+    }
+
+    [Fact]
+    public void EachLogLineCarriesItsTimeAndTheLogScrollsToItsEnd()
+    {
+        Program.LogMessage("first line");
+        Program.LogMessage("second line");
+        string[] lines = Ui.Log.Split('\n');
+        Assert.Matches(@"\d:\d\d:\d\d.*second line\r?$", lines[lines.Length - 2]);
+        Assert.Equal(Ui.Run(() => Ui.Form.LogBox.Text.Length), Ui.Run(() => Ui.Form.LogBox.SelectionStart));
+    }
+}
