@@ -67,15 +67,18 @@ public class TradeTests
             Ui.Form.TimeWindow1Enabled = false;
             Ui.Form.LogBox.Clear();
         });
-        int orders = 1;
+        // The poll timer may also send the day's range on the client's socket: that is no order.
+        int orders = 0;
+        int Orders() => Broker.Requests(client).Count(request => request != "ping" && request != "ticks_history");
         void Copied(bool copied)
         {
             if (copied)
             {
-                Broker.WaitForRequests(client, ++orders);
+                orders++;
+                Ui.WaitFor(() => Orders() >= orders);
             }
             Thread.Sleep(700);
-            Assert.Equal(orders, Broker.Requests(client).Length);
+            Assert.Equal(orders, Orders());
         }
 
         Ui.Feed("OnMessageReceived", Buy("501"));

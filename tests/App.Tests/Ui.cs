@@ -145,7 +145,7 @@ static class Broker
         var clock = Stopwatch.StartNew();
         while (!Printed(line => line.Contains("listening")))
         {
-            Assert.True(clock.ElapsedSeconds() < 30, "the stand-in did not start");
+            Assert.True(clock.Elapsed.TotalSeconds < 30, "the stand-in did not start");
             Thread.Sleep(100);
         }
         return $"ws://127.0.0.1:{port}/websockets/v3";
@@ -189,7 +189,7 @@ static class Broker
         var clock = Stopwatch.StartNew();
         while (int.Parse(Newest()) == before)
         {
-            Assert.True(clock.ElapsedSeconds() < 10, "the stand-in did not answer");
+            Assert.True(clock.Elapsed.TotalSeconds < 10, "the stand-in did not answer");
             Thread.Sleep(50);
         }
         return (socket, Newest());
@@ -201,11 +201,10 @@ static class Broker
         var clock = Stopwatch.StartNew();
         while (Requests(connection).Length < count)
         {
-            Assert.True(clock.ElapsedSeconds() < 10, "the stand-in did not get the requests");
+            Assert.True(clock.Elapsed.TotalSeconds < 10, "the stand-in did not get the requests");
             Thread.Sleep(50);
         }
         return Requests(connection);
     }
 
-    static double ElapsedSeconds(this Stopwatch clock) => clock.Elapsed.TotalSeconds;
 }
