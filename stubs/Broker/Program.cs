@@ -1,7 +1,8 @@
 // A plain stand-in for the broker's websocket API, so that the program can be tried and tested on
 // this machine. It is not the broker and trades nothing: it knows only the accounts named on its
-// command line, answers authorize, time, and the balance and transaction subscriptions, and refuses
-// every other call. Start: dotnet run --project stubs/Broker -- <port> <token>=<currency>:<balance> ...
+// command line, answers authorize, time, the balance and transaction subscriptions, and the statement
+// (always empty, as no trade is made here), and refuses every other call.
+// Start: dotnet run --project stubs/Broker -- <port> <token>=<currency>:<balance> ...
 using System.Globalization;
 using System.Net;
 using System.Net.WebSockets;
@@ -112,6 +113,8 @@ JsonObject Answer(int number, string text, ref (string Currency, double Balance,
             JsonObject transaction = Reply(request, kind, new JsonObject());
             transaction["subscription"] = subscription;
             return transaction;
+        case "statement":
+            return Reply(request, kind, new JsonObject { ["count"] = 0, ["transactions"] = new JsonArray() });
         default:
             return Error(request, kind, "UnrecognisedRequest", $"The stand-in does not offer {kind}.");
     }

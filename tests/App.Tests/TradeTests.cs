@@ -1,7 +1,9 @@
+using System;
 using System.Drawing;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using App.Monitoring;
 using WebSocket4Net;
@@ -38,16 +40,30 @@ public class TradeTests
     static string Row(int column, string id) => Ui.Run(() => Ui.Form.ContractsGrid.Rows.Cast<DataGridViewRow>().Last(row => (string)row.Cells[1].Value == id).Cells[column].Value?.ToString());
 
     [Fact]
-    public void TheAuthorizeAnswerShowsTheBalanceLocksTheTokenAndSubscribes()
+    public void TheAuthorizeAnswerShowsTheBalanceLocksTheTokenSubscribesAndGetsTheDaysStatement()
     {
         var (signal, _) = Sockets();
-        Ui.Feed("OnMessageReceived", Authorize.Replace("CUR", "CHF"));
-        Assert.Equal("1000.500", Ui.Run(() => Ui.Get<TextBox>("BalanceBox").Text));
+        WebSocket socket = Ui.Form.NewSocket;
+        Ui.Run(() =>
+        {
+            Ui.Form.ClientId = "";
+            Ui.Form.HasStatementBalance = false;
+        });
+        // The stand-in's own answers reach the signal's handler, as the socket the program opens hands them on.
+        EventHandler<MessageReceivedEventArgs> handler = (sender, e) => Ui.Call(Ui.Form, "OnMessageReceived", sender, e);
+        socket.MessageReceived += handler;
+        socket.Send("{\"authorize\":\"" + Broker.SignalToken + "\"}");
+        // The poll timer may ask for the statement too.
+        Ui.WaitFor(() => Broker.Requests(signal).SkipWhile(request => request != "time").Contains("statement") && Ui.Form.HasStatementBalance);
+        socket.MessageReceived -= handler;
+        Assert.Equal(new[] { "ping", "authorize", "transaction", "balance", "time" }, Broker.Requests(signal).Where(request => request != "statement"));
+        Assert.Equal("1000.000", Ui.Run(() => Ui.Get<TextBox>("BalanceBox").Text));
         Assert.Equal("CHF", Ui.Form.CurrencyCode);
         Assert.Equal("STOP", Ui.Run(() => Ui.Get<Button>("ConnectButton").Text));
         Assert.Equal(Color.Green, Ui.Run(() => Ui.Get<Button>("ConnectButton").BackColor));
         Assert.False(Ui.Run(() => Ui.Form.CommandBox.Enabled));
-        Assert.Equal(new[] { "ping", "transaction", "balance", "time", "ticks_history" }, Broker.WaitForRequests(signal, 5));
+        Assert.Equal("1000.000", Ui.Form.ClientId);
+        Assert.Equal("0.000", Ui.Run(() => Ui.Get<TextBox>("ProfitBox").Text));
         Ui.Feed("OnMessageReceived", Authorize.Replace("CUR", "BTC"));
         Assert.Equal(1000.5.ToString("F"), Ui.Run(() => Ui.Get<TextBox>("BalanceBox").Text));
     }
@@ -67,9 +83,9 @@ public class TradeTests
             Ui.Form.TimeWindow1Enabled = false;
             Ui.Form.LogBox.Clear();
         });
-        // The poll timer may also send the day's range on the client's socket: that is no order.
+        // Neither the test's authorize nor the day's statement, which the poll timer may ask for too, is an order.
         int orders = 0;
-        int Orders() => Broker.Requests(client).Count(request => request != "ping" && request != "ticks_history");
+        int Orders() => Broker.Requests(client).Count(request => request != "ping" && request != "authorize" && request != "statement");
         void Copied(bool copied)
         {
             if (copied)
@@ -109,9 +125,24 @@ public class TradeTests
         Ui.Run(() =>
         {
             Ui.Get<ComboBox>("ModeSelector").SelectedIndex = 1;
-            Ui.Form.BaseValue = "100";
-            Ui.Get<TextBox>("BaselineBox").Text = "80";
+            Ui.Form.BaseValue = "";
+            Ui.Get<TextBox>("BaselineBox").Text = "100";
         });
+        // The client's statement for the day, asked for on its socket and answered by the stand-in, gives the start-of-day balance.
+        var statement = new TaskCompletionSource<string>();
+        Ui.Form.ActiveSocket.MessageReceived += (sender, e) =>
+        {
+            if (e.Message.Contains("\"msg_type\":\"statement\"") && !e.Message.Contains("\"error\""))
+            {
+                statement.TrySetResult(e.Message);
+            }
+        };
+        Ui.Form.ActiveSocket.Send("{\"authorize\":\"" + Broker.ClientToken + "\"}");
+        Ui.Run(() => Ui.Call(Ui.Form, "SendDailyRange2"));
+        Assert.True(statement.Task.Wait(10000), "no statement came");
+        Ui.Feed("OnSocketMessageReceived", statement.Task.Result);
+        Assert.Equal(100.0.ToString(StringDecoder.Decode("4ĭȲ̱")), Ui.Form.BaseValue);
+        Ui.Run(() => Ui.Get<TextBox>("BaselineBox").Text = "80");
         Ui.Feed("OnMessageReceived", Buy("505"));
         Ui.Run(() => Ui.Get<TextBox>("BaselineBox").Text = "120");
         Ui.Feed("OnMessageReceived", Buy("506"));
@@ -169,8 +200,8 @@ public class TradeTests
     {
         Sockets();
         Ui.Run(() => Ui.Get<TextBox>("BalanceBox").Text = "1000.000");
-        Ui.Feed("OnMessageReceived", "{\"echo_req\":{\"statement\":1,\"req_id\":0},\"msg_type\":\"statement\",\"req_id\":0,\"statement\":{\"count\":2,\"transactions\":["
-            + "{\"action_type\":\"sell\",\"amount\":\"19.5\",\"balance_after\":\"1000\"},{\"action_type\":\"buy\",\"amount\":\"-10\",\"balance_after\":\"990\"}]},\"account_statement\":1}");
+        Ui.Feed("OnMessageReceived", "{\"echo_req\":{\"statement\":1,\"req_id\":0,\"passthrough\":{\"account_statement\":1}},\"msg_type\":\"statement\",\"req_id\":0,\"statement\":{\"count\":2,\"transactions\":["
+            + "{\"action_type\":\"sell\",\"amount\":\"19.5\",\"balance_after\":\"1000\"},{\"action_type\":\"buy\",\"amount\":\"-10\",\"balance_after\":\"990\"}]}}");
         Assert.Equal("980.000", Ui.Form.ClientId);
         Assert.True(Ui.Form.HasStatementBalance);
         Assert.Contains("💰980.000", Ui.Log);

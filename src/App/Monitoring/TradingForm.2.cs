@@ -145,7 +145,7 @@ namespace App.Monitoring
 				{
 					Invoke(new Action(delegate
 					{
-						ActiveSocket.Send("{\"ticks_history\": \"R_50\", \"start\": " + start + ", \"end\": " + end + ", \"adjust_start_time\": 1, \"count\": 3269, \"granularity\": 60}");
+						ActiveSocket.Send("{\"statement\": 1, \"date_from\": " + start + ", \"date_to\": " + end + ", \"req_id\": 0, \"passthrough\": {\"account_statement\": 1}}");
 					}));
 				}
 			}
@@ -169,7 +169,7 @@ namespace App.Monitoring
 				{
 					Invoke(new Action(delegate
 					{
-						NewSocket.Send("{\"ticks_history\": \"R_50\", \"start\": " + start + ", \"end\": " + end + ", \"adjust_start_time\": 1, \"count\": 3269, \"granularity\": 60}");
+						NewSocket.Send("{\"statement\": 1, \"date_from\": " + start + ", \"date_to\": " + end + ", \"req_id\": 0, \"passthrough\": {\"account_statement\": 1}}");
 					}));
 				}
 			}
