@@ -30,6 +30,22 @@ public class ConnectionTests
         return Broker.Newest();
     }
 
+    // The first line sent on the first of the listener's connections that sends one (the connection check sends none).
+    static string FirstRequestLine(TcpListener listener)
+    {
+        while (true)
+        {
+            var accepted = listener.AcceptTcpClientAsync();
+            Assert.True(accepted.Wait(10000), "no connection came");
+            using TcpClient client = accepted.Result;
+            string line = new StreamReader(client.GetStream()).ReadLine();
+            if (!string.IsNullOrEmpty(line))
+            {
+                return line;
+            }
+        }
+    }
+
     [Fact]
     public void SignalAccountConnectsAuthorizesAndStops()
     {
@@ -70,12 +86,15 @@ public class ConnectionTests
         Ui.WaitFor(() => Ui.Get<Button>("RefreshButton").Text == "START" && Ui.Get<Button>("RefreshButton").BackColor == Color.Red && Ui.Form.NoteBox.Enabled);
         Assert.Contains("Connection Lost...Reconnect....", Ui.Log);
         Ui.WaitFor(() => Broker.Requests(connection).Contains("closed"));
+        // Its retry, 30 s on, would find START and open connections in later tests.
+        Ui.Run(() => Ui.Get<Button>("RefreshButton").Text = "STOP");
     }
 
     [Fact]
-    public void WithoutAConnectionStartShowsStartInRedAndSchedulesARetry()
+    public void WithoutAConnectionStartShowsStartInRedAndRetriesWhenTheBrokerIsBack()
     {
-        Environment.SetEnvironmentVariable("BROKER_URL", $"ws://127.0.0.1:{Ui.FreePort()}/websockets/v3");
+        int port = Ui.FreePort();
+        Environment.SetEnvironmentVariable("BROKER_URL", $"ws://127.0.0.1:{port}/websockets/v3");
         Ui.Run(() =>
         {
             Ui.Get<Button>("ConnectButton").Text = "START";
@@ -88,6 +107,18 @@ public class ConnectionTests
         Assert.Contains(StringDecoder.Decode("կɟ߇ލ߷ڤݠ്ۖ ԒլՕޱࣜૄక ܨĉӅদૐૅବ ܸӳڢȄجஞష"), Ui.Log);
         Assert.Equal("START", Ui.Run(() => Ui.Get<Button>("ConnectButton").Text));
         Assert.True(Ui.Run(() => Ui.Form.CommandBox.Enabled));
+        WebSocket before = Ui.Form.NewSocket;
+        var broker = new TcpListener(IPAddress.Loopback, port);
+        broker.Start();
+        try
+        {
+            Ui.WaitFor(() => Ui.Form.NewSocket != before, 40000);
+            Assert.StartsWith("GET /websockets/v3 HTTP/1.1", FirstRequestLine(broker));
+        }
+        finally
+        {
+            broker.Stop();
+        }
     }
 
     [Fact]
@@ -106,11 +137,7 @@ public class ConnectionTests
                 Ui.Get<Button>("ConnectButton").Text = "START";
                 Ui.Get<Button>("ConnectButton").PerformClick();
             });
-            var accepted = proxy.AcceptTcpClientAsync();
-            Assert.True(accepted.Wait(10000), "the socket did not go through the proxy");
-            using TcpClient client = accepted.Result;
-            string request = new StreamReader(client.GetStream()).ReadLine();
-            Assert.StartsWith("CONNECT 127.0.0.1:" + new Uri(Broker.Url).Port, request);
+            Assert.StartsWith("CONNECT 127.0.0.1:" + new Uri(Broker.Url).Port, FirstRequestLine(proxy));
             Assert.IsType<HttpConnectProxy>(Ui.Form.NewSocket.Proxy);
         }
         finally

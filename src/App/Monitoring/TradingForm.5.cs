@@ -329,7 +329,7 @@ namespace App.Monitoring
 					Program.LogMessage("Connection Lost...Reconnect....");
 				}));
 				await Task.Delay(30000);
-				if (RefreshButton.Text == "STOP")
+				if (RefreshButton.Text == "START")
 				{
 					Invoke(new Action(ConnectSocket));
 				}

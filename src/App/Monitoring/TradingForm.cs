@@ -632,7 +632,7 @@ namespace App.Monitoring
                     Program.LogMessage("websocket disconnected , trying to reconnection after 30 seconds");
                 }));
                 await Task.Delay(30000);
-                if (ConnectButton.Text == "STOP")
+                if (ConnectButton.Text == "START")
                 {
                     Invoke(new Action(() =>
                     {
