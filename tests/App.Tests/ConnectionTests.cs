@@ -60,8 +60,9 @@ public class ConnectionTests
         Assert.Equal(WebSocketState.Open, Ui.Form.NewSocket.State);
         Assert.Contains("OnMessageReceived", Handlers(Ui.Form.NewSocket));
         Assert.True(Ui.Form.IsRestarting);
-        Ui.Feed("OnMessageReceived", "{\"authorize\":{\"balance\":1000,\"currency\":\"CHF\",\"loginid\":\"CR1000\"},\"echo_req\":{\"authorize\":\"" + Broker.SignalToken + "\"},\"msg_type\":\"authorize\"}");
+        Ui.FeedCheckingThreads("OnMessageReceived", "{\"authorize\":{\"balance\":1000,\"currency\":\"CHF\",\"loginid\":\"CR1000\"},\"echo_req\":{\"authorize\":\"" + Broker.SignalToken + "\"},\"msg_type\":\"authorize\"}");
         Assert.Equal("STOP", Ui.Run(() => Ui.Get<Button>("ConnectButton").Text));
+        Assert.Equal(Color.Green, Ui.Run(() => Ui.Get<Button>("ConnectButton").BackColor));
         Ui.Run(() => Ui.Get<Button>("ConnectButton").PerformClick());
         Ui.WaitFor(() => Ui.Get<Button>("ConnectButton").Text == "START" && Ui.Get<Button>("ConnectButton").BackColor == Color.Red && Ui.Form.CommandBox.Enabled);
         Ui.WaitFor(() => Broker.Requests(connection).Contains("closed"));
@@ -86,6 +87,8 @@ public class ConnectionTests
         Ui.WaitFor(() => Ui.Get<Button>("RefreshButton").Text == "START" && Ui.Get<Button>("RefreshButton").BackColor == Color.Red && Ui.Form.NoteBox.Enabled);
         Assert.Contains("Connection Lost...Reconnect....", Ui.Log);
         Ui.WaitFor(() => Broker.Requests(connection).Contains("closed"));
+        Ui.FeedCheckingThreads("OnSocketMessageReceived", "{\"authorize\":{\"balance\":200,\"currency\":\"CHF\",\"loginid\":\"CR2000\"},\"echo_req\":{\"authorize\":\"" + Broker.ClientToken + "\"},\"msg_type\":\"authorize\"}");
+        Assert.True(Ui.Run(() => Ui.Get<Button>("RefreshButton").BackColor == Color.Green && !Ui.Form.NoteBox.Enabled));
         // Its retry, 30 s on, would find START and open connections in later tests.
         Ui.Run(() => Ui.Get<Button>("RefreshButton").Text = "STOP");
     }

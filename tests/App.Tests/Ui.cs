@@ -67,6 +67,20 @@ static class Ui
     public static void Feed(string handler, string message) =>
         Call(Form, handler, Form.NewSocket, new MessageReceivedEventArgs(message));
 
+    // As Feed, with controls refusing changes from that thread, as the framework makes them under a debugger.
+    public static void FeedCheckingThreads(string handler, string message)
+    {
+        Control.CheckForIllegalCrossThreadCalls = true;
+        try
+        {
+            Feed(handler, message);
+        }
+        finally
+        {
+            Control.CheckForIllegalCrossThreadCalls = false;
+        }
+    }
+
     public static void WaitFor(Func<bool> condition, int milliseconds = 10000)
     {
         var clock = Stopwatch.StartNew();

@@ -83,9 +83,12 @@ public partial class TradingForm : Form
                         Program.LogMessage(StringDecoder.Decode(""));
                     }));
                     IsAuthorized = true;
-                    RefreshButton.Text = StringDecoder.Decode("");
-                    RefreshButton.BackColor = Color.Green;
-                    NoteBox.Enabled = false;
+                    Invoke(new Action(delegate
+                    {
+                        RefreshButton.Text = StringDecoder.Decode("");
+                        RefreshButton.BackColor = Color.Green;
+                        NoteBox.Enabled = false;
+                    }));
                     Invoke(new Action(delegate
                     {
                         ActiveSocket.Send(StringDecoder.Decode(""));

@@ -98,9 +98,12 @@ namespace App.Monitoring
                             Program.LogMessage("✅" + objmessauth.authorize.currency);
                         }));
                         IsAuthorized2 = true;
-                        ConnectButton.Text = "STOP";
-                        ConnectButton.BackColor = Color.Green;
-                        CommandBox.Enabled = false;
+                        Invoke(new Action(() =>
+                        {
+                            ConnectButton.Text = "STOP";
+                            ConnectButton.BackColor = Color.Green;
+                            CommandBox.Enabled = false;
+                        }));
                         Invoke(new Action(() =>
                         {
                             NewSocket.Send("{\"transaction\":1,\"subscribe\":1}");
