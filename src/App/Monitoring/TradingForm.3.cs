@@ -290,6 +290,10 @@ public partial class TradingForm : Form
                     string bidPrice = contractMessage.proposal_open_contract.bid_price;
                     string entrySpot = contractMessage.proposal_open_contract.entry_spot;
                     string currentSpot = contractMessage.proposal_open_contract.current_spot;
+                    if (e.Message.Contains(StringDecoder.Decode("")))
+                    {
+                        currentSpot = contractMessage.proposal_open_contract.exit_tick;
+                    }
                     try
                     {
                         if (entrySpot.Length > currentSpot.Length)
@@ -303,10 +307,6 @@ public partial class TradingForm : Form
                     }
                     catch
                     {
-                    }
-                    if (e.Message.Contains(StringDecoder.Decode("")))
-                    {
-                        currentSpot = contractMessage.proposal_open_contract.exit_tick;
                     }
                     if (PairsGrid.RowCount > 0)
                     {

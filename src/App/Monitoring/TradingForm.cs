@@ -290,6 +290,10 @@ namespace App.Monitoring
                         string buying2 = myobj.proposal_open_contract.bid_price;
                         string buyingpoint = myobj.proposal_open_contract.entry_spot;
                         string sellingpoint = myobj.proposal_open_contract.current_spot;
+                        if (e.Message.Contains("is_sold\":1"))
+                        {
+                            sellingpoint = myobj.proposal_open_contract.exit_tick;
+                        }
                         try
                         {
                             if (buyingpoint.Length > sellingpoint.Length)
@@ -302,10 +306,6 @@ namespace App.Monitoring
                             }
                         }
                         catch { }
-                        if (e.Message.Contains("is_sold\":1"))
-                        {
-                            sellingpoint = myobj.proposal_open_contract.exit_tick;
-                        }
                         if (ContractsGrid.RowCount > 0)
                         {
                             for (int i = 0; i < ContractsGrid.RowCount; ++i)
