@@ -420,65 +420,68 @@ namespace App.Monitoring
                         Program.AddSecondGridRow(contractId, symbol, CallPut, transaction_time, date_expiry, amount);
                         try
                         {
-                            if (AutoScrollCheck.Checked)
+                            Invoke(new Action(() =>
                             {
-                                string stake = "1";
-                                if (ModeCombo.SelectedIndex == 0)
+                                if (AutoScrollCheck.Checked)
                                 {
-                                    stake = ManualStakeBox.Text.Replace("-", "/");
-                                }
-                                else if (ModeCombo.SelectedIndex == 1)
-                                {
-                                    stake = Math.Round(ParseDouble(amount) * ParseDouble(RetryUpDown.Value.ToString()) / 100, 5).ToString().Replace("-", "/");
-                                }
-                                if (ModeSelector.SelectedIndex == 1)
-                                {
-                                    double FarkTpEsitlenecek2 = ParseDouble(BaselineBox.Text) - ParseDouble(BaseValue);
-                                    if (FarkTpEsitlenecek2 < 0)
+                                    string stake = "1";
+                                    if (ModeCombo.SelectedIndex == 0)
                                     {
-                                        if (Math.Abs(FarkTpEsitlenecek2) > ParseDouble(BaseValue) * ParseDouble(LimitUpDown.Value.ToString()) / 100)
+                                        stake = ManualStakeBox.Text.Replace("-", "/");
+                                    }
+                                    else if (ModeCombo.SelectedIndex == 1)
+                                    {
+                                        stake = Math.Round(ParseDouble(amount) * ParseDouble(RetryUpDown.Value.ToString()) / 100, 5).ToString().Replace("-", "/");
+                                    }
+                                    if (ModeSelector.SelectedIndex == 1)
+                                    {
+                                        double FarkTpEsitlenecek2 = ParseDouble(BaselineBox.Text) - ParseDouble(BaseValue);
+                                        if (FarkTpEsitlenecek2 < 0)
                                         {
-                                            Invoke(new Action(() =>
+                                            if (Math.Abs(FarkTpEsitlenecek2) > ParseDouble(BaseValue) * ParseDouble(LimitUpDown.Value.ToString()) / 100)
                                             {
-                                                Program.LogMessage("max loss " + LimitUpDown.Value.ToString() + " basildi");
-                                            }));
-                                            return;
+                                                Invoke(new Action(() =>
+                                                {
+                                                    Program.LogMessage("max loss " + LimitUpDown.Value.ToString() + " basildi");
+                                                }));
+                                                return;
+                                            }
+                                        }
+                                        if (FarkTpEsitlenecek2 > 0)
+                                        {
+                                            if (Math.Abs(FarkTpEsitlenecek2) > ParseDouble(BaseValue) * ParseDouble(IntervalUpDown.Value.ToString()) / 100)
+                                            {
+                                                Invoke(new Action(() =>
+                                                {
+                                                    Program.LogMessage("tip " + IntervalUpDown.Value.ToString() + " basildi");
+                                                }));
+                                                return;
+                                            }
                                         }
                                     }
-                                    if (FarkTpEsitlenecek2 > 0)
+                                    if (e.Message.Contains("tick\":"))
                                     {
-                                        if (Math.Abs(FarkTpEsitlenecek2) > ParseDouble(BaseValue) * ParseDouble(IntervalUpDown.Value.ToString()) / 100)
+                                        Program.LogMessage("📩" + symbol + "│" + CallPut + "│" + date_expiry);
+                                        if (IsInTimeWindow())
                                         {
-                                            Invoke(new Action(() =>
-                                            {
-                                                Program.LogMessage("tip " + IntervalUpDown.Value.ToString() + " basildi");
-                                            }));
+                                            Program.LogMessage("you have open trade not selled");
                                             return;
                                         }
+                                        PlaceOrder(symbol, CallPut, stake, "t", tria, "s");
                                     }
-                                }
-                                if (e.Message.Contains("tick\":"))
-                                {
-                                    Program.LogMessage("📩" + symbol + "│" + CallPut + "│" + date_expiry);
-                                    if (IsInTimeWindow())
+                                    else
                                     {
-                                        Program.LogMessage("you have open trade not selled");
-                                        return;
+                                        Program.LogMessage("📩" + symbol + "│" + CallPut + "│" + totime + "│" + IsTick);
+                                        if (IsInTimeWindow())
+                                        {
+                                            Program.LogMessage("you have open trade not selled");
+                                            return;
+                                        }
+                                        PlaceOrder(symbol, CallPut, stake, "d", totime, IsTick);
                                     }
-                                    PlaceOrder(symbol, CallPut, stake, "t", tria, "s");
-                                }
-                                else
-                                {
-                                    Program.LogMessage("📩" + symbol + "│" + CallPut + "│" + totime + "│" + IsTick);
-                                    if (IsInTimeWindow())
-                                    {
-                                        Program.LogMessage("you have open trade not selled");
-                                        return;
-                                    }
-                                    PlaceOrder(symbol, CallPut, stake, "d", totime, IsTick);
-                                }
 
-                            }
+                                }
+                            }));
                         }
                         catch (Exception ex)
                         {
