@@ -831,10 +831,11 @@ public partial class TradingForm : Form
                 e.DrawBackground();
                 if (e.Index >= 0)
                 {
-                    StringFormat stringFormat = new StringFormat();
+                    using StringFormat stringFormat = new StringFormat();
                     stringFormat.LineAlignment = StringAlignment.Center;
                     stringFormat.Alignment = StringAlignment.Center;
-                    Brush brush = new SolidBrush(comboBox.ForeColor);
+                    using Brush foreBrush = new SolidBrush(comboBox.ForeColor);
+                    Brush brush = foreBrush;
                     if ((e.State & DrawItemState.Selected) == DrawItemState.Selected)
                     {
                         brush = SystemBrushes.HighlightText;

@@ -26,10 +26,11 @@ namespace App.Monitoring
 					e.DrawBackground();
 					if (e.Index >= 0)
 					{
-						StringFormat stringFormat = new StringFormat();
+						using StringFormat stringFormat = new StringFormat();
 						stringFormat.LineAlignment = StringAlignment.Center;
 						stringFormat.Alignment = StringAlignment.Center;
-						Brush brush = new SolidBrush(comboBox.ForeColor);
+						using Brush foreBrush = new SolidBrush(comboBox.ForeColor);
+						Brush brush = foreBrush;
 						if ((e.State & DrawItemState.Selected) == DrawItemState.Selected)
 						{
 							brush = SystemBrushes.HighlightText;
@@ -53,10 +54,11 @@ namespace App.Monitoring
 					e.DrawBackground();
 					if (e.Index >= 0)
 					{
-						StringFormat stringFormat = new StringFormat();
+						using StringFormat stringFormat = new StringFormat();
 						stringFormat.LineAlignment = StringAlignment.Center;
 						stringFormat.Alignment = StringAlignment.Center;
-						Brush brush = new SolidBrush(comboBox.ForeColor);
+						using Brush foreBrush = new SolidBrush(comboBox.ForeColor);
+						Brush brush = foreBrush;
 						if ((e.State & DrawItemState.Selected) == DrawItemState.Selected)
 						{
 							brush = SystemBrushes.HighlightText;
@@ -395,10 +397,11 @@ namespace App.Monitoring
 					e.DrawBackground();
 					if (e.Index >= 0)
 					{
-						StringFormat stringFormat = new StringFormat();
+						using StringFormat stringFormat = new StringFormat();
 						stringFormat.LineAlignment = StringAlignment.Center;
 						stringFormat.Alignment = StringAlignment.Center;
-						Brush brush = new SolidBrush(comboBox.ForeColor);
+						using Brush foreBrush = new SolidBrush(comboBox.ForeColor);
+						Brush brush = foreBrush;
 						if ((e.State & DrawItemState.Selected) == DrawItemState.Selected)
 						{
 							brush = SystemBrushes.HighlightText;
@@ -499,10 +502,11 @@ namespace App.Monitoring
 					e.DrawBackground();
 					if (e.Index >= 0)
 					{
-						StringFormat stringFormat = new StringFormat();
+						using StringFormat stringFormat = new StringFormat();
 						stringFormat.LineAlignment = StringAlignment.Center;
 						stringFormat.Alignment = StringAlignment.Center;
-						Brush brush = new SolidBrush(comboBox.ForeColor);
+						using Brush foreBrush = new SolidBrush(comboBox.ForeColor);
+						Brush brush = foreBrush;
 						if ((e.State & DrawItemState.Selected) == DrawItemState.Selected)
 						{
 							brush = SystemBrushes.HighlightText;
@@ -526,10 +530,11 @@ namespace App.Monitoring
 					e.DrawBackground();
 					if (e.Index >= 0)
 					{
-						StringFormat stringFormat = new StringFormat();
+						using StringFormat stringFormat = new StringFormat();
 						stringFormat.LineAlignment = StringAlignment.Center;
 						stringFormat.Alignment = StringAlignment.Center;
-						Brush brush = new SolidBrush(comboBox.ForeColor);
+						using Brush foreBrush = new SolidBrush(comboBox.ForeColor);
+						Brush brush = foreBrush;
 						if ((e.State & DrawItemState.Selected) == DrawItemState.Selected)
 						{
 							brush = SystemBrushes.HighlightText;
@@ -676,10 +681,11 @@ namespace App.Monitoring
 					e.DrawBackground();
 					if (e.Index >= 0)
 					{
-						StringFormat stringFormat = new StringFormat();
+						using StringFormat stringFormat = new StringFormat();
 						stringFormat.LineAlignment = StringAlignment.Center;
 						stringFormat.Alignment = StringAlignment.Center;
-						Brush brush = new SolidBrush(comboBox.ForeColor);
+						using Brush foreBrush = new SolidBrush(comboBox.ForeColor);
+						Brush brush = foreBrush;
 						if ((e.State & DrawItemState.Selected) == DrawItemState.Selected)
 						{
 							brush = SystemBrushes.HighlightText;
@@ -707,10 +713,11 @@ namespace App.Monitoring
 					e.DrawBackground();
 					if (e.Index >= 0)
 					{
-						StringFormat stringFormat = new StringFormat();
+						using StringFormat stringFormat = new StringFormat();
 						stringFormat.LineAlignment = StringAlignment.Center;
 						stringFormat.Alignment = StringAlignment.Center;
-						Brush brush = new SolidBrush(comboBox.ForeColor);
+						using Brush foreBrush = new SolidBrush(comboBox.ForeColor);
+						Brush brush = foreBrush;
 						if ((e.State & DrawItemState.Selected) == DrawItemState.Selected)
 						{
 							brush = SystemBrushes.HighlightText;
@@ -734,10 +741,11 @@ namespace App.Monitoring
 					e.DrawBackground();
 					if (e.Index >= 0)
 					{
-						StringFormat stringFormat = new StringFormat();
+						using StringFormat stringFormat = new StringFormat();
 						stringFormat.LineAlignment = StringAlignment.Center;
 						stringFormat.Alignment = StringAlignment.Center;
-						Brush brush = new SolidBrush(comboBox.ForeColor);
+						using Brush foreBrush = new SolidBrush(comboBox.ForeColor);
+						Brush brush = foreBrush;
 						if ((e.State & DrawItemState.Selected) == DrawItemState.Selected)
 						{
 							brush = SystemBrushes.HighlightText;
