@@ -175,8 +175,9 @@ namespace App.Monitoring
                 form1.Show();
                 Application.Run(MainForm);
             }
-            catch
+            catch (Exception ex)
             {
+                MessageBox.Show(ex.ToString());
             }
         }
     }
