@@ -113,8 +113,8 @@ public class TradeTests
         Ui.Run(() =>
         {
             int minute = (int)(System.DateTime.UtcNow - new System.DateTime(1970, 1, 1)).TotalSeconds % 86400 / 60;
-            Ui.Form.Amount5 = minute - 5;
-            Ui.Form.Amount6 = minute + 5;
+            Ui.Form.TimeWindow1Start = minute - 5;
+            Ui.Form.TimeWindow1End = minute + 5;
             Ui.Form.TimeWindow1Enabled = true;
         });
         Ui.Feed("OnMessageReceived", Buy("504"));

@@ -17,8 +17,8 @@ public class WindowTests
         Ui.Run(() =>
         {
             Ui.Form.TimeWindow3Enabled = true;
-            Ui.Form.Amount9 = 9 * 60 + 30;
-            Ui.Form.Amount10 = 10 * 60 + 45;
+            Ui.Form.TimeWindow3Start = 9 * 60 + 30;
+            Ui.Form.TimeWindow3End = 10 * 60 + 45;
             Ui.Form.TimeWindow10Enabled = false;
         });
         var dialog = Ui.Get<GForm1>("gform1_0");
@@ -36,8 +36,8 @@ public class WindowTests
         });
         Ui.WaitFor(() => !dialog.Visible);
         Assert.True(Ui.Form.TimeWindow10Enabled);
-        Assert.Equal(23 * 60 + 15, Ui.Form.Amount24);
-        Assert.Equal(9 * 60 + 30, Ui.Form.Amount9);
+        Assert.Equal(23 * 60 + 15, Ui.Form.TimeWindow10End);
+        Assert.Equal(9 * 60 + 30, Ui.Form.TimeWindow3Start);
     }
 
     [Fact]
@@ -49,12 +49,12 @@ public class WindowTests
             int minute = (int)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds % 86400 / 60;
             form.TimeWindow1Enabled = form.TimeWindow2Enabled = form.TimeWindow3Enabled = form.TimeWindow4Enabled = form.TimeWindow5Enabled = false;
             form.TimeWindow6Enabled = form.TimeWindow7Enabled = form.TimeWindow8Enabled = form.TimeWindow9Enabled = form.TimeWindow10Enabled = false;
-            form.Amount15 = minute - 5;
-            form.Amount16 = minute + 5;
+            form.TimeWindow6Start = minute - 5;
+            form.TimeWindow6End = minute + 5;
             Assert.False(form.IsInTimeWindow());
             form.TimeWindow6Enabled = true;
             Assert.True(form.IsInTimeWindow());
-            form.Amount15 = minute + 2;
+            form.TimeWindow6Start = minute + 2;
             Assert.False(form.IsInTimeWindow());
             form.TimeWindow6Enabled = false;
         });

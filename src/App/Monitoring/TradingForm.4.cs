@@ -18,63 +18,63 @@ public partial class TradingForm : Form
 
     public bool TimeWindow1Enabled;
 
-    public int Amount5;
+    public int TimeWindow1Start;
 
-    public int Amount6;
+    public int TimeWindow1End;
 
     public bool TimeWindow2Enabled;
 
-    public int Amount7;
+    public int TimeWindow2Start;
 
-    public int Amount8;
+    public int TimeWindow2End;
 
     public bool TimeWindow3Enabled;
 
-    public int Amount9;
+    public int TimeWindow3Start;
 
-    public int Amount10;
+    public int TimeWindow3End;
 
     public bool TimeWindow4Enabled;
 
-    public int Amount11;
+    public int TimeWindow4Start;
 
-    public int Amount12;
+    public int TimeWindow4End;
 
     public bool TimeWindow5Enabled;
 
-    public int Amount13;
+    public int TimeWindow5Start;
 
-    public int Amount14;
+    public int TimeWindow5End;
 
     public bool TimeWindow6Enabled;
 
-    public int Amount15;
+    public int TimeWindow6Start;
 
-    public int Amount16;
+    public int TimeWindow6End;
 
     public bool TimeWindow7Enabled;
 
-    public int Amount17;
+    public int TimeWindow7Start;
 
-    public int Amount18;
+    public int TimeWindow7End;
 
     public bool TimeWindow8Enabled;
 
-    public int Amount19;
+    public int TimeWindow8Start;
 
-    public int Amount20;
+    public int TimeWindow8End;
 
     public bool TimeWindow9Enabled;
 
-    public int Amount21;
+    public int TimeWindow9Start;
 
-    public int Amount22;
+    public int TimeWindow9End;
 
     public bool TimeWindow10Enabled;
 
-    public int Amount23;
+    public int TimeWindow10Start;
 
-    public int Amount24;
+    public int TimeWindow10End;
 
     public int Amount3;
 
@@ -211,43 +211,43 @@ public partial class TradingForm : Form
         try
         {
             int num = (int)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds % 86400 / 60;
-            if (TimeWindow1Enabled && Amount5 < num && num < Amount6)
+            if (TimeWindow1Enabled && TimeWindow1Start < num && num < TimeWindow1End)
             {
                 return true;
             }
-            if (TimeWindow2Enabled && Amount7 < num && num < Amount8)
+            if (TimeWindow2Enabled && TimeWindow2Start < num && num < TimeWindow2End)
             {
                 return true;
             }
-            if (TimeWindow3Enabled && Amount9 < num && num < Amount10)
+            if (TimeWindow3Enabled && TimeWindow3Start < num && num < TimeWindow3End)
             {
                 return true;
             }
-            if (TimeWindow4Enabled && Amount11 < num && num < Amount12)
+            if (TimeWindow4Enabled && TimeWindow4Start < num && num < TimeWindow4End)
             {
                 return true;
             }
-            if (TimeWindow5Enabled && Amount13 < num && num < Amount14)
+            if (TimeWindow5Enabled && TimeWindow5Start < num && num < TimeWindow5End)
             {
                 return true;
             }
-            if (TimeWindow6Enabled && Amount15 < num && num < Amount16)
+            if (TimeWindow6Enabled && TimeWindow6Start < num && num < TimeWindow6End)
             {
                 return true;
             }
-            if (TimeWindow7Enabled && Amount17 < num && num < Amount18)
+            if (TimeWindow7Enabled && TimeWindow7Start < num && num < TimeWindow7End)
             {
                 return true;
             }
-            if (TimeWindow8Enabled && Amount19 < num && num < Amount20)
+            if (TimeWindow8Enabled && TimeWindow8Start < num && num < TimeWindow8End)
             {
                 return true;
             }
-            if (TimeWindow9Enabled && Amount21 < num && num < Amount22)
+            if (TimeWindow9Enabled && TimeWindow9Start < num && num < TimeWindow9End)
             {
                 return true;
             }
-            if (TimeWindow10Enabled && Amount23 < num && num < Amount24)
+            if (TimeWindow10Enabled && TimeWindow10Start < num && num < TimeWindow10End)
             {
                 return true;
             }
@@ -355,19 +355,19 @@ public partial class TradingForm : Form
             }
             if (IniSettings[StringDecoder.Decode("ŕ")][StringDecoder.Decode("PŅȳ͔")] == null)
             {
-                Amount5 = 0;
+                TimeWindow1Start = 0;
             }
             else
             {
-                Amount5 = Convert.ToInt32(IniSettings[StringDecoder.Decode("ŕ")][StringDecoder.Decode("PŅȳ͔")]);
+                TimeWindow1Start = Convert.ToInt32(IniSettings[StringDecoder.Decode("ŕ")][StringDecoder.Decode("PŅȳ͔")]);
             }
             if (IniSettings[StringDecoder.Decode("ŕ")][StringDecoder.Decode("PŅȳͅ")] == null)
             {
-                Amount6 = 0;
+                TimeWindow1End = 0;
             }
             else
             {
-                Amount6 = Convert.ToInt32(IniSettings[StringDecoder.Decode("ŕ")][StringDecoder.Decode("PŅȳͅ")]);
+                TimeWindow1End = Convert.ToInt32(IniSettings[StringDecoder.Decode("ŕ")][StringDecoder.Decode("PŅȳͅ")]);
             }
             if (IniSettings[StringDecoder.Decode("Ŗ")][StringDecoder.Decode("řȢ̮ΩϤӵִ׶")] == null)
             {
@@ -379,19 +379,19 @@ public partial class TradingForm : Form
             }
             if (IniSettings[StringDecoder.Decode("Ŗ")][StringDecoder.Decode("PŅȰ͔")] == null)
             {
-                Amount7 = 0;
+                TimeWindow2Start = 0;
             }
             else
             {
-                Amount7 = Convert.ToInt32(IniSettings[StringDecoder.Decode("Ŗ")][StringDecoder.Decode("PŅȰ͔")]);
+                TimeWindow2Start = Convert.ToInt32(IniSettings[StringDecoder.Decode("Ŗ")][StringDecoder.Decode("PŅȰ͔")]);
             }
             if (IniSettings[StringDecoder.Decode("Ŗ")][StringDecoder.Decode("PŅȰͅ")] == null)
             {
-                Amount8 = 0;
+                TimeWindow2End = 0;
             }
             else
             {
-                Amount8 = Convert.ToInt32(IniSettings[StringDecoder.Decode("Ŗ")][StringDecoder.Decode("PŅȰͅ")]);
+                TimeWindow2End = Convert.ToInt32(IniSettings[StringDecoder.Decode("Ŗ")][StringDecoder.Decode("PŅȰͅ")]);
             }
             if (IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("Řȡ̭ΤϢղױ")] == null)
             {
@@ -403,19 +403,19 @@ public partial class TradingForm : Form
             }
             if (IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("PŅȱ͔")] == null)
             {
-                Amount9 = 0;
+                TimeWindow3Start = 0;
             }
             else
             {
-                Amount9 = Convert.ToInt32(IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("PŅȱ͔")]);
+                TimeWindow3Start = Convert.ToInt32(IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("PŅȱ͔")]);
             }
             if (IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("PŅȱͅ")] == null)
             {
-                Amount10 = 0;
+                TimeWindow3End = 0;
             }
             else
             {
-                Amount10 = Convert.ToInt32(IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("PŅȱͅ")]);
+                TimeWindow3End = Convert.ToInt32(IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("PŅȱͅ")]);
             }
             if (IniSettings[StringDecoder.Decode("Ř")][StringDecoder.Decode("ŘḀ̇ΪϲӲ")] == null)
             {
@@ -427,19 +427,19 @@ public partial class TradingForm : Form
             }
             if (IniSettings[StringDecoder.Decode("Ř")][StringDecoder.Decode("PŅȶ͔")] == null)
             {
-                Amount11 = 0;
+                TimeWindow4Start = 0;
             }
             else
             {
-                Amount11 = Convert.ToInt32(IniSettings[StringDecoder.Decode("Ř")][StringDecoder.Decode("PŅȶ͔")]);
+                TimeWindow4Start = Convert.ToInt32(IniSettings[StringDecoder.Decode("Ř")][StringDecoder.Decode("PŅȶ͔")]);
             }
             if (IniSettings[StringDecoder.Decode("Ř")][StringDecoder.Decode("PŅȶͅ")] == null)
             {
-                Amount12 = 0;
+                TimeWindow4End = 0;
             }
             else
             {
-                Amount12 = Convert.ToInt32(IniSettings[StringDecoder.Decode("Ř")][StringDecoder.Decode("PŅȶͅ")]);
+                TimeWindow4End = Convert.ToInt32(IniSettings[StringDecoder.Decode("Ř")][StringDecoder.Decode("PŅȶͅ")]);
             }
             if (IniSettings[StringDecoder.Decode("ř")][StringDecoder.Decode("řȥ̤ΧϾӲԹࠞ")] == null)
             {
@@ -451,19 +451,19 @@ public partial class TradingForm : Form
             }
             if (IniSettings[StringDecoder.Decode("ř")][StringDecoder.Decode("PŅȷ͔")] == null)
             {
-                Amount13 = 0;
+                TimeWindow5Start = 0;
             }
             else
             {
-                Amount13 = Convert.ToInt32(IniSettings[StringDecoder.Decode("ř")][StringDecoder.Decode("PŅȷ͔")]);
+                TimeWindow5Start = Convert.ToInt32(IniSettings[StringDecoder.Decode("ř")][StringDecoder.Decode("PŅȷ͔")]);
             }
             if (IniSettings[StringDecoder.Decode("ř")][StringDecoder.Decode("PŅȷͅ")] == null)
             {
-                Amount14 = 0;
+                TimeWindow5End = 0;
             }
             else
             {
-                Amount14 = Convert.ToInt32(IniSettings[StringDecoder.Decode("ř")][StringDecoder.Decode("PŅȷͅ")]);
+                TimeWindow5End = Convert.ToInt32(IniSettings[StringDecoder.Decode("ř")][StringDecoder.Decode("PŅȷͅ")]);
             }
             if (IniSettings[StringDecoder.Decode("Ś")][StringDecoder.Decode("řȣ̯ΰϬѼԨ")] == null)
             {
@@ -475,19 +475,19 @@ public partial class TradingForm : Form
             }
             if (IniSettings[StringDecoder.Decode("Ś")][StringDecoder.Decode("PŅȴ͔")] == null)
             {
-                Amount15 = 0;
+                TimeWindow6Start = 0;
             }
             else
             {
-                Amount15 = Convert.ToInt32(IniSettings[StringDecoder.Decode("Ś")][StringDecoder.Decode("PŅȴ͔")]);
+                TimeWindow6Start = Convert.ToInt32(IniSettings[StringDecoder.Decode("Ś")][StringDecoder.Decode("PŅȴ͔")]);
             }
             if (IniSettings[StringDecoder.Decode("Ś")][StringDecoder.Decode("PŅȴͅ")] == null)
             {
-                Amount16 = 0;
+                TimeWindow6End = 0;
             }
             else
             {
-                Amount16 = Convert.ToInt32(IniSettings[StringDecoder.Decode("Ś")][StringDecoder.Decode("PŅȴͅ")]);
+                TimeWindow6End = Convert.ToInt32(IniSettings[StringDecoder.Decode("Ś")][StringDecoder.Decode("PŅȴͅ")]);
             }
             if (IniSettings[StringDecoder.Decode("ś")][StringDecoder.Decode("ŘȱΪϥҲ")] == null)
             {
@@ -499,19 +499,19 @@ public partial class TradingForm : Form
             }
             if (IniSettings[StringDecoder.Decode("ś")][StringDecoder.Decode("PŅȵ͔")] == null)
             {
-                Amount17 = 0;
+                TimeWindow7Start = 0;
             }
             else
             {
-                Amount17 = Convert.ToInt32(IniSettings[StringDecoder.Decode("ś")][StringDecoder.Decode("PŅȵ͔")]);
+                TimeWindow7Start = Convert.ToInt32(IniSettings[StringDecoder.Decode("ś")][StringDecoder.Decode("PŅȵ͔")]);
             }
             if (IniSettings[StringDecoder.Decode("ś")][StringDecoder.Decode("PŅȵͅ")] == null)
             {
-                Amount18 = 0;
+                TimeWindow7End = 0;
             }
             else
             {
-                Amount18 = Convert.ToInt32(IniSettings[StringDecoder.Decode("ś")][StringDecoder.Decode("PŅȵͅ")]);
+                TimeWindow7End = Convert.ToInt32(IniSettings[StringDecoder.Decode("ś")][StringDecoder.Decode("PŅȵͅ")]);
             }
             if (IniSettings[StringDecoder.Decode("Ŝ")][StringDecoder.Decode("ŘȱΪϥҲ")] == null)
             {
@@ -523,19 +523,19 @@ public partial class TradingForm : Form
             }
             if (IniSettings[StringDecoder.Decode("Ŝ")][StringDecoder.Decode("PŅȺ͔")] == null)
             {
-                Amount19 = 0;
+                TimeWindow8Start = 0;
             }
             else
             {
-                Amount19 = Convert.ToInt32(IniSettings[StringDecoder.Decode("Ŝ")][StringDecoder.Decode("PŅȺ͔")]);
+                TimeWindow8Start = Convert.ToInt32(IniSettings[StringDecoder.Decode("Ŝ")][StringDecoder.Decode("PŅȺ͔")]);
             }
             if (IniSettings[StringDecoder.Decode("Ŝ")][StringDecoder.Decode("PŅȺͅ")] == null)
             {
-                Amount20 = 0;
+                TimeWindow8End = 0;
             }
             else
             {
-                Amount20 = Convert.ToInt32(IniSettings[StringDecoder.Decode("Ŝ")][StringDecoder.Decode("PŅȺͅ")]);
+                TimeWindow8End = Convert.ToInt32(IniSettings[StringDecoder.Decode("Ŝ")][StringDecoder.Decode("PŅȺͅ")]);
             }
             if (IniSettings[StringDecoder.Decode("ŝ")][StringDecoder.Decode("ŘȲ̱ΡϥӲӵָ")] == null)
             {
@@ -547,19 +547,19 @@ public partial class TradingForm : Form
             }
             if (IniSettings[StringDecoder.Decode("ŝ")][StringDecoder.Decode("PŅȻ͔")] == null)
             {
-                Amount21 = 0;
+                TimeWindow9Start = 0;
             }
             else
             {
-                Amount21 = Convert.ToInt32(IniSettings[StringDecoder.Decode("ŝ")][StringDecoder.Decode("PŅȻ͔")]);
+                TimeWindow9Start = Convert.ToInt32(IniSettings[StringDecoder.Decode("ŝ")][StringDecoder.Decode("PŅȻ͔")]);
             }
             if (IniSettings[StringDecoder.Decode("ŝ")][StringDecoder.Decode("PŅȻͅ")] == null)
             {
-                Amount22 = 0;
+                TimeWindow9End = 0;
             }
             else
             {
-                Amount22 = Convert.ToInt32(IniSettings[StringDecoder.Decode("ŝ")][StringDecoder.Decode("PŅȻͅ")]);
+                TimeWindow9End = Convert.ToInt32(IniSettings[StringDecoder.Decode("ŝ")][StringDecoder.Decode("PŅȻͅ")]);
             }
             if (IniSettings[StringDecoder.Decode("Ş")][StringDecoder.Decode("řȡ̯ΰϫұ")] == null)
             {
@@ -571,19 +571,19 @@ public partial class TradingForm : Form
             }
             if (IniSettings[StringDecoder.Decode("Ş")][StringDecoder.Decode("QłȲ̲є")] == null)
             {
-                Amount23 = 0;
+                TimeWindow10Start = 0;
             }
             else
             {
-                Amount23 = Convert.ToInt32(IniSettings[StringDecoder.Decode("Ş")][StringDecoder.Decode("QłȲ̲є")]);
+                TimeWindow10Start = Convert.ToInt32(IniSettings[StringDecoder.Decode("Ş")][StringDecoder.Decode("QłȲ̲є")]);
             }
             if (IniSettings[StringDecoder.Decode("Ş")][StringDecoder.Decode("QłȲ̲х")] == null)
             {
-                Amount24 = 0;
+                TimeWindow10End = 0;
             }
             else
             {
-                Amount24 = Convert.ToInt32(IniSettings[StringDecoder.Decode("Ş")][StringDecoder.Decode("QłȲ̲х")]);
+                TimeWindow10End = Convert.ToInt32(IniSettings[StringDecoder.Decode("Ş")][StringDecoder.Decode("QłȲ̲х")]);
             }
             ContractId = NoteBox.Text;
             AuthMessage = CommandBox.Text;
@@ -614,35 +614,35 @@ public partial class TradingForm : Form
             IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("ŘȠ̪ΩϷҮ")] = ManualStakeBox.Text;
             IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("Ŝȥ̥Ϊϲӹ")] = RetryUpDown.Value.ToString();
             IniSettings[StringDecoder.Decode("ŕ")][StringDecoder.Decode("Ŗȥ̠Ϊϥ")] = TimeWindow1Enabled.ToString();
-            IniSettings[StringDecoder.Decode("ŕ")][StringDecoder.Decode("PŅȳ͔")] = Amount5.ToString();
-            IniSettings[StringDecoder.Decode("ŕ")][StringDecoder.Decode("PŅȳͅ")] = Amount6.ToString();
+            IniSettings[StringDecoder.Decode("ŕ")][StringDecoder.Decode("PŅȳ͔")] = TimeWindow1Start.ToString();
+            IniSettings[StringDecoder.Decode("ŕ")][StringDecoder.Decode("PŅȳͅ")] = TimeWindow1End.ToString();
             IniSettings[StringDecoder.Decode("Ŗ")][StringDecoder.Decode("řȢ̮ΩϤӵִ׶")] = TimeWindow2Enabled.ToString();
-            IniSettings[StringDecoder.Decode("Ŗ")][StringDecoder.Decode("PŅȰ͔")] = Amount7.ToString();
-            IniSettings[StringDecoder.Decode("Ŗ")][StringDecoder.Decode("PŅȰͅ")] = Amount8.ToString();
+            IniSettings[StringDecoder.Decode("Ŗ")][StringDecoder.Decode("PŅȰ͔")] = TimeWindow2Start.ToString();
+            IniSettings[StringDecoder.Decode("Ŗ")][StringDecoder.Decode("PŅȰͅ")] = TimeWindow2End.ToString();
             IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("Řȡ̭ΤϢղױ")] = TimeWindow3Enabled.ToString();
-            IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("PŅȱ͔")] = Amount9.ToString();
-            IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("PŅȱͅ")] = Amount10.ToString();
+            IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("PŅȱ͔")] = TimeWindow3Start.ToString();
+            IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("PŅȱͅ")] = TimeWindow3End.ToString();
             IniSettings[StringDecoder.Decode("Ř")][StringDecoder.Decode("ŘḀ̇ΪϲӲ")] = TimeWindow4Enabled.ToString();
-            IniSettings[StringDecoder.Decode("Ř")][StringDecoder.Decode("PŅȶ͔")] = Amount11.ToString();
-            IniSettings[StringDecoder.Decode("Ř")][StringDecoder.Decode("PŅȶͅ")] = Amount12.ToString();
+            IniSettings[StringDecoder.Decode("Ř")][StringDecoder.Decode("PŅȶ͔")] = TimeWindow4Start.ToString();
+            IniSettings[StringDecoder.Decode("Ř")][StringDecoder.Decode("PŅȶͅ")] = TimeWindow4End.ToString();
             IniSettings[StringDecoder.Decode("ř")][StringDecoder.Decode("řȥ̤ΧϾӲԹࠞ")] = TimeWindow5Enabled.ToString();
-            IniSettings[StringDecoder.Decode("ř")][StringDecoder.Decode("PŅȷ͔")] = Amount13.ToString();
-            IniSettings[StringDecoder.Decode("ř")][StringDecoder.Decode("PŅȷͅ")] = Amount14.ToString();
+            IniSettings[StringDecoder.Decode("ř")][StringDecoder.Decode("PŅȷ͔")] = TimeWindow5Start.ToString();
+            IniSettings[StringDecoder.Decode("ř")][StringDecoder.Decode("PŅȷͅ")] = TimeWindow5End.ToString();
             IniSettings[StringDecoder.Decode("Ś")][StringDecoder.Decode("řȣ̯ΰϬѼԨ")] = TimeWindow6Enabled.ToString();
-            IniSettings[StringDecoder.Decode("Ś")][StringDecoder.Decode("PŅȴ͔")] = Amount15.ToString();
-            IniSettings[StringDecoder.Decode("Ś")][StringDecoder.Decode("PŅȴͅ")] = Amount16.ToString();
+            IniSettings[StringDecoder.Decode("Ś")][StringDecoder.Decode("PŅȴ͔")] = TimeWindow6Start.ToString();
+            IniSettings[StringDecoder.Decode("Ś")][StringDecoder.Decode("PŅȴͅ")] = TimeWindow6End.ToString();
             IniSettings[StringDecoder.Decode("ś")][StringDecoder.Decode("ŘȱΪϥҲ")] = TimeWindow7Enabled.ToString();
-            IniSettings[StringDecoder.Decode("ś")][StringDecoder.Decode("PŅȵ͔")] = Amount17.ToString();
-            IniSettings[StringDecoder.Decode("ś")][StringDecoder.Decode("PŅȵͅ")] = Amount18.ToString();
+            IniSettings[StringDecoder.Decode("ś")][StringDecoder.Decode("PŅȵ͔")] = TimeWindow7Start.ToString();
+            IniSettings[StringDecoder.Decode("ś")][StringDecoder.Decode("PŅȵͅ")] = TimeWindow7End.ToString();
             IniSettings[StringDecoder.Decode("Ŝ")][StringDecoder.Decode("ŘȱΪϥҲ")] = TimeWindow8Enabled.ToString();
-            IniSettings[StringDecoder.Decode("Ŝ")][StringDecoder.Decode("PŅȺ͔")] = Amount19.ToString();
-            IniSettings[StringDecoder.Decode("Ŝ")][StringDecoder.Decode("PŅȺͅ")] = Amount20.ToString();
+            IniSettings[StringDecoder.Decode("Ŝ")][StringDecoder.Decode("PŅȺ͔")] = TimeWindow8Start.ToString();
+            IniSettings[StringDecoder.Decode("Ŝ")][StringDecoder.Decode("PŅȺͅ")] = TimeWindow8End.ToString();
             IniSettings[StringDecoder.Decode("ŝ")][StringDecoder.Decode("ŘȲ̱ΡϥӲӵָ")] = TimeWindow9Enabled.ToString();
-            IniSettings[StringDecoder.Decode("ŝ")][StringDecoder.Decode("PŅȻ͔")] = Amount21.ToString();
-            IniSettings[StringDecoder.Decode("ŝ")][StringDecoder.Decode("PŅȻͅ")] = Amount22.ToString();
+            IniSettings[StringDecoder.Decode("ŝ")][StringDecoder.Decode("PŅȻ͔")] = TimeWindow9Start.ToString();
+            IniSettings[StringDecoder.Decode("ŝ")][StringDecoder.Decode("PŅȻͅ")] = TimeWindow9End.ToString();
             IniSettings[StringDecoder.Decode("Ş")][StringDecoder.Decode("řȡ̯ΰϫұ")] = TimeWindow10Enabled.ToString();
-            IniSettings[StringDecoder.Decode("Ş")][StringDecoder.Decode("QłȲ̲є")] = Amount23.ToString();
-            IniSettings[StringDecoder.Decode("Ş")][StringDecoder.Decode("QłȲ̲х")] = Amount24.ToString();
+            IniSettings[StringDecoder.Decode("Ş")][StringDecoder.Decode("QłȲ̲є")] = TimeWindow10Start.ToString();
+            IniSettings[StringDecoder.Decode("Ş")][StringDecoder.Decode("QłȲ̲х")] = TimeWindow10End.ToString();
             IniFileParser.WriteFile(StringDecoder.Decode("epĹȮ̰ζҧկسܽ༻᳹"), IniSettings);
             ClockTimer.Dispose();
             PollTimer.Dispose();
