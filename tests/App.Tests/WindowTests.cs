@@ -2,7 +2,6 @@ using System;
 using System.Reflection;
 using System.Windows.Forms;
 using App.Monitoring;
-using ns1;
 using Xunit;
 
 namespace App.Tests;
@@ -21,7 +20,7 @@ public class WindowTests
             Ui.Form.TimeWindow3End = 10 * 60 + 45;
             Ui.Form.TimeWindow10Enabled = false;
         });
-        var dialog = Ui.Get<GForm1>("gform1_0");
+        var dialog = Ui.Get<TimeWindowsForm>("TimeWindowsDialog");
         Ui.Form.BeginInvoke(new Action(() => Ui.Get<Button>("OptionsButton").PerformClick()));
         Ui.WaitFor(() => dialog.Visible);
         Ui.Run(() =>
@@ -63,7 +62,7 @@ public class WindowTests
     [Fact]
     public void DateRangeButtonZeroesTheTotalsAndAProfitTableFillsTheStatistics()
     {
-        GForm2 dialog = Ui.Form.RangeForm;
+        StatisticsForm dialog = Ui.Form.RangeForm;
         Ui.Run(() =>
         {
             Ui.Form.RatioA = 7.5;

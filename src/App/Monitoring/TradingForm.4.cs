@@ -5,7 +5,6 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using ns1;
 using WebSocket4Net;
 
 namespace App.Monitoring;
@@ -114,9 +113,9 @@ public partial class TradingForm : Form
 
     public bool HasStatementBalance2;
 
-    private GForm1 gform1_0;
+    private TimeWindowsForm TimeWindowsDialog;
 
-    public GForm2 RangeForm;
+    public StatisticsForm RangeForm;
 
     private TabControl MainTabs;
 
@@ -202,8 +201,8 @@ public partial class TradingForm : Form
     {
         InitializeComponent();
         IniFileParser = new FileIniDataParser();
-        gform1_0 = new GForm1();
-        RangeForm = new GForm2();
+        TimeWindowsDialog = new TimeWindowsForm();
+        RangeForm = new StatisticsForm();
     }
 
     public bool IsInTimeWindow()

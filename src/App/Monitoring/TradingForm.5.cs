@@ -664,7 +664,7 @@ namespace App.Monitoring
 		{
 			try
 			{
-				gform1_0.ShowDialog(this);
+				TimeWindowsDialog.ShowDialog(this);
 			}
 			catch
 			{

@@ -2,11 +2,10 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using App.Monitoring;
 
-namespace ns1;
+namespace App.Monitoring;
 
-public class GForm2 : Form
+public class StatisticsForm : Form
 {
 	private IContainer components;
 
@@ -40,7 +39,7 @@ public class GForm2 : Form
 
 	public Label CountThreeValue;
 
-	public GForm2()
+	public StatisticsForm()
 	{
 		InitializeComponent();
 	}
@@ -169,7 +168,7 @@ public class GForm2 : Form
 		base.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
 		base.MaximizeBox = false;
 		base.MinimizeBox = false;
-		base.Name = "GForm2";
+		base.Name = "StatisticsForm";
 		base.ShowIcon = false;
 		Text = "Statistics";
 		ResumeLayout(false);

@@ -2,11 +2,10 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using App.Monitoring;
 
-namespace ns1;
+namespace App.Monitoring;
 
-public class GForm1 : Form
+public class TimeWindowsForm : Form
 {
 	private IContainer components;
 
@@ -92,12 +91,12 @@ public class GForm1 : Form
 
 	private Label titleLabel;
 
-	public GForm1()
+	public TimeWindowsForm()
 	{
 		InitializeComponent();
 	}
 
-	private void GForm1_Load(object sender, EventArgs e)
+	private void TimeWindowsForm_Load(object sender, EventArgs e)
 	{
 		try
 		{
@@ -159,7 +158,7 @@ public class GForm1 : Form
 		}
 	}
 
-	private void GForm1_FormClosing(object sender, FormClosingEventArgs e)
+	private void TimeWindowsForm_FormClosing(object sender, FormClosingEventArgs e)
 	{
 		try
 		{
@@ -580,8 +579,8 @@ public class GForm1 : Form
 		base.Name = StringDecoder.Decode("Ļľļļļ");
 		base.ShowIcon = false;
 		Text = StringDecoder.Decode("Ļľļļļ");
-		base.FormClosing += new System.Windows.Forms.FormClosingEventHandler(GForm1_FormClosing);
-		base.Load += new System.EventHandler(GForm1_Load);
+		base.FormClosing += new System.Windows.Forms.FormClosingEventHandler(TimeWindowsForm_FormClosing);
+		base.Load += new System.EventHandler(TimeWindowsForm_Load);
 		ResumeLayout(false);
 		PerformLayout();
 	}
