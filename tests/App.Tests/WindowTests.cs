@@ -65,16 +65,16 @@ public class WindowTests
         StatisticsForm dialog = Ui.Form.RangeForm;
         Ui.Run(() =>
         {
-            Ui.Form.RatioA = 7.5;
-            Ui.Form.Amount25 = 4;
-            Ui.Form.Amount26 = 3;
-            Ui.Form.Amount27 = 1;
+            Ui.Form.StatsProfit = 7.5;
+            Ui.Form.StatsTradeCount = 4;
+            Ui.Form.StatsWonCount = 3;
+            Ui.Form.StatsLostCount = 1;
         });
         Ui.Form.BeginInvoke(new Action(() => Ui.Get<Button>("DateRangeButton").PerformClick()));
         Ui.WaitFor(() => dialog.Visible);
         Ui.Run(() => Field<Button>(dialog, "showButton").PerformClick());
-        Assert.Equal(0.0, Ui.Form.RatioA);
-        Assert.Equal(0, Ui.Form.Amount25 + Ui.Form.Amount26 + Ui.Form.Amount27);
+        Assert.Equal(0.0, Ui.Form.StatsProfit);
+        Assert.Equal(0, Ui.Form.StatsTradeCount + Ui.Form.StatsWonCount + Ui.Form.StatsLostCount);
         Ui.Feed("OnSocketMessageReceived", "{\"echo_req\":{\"profit_table\":1,\"req_id\":1},\"msg_type\":\"profit_table\",\"profit_table\":{\"count\":3,\"transactions\":["
             + "{\"app_id\":1,\"buy_price\":10,\"sell_price\":19.5,\"purchase_time\":1700000000},"
             + "{\"app_id\":1,\"buy_price\":10,\"sell_price\":0,\"purchase_time\":1700000100},"
@@ -82,11 +82,11 @@ public class WindowTests
         Ui.Run(() =>
         {
             string format = StringDecoder.Decode("1");
-            Assert.Equal(3.5.ToString("C2"), dialog.CountOneValue.Text);
-            Assert.Equal(3.ToString(format), dialog.CountTwoValue.Text);
-            Assert.Equal(2.ToString(format), dialog.OkValue.Text);
-            Assert.Equal(1.ToString(format), dialog.ErrorValue.Text);
-            Assert.Equal(66.0.ToString(format), dialog.CountThreeValue.Text);
+            Assert.Equal(3.5.ToString("C2"), dialog.ProfitValue.Text);
+            Assert.Equal(3.ToString(format), dialog.TradesValue.Text);
+            Assert.Equal(2.ToString(format), dialog.WonValue.Text);
+            Assert.Equal(1.ToString(format), dialog.LostValue.Text);
+            Assert.Equal(66.0.ToString(format), dialog.WinPercentValue.Text);
             dialog.Close();
         });
     }

@@ -19,25 +19,25 @@ public class StatisticsForm : Form
 
 	private Button showButton;
 
-	private Label countOneLabel;
+	private Label profitLabel;
 
-	public Label CountOneValue;
+	public Label ProfitValue;
 
-	private Label countTwoLabel;
+	private Label tradesLabel;
 
-	public Label CountTwoValue;
+	public Label TradesValue;
 
-	private Label okLabel;
+	private Label wonLabel;
 
-	public Label OkValue;
+	public Label WonValue;
 
-	private Label errorLabel;
+	private Label lostLabel;
 
-	public Label ErrorValue;
+	public Label LostValue;
 
-	private Label countThreeLabel;
+	private Label winPercentLabel;
 
-	public Label CountThreeValue;
+	public Label WinPercentValue;
 
 	public StatisticsForm()
 	{
@@ -48,11 +48,11 @@ public class StatisticsForm : Form
 	{
 		try
 		{
-			Program.MainForm.RatioA = 0.0;
-			Program.MainForm.Amount25 = 0;
-			Program.MainForm.Amount26 = 0;
-			Program.MainForm.Amount27 = 0;
-			Program.MainForm.RatioB = 0.0;
+			Program.MainForm.StatsProfit = 0.0;
+			Program.MainForm.StatsTradeCount = 0;
+			Program.MainForm.StatsWonCount = 0;
+			Program.MainForm.StatsLostCount = 0;
+			Program.MainForm.StatsWinPercent = 0.0;
 			Program.MainForm.SendStatus(TradingForm.ToUnixSeconds(ToPicker.Value), TradingForm.ToUnixSeconds(FromPicker.Value));
 		}
 		catch (Exception ex)
@@ -77,16 +77,16 @@ public class StatisticsForm : Form
 		toLabel = new System.Windows.Forms.Label();
 		ToPicker = new System.Windows.Forms.DateTimePicker();
 		showButton = new System.Windows.Forms.Button();
-		countOneLabel = new System.Windows.Forms.Label();
-		CountOneValue = new System.Windows.Forms.Label();
-		countTwoLabel = new System.Windows.Forms.Label();
-		CountTwoValue = new System.Windows.Forms.Label();
-		okLabel = new System.Windows.Forms.Label();
-		OkValue = new System.Windows.Forms.Label();
-		errorLabel = new System.Windows.Forms.Label();
-		ErrorValue = new System.Windows.Forms.Label();
-		countThreeLabel = new System.Windows.Forms.Label();
-		CountThreeValue = new System.Windows.Forms.Label();
+		profitLabel = new System.Windows.Forms.Label();
+		ProfitValue = new System.Windows.Forms.Label();
+		tradesLabel = new System.Windows.Forms.Label();
+		TradesValue = new System.Windows.Forms.Label();
+		wonLabel = new System.Windows.Forms.Label();
+		WonValue = new System.Windows.Forms.Label();
+		lostLabel = new System.Windows.Forms.Label();
+		LostValue = new System.Windows.Forms.Label();
+		winPercentLabel = new System.Windows.Forms.Label();
+		WinPercentValue = new System.Windows.Forms.Label();
 		SuspendLayout();
 		fromLabel.AutoSize = true;
 		fromLabel.Location = new System.Drawing.Point(10, 14);
@@ -112,41 +112,41 @@ public class StatisticsForm : Form
 		showButton.TabIndex = 2;
 		showButton.Text = "Show";
 		showButton.Click += new System.EventHandler(showButton_Click);
-		countOneLabel.AutoSize = true;
-		countOneLabel.Location = new System.Drawing.Point(10, 105);
-		countOneLabel.Name = "countOneLabel";
-		countOneLabel.Text = "Profit";
-		CountOneValue.AutoSize = true;
-		CountOneValue.Location = new System.Drawing.Point(100, 105);
-		CountOneValue.Name = "CountOneValue";
-		countTwoLabel.AutoSize = true;
-		countTwoLabel.Location = new System.Drawing.Point(10, 128);
-		countTwoLabel.Name = "countTwoLabel";
-		countTwoLabel.Text = "Trades";
-		CountTwoValue.AutoSize = true;
-		CountTwoValue.Location = new System.Drawing.Point(100, 128);
-		CountTwoValue.Name = "CountTwoValue";
-		okLabel.AutoSize = true;
-		okLabel.Location = new System.Drawing.Point(10, 151);
-		okLabel.Name = "okLabel";
-		okLabel.Text = "Won";
-		OkValue.AutoSize = true;
-		OkValue.Location = new System.Drawing.Point(100, 151);
-		OkValue.Name = "OkValue";
-		errorLabel.AutoSize = true;
-		errorLabel.Location = new System.Drawing.Point(10, 174);
-		errorLabel.Name = "errorLabel";
-		errorLabel.Text = "Lost";
-		ErrorValue.AutoSize = true;
-		ErrorValue.Location = new System.Drawing.Point(100, 174);
-		ErrorValue.Name = "ErrorValue";
-		countThreeLabel.AutoSize = true;
-		countThreeLabel.Location = new System.Drawing.Point(10, 197);
-		countThreeLabel.Name = "countThreeLabel";
-		countThreeLabel.Text = "Win %";
-		CountThreeValue.AutoSize = true;
-		CountThreeValue.Location = new System.Drawing.Point(100, 197);
-		CountThreeValue.Name = "CountThreeValue";
+		profitLabel.AutoSize = true;
+		profitLabel.Location = new System.Drawing.Point(10, 105);
+		profitLabel.Name = "profitLabel";
+		profitLabel.Text = "Profit";
+		ProfitValue.AutoSize = true;
+		ProfitValue.Location = new System.Drawing.Point(100, 105);
+		ProfitValue.Name = "ProfitValue";
+		tradesLabel.AutoSize = true;
+		tradesLabel.Location = new System.Drawing.Point(10, 128);
+		tradesLabel.Name = "tradesLabel";
+		tradesLabel.Text = "Trades";
+		TradesValue.AutoSize = true;
+		TradesValue.Location = new System.Drawing.Point(100, 128);
+		TradesValue.Name = "TradesValue";
+		wonLabel.AutoSize = true;
+		wonLabel.Location = new System.Drawing.Point(10, 151);
+		wonLabel.Name = "wonLabel";
+		wonLabel.Text = "Won";
+		WonValue.AutoSize = true;
+		WonValue.Location = new System.Drawing.Point(100, 151);
+		WonValue.Name = "WonValue";
+		lostLabel.AutoSize = true;
+		lostLabel.Location = new System.Drawing.Point(10, 174);
+		lostLabel.Name = "lostLabel";
+		lostLabel.Text = "Lost";
+		LostValue.AutoSize = true;
+		LostValue.Location = new System.Drawing.Point(100, 174);
+		LostValue.Name = "LostValue";
+		winPercentLabel.AutoSize = true;
+		winPercentLabel.Location = new System.Drawing.Point(10, 197);
+		winPercentLabel.Name = "winPercentLabel";
+		winPercentLabel.Text = "Win %";
+		WinPercentValue.AutoSize = true;
+		WinPercentValue.Location = new System.Drawing.Point(100, 197);
+		WinPercentValue.Name = "WinPercentValue";
 		base.AutoScaleDimensions = new System.Drawing.SizeF(6f, 13f);
 		base.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 		base.ClientSize = new System.Drawing.Size(190, 225);
@@ -155,16 +155,16 @@ public class StatisticsForm : Form
 		base.Controls.Add(toLabel);
 		base.Controls.Add(ToPicker);
 		base.Controls.Add(showButton);
-		base.Controls.Add(countOneLabel);
-		base.Controls.Add(CountOneValue);
-		base.Controls.Add(countTwoLabel);
-		base.Controls.Add(CountTwoValue);
-		base.Controls.Add(okLabel);
-		base.Controls.Add(OkValue);
-		base.Controls.Add(errorLabel);
-		base.Controls.Add(ErrorValue);
-		base.Controls.Add(countThreeLabel);
-		base.Controls.Add(CountThreeValue);
+		base.Controls.Add(profitLabel);
+		base.Controls.Add(ProfitValue);
+		base.Controls.Add(tradesLabel);
+		base.Controls.Add(TradesValue);
+		base.Controls.Add(wonLabel);
+		base.Controls.Add(WonValue);
+		base.Controls.Add(lostLabel);
+		base.Controls.Add(LostValue);
+		base.Controls.Add(winPercentLabel);
+		base.Controls.Add(WinPercentValue);
 		base.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
 		base.MaximizeBox = false;
 		base.MinimizeBox = false;

@@ -109,23 +109,23 @@ namespace App.Monitoring
 			}
 		}
 
-		public void UpdateStats(double double_2, int int_28, int int_29)
+		public void UpdateStats(double profit, int won, int lost)
 		{
 			try
 			{
-				RatioA += double_2;
-				Program.MainForm.RangeForm.CountOneValue.Text = RatioA.ToString("C2");
-				Amount25 = Amount25 + int_28 + int_29;
-				Program.MainForm.RangeForm.CountTwoValue.Text = Amount25.ToString(StringDecoder.Decode("1"));
-				Amount26 += int_28;
-				Program.MainForm.RangeForm.OkValue.Text = Amount26.ToString(StringDecoder.Decode("1"));
-				Amount27 += int_29;
-				Program.MainForm.RangeForm.ErrorValue.Text = Amount27.ToString(StringDecoder.Decode("1"));
-				if (Amount25 != 0)
+				StatsProfit += profit;
+				Program.MainForm.RangeForm.ProfitValue.Text = StatsProfit.ToString("C2");
+				StatsTradeCount = StatsTradeCount + won + lost;
+				Program.MainForm.RangeForm.TradesValue.Text = StatsTradeCount.ToString(StringDecoder.Decode("1"));
+				StatsWonCount += won;
+				Program.MainForm.RangeForm.WonValue.Text = StatsWonCount.ToString(StringDecoder.Decode("1"));
+				StatsLostCount += lost;
+				Program.MainForm.RangeForm.LostValue.Text = StatsLostCount.ToString(StringDecoder.Decode("1"));
+				if (StatsTradeCount != 0)
 				{
-					RatioB = Amount26 * 100 / Amount25;
+					StatsWinPercent = StatsWonCount * 100 / StatsTradeCount;
 				}
-				Program.MainForm.RangeForm.CountThreeValue.Text = RatioB.ToString(StringDecoder.Decode("1"));
+				Program.MainForm.RangeForm.WinPercentValue.Text = StatsWinPercent.ToString(StringDecoder.Decode("1"));
 			}
 			catch
 			{

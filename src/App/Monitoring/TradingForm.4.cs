@@ -77,15 +77,15 @@ public partial class TradingForm : Form
 
     public int Amount3;
 
-    public double RatioA;
+    public double StatsProfit;
 
-    public int Amount25;
+    public int StatsTradeCount;
 
-    public int Amount26;
+    public int StatsWonCount;
 
-    public int Amount27;
+    public int StatsLostCount;
 
-    public double RatioB;
+    public double StatsWinPercent;
 
     public bool FilterByAppId;
 
