@@ -31,7 +31,7 @@ public class TradeTests
         {
             Ui.Form.NewSocket = signal.Socket;
             Ui.Form.ActiveSocket = client.Socket;
-            Ui.Form.IsAuthorized = true;
+            Ui.Form.IsClientAuthorized = true;
             Ui.Form.IsCryptoCurrency = false;
         });
         return (signal.Connection, client.Connection);
@@ -46,7 +46,7 @@ public class TradeTests
         WebSocket socket = Ui.Form.NewSocket;
         Ui.Run(() =>
         {
-            Ui.Form.ClientId = "";
+            Ui.Form.StartOfDayBalance = "";
             Ui.Form.HasStatementBalance = false;
         });
         // The stand-in's own answers reach the signal's handler, as the socket the program opens hands them on.
@@ -62,7 +62,7 @@ public class TradeTests
         Assert.Equal("STOP", Ui.Run(() => Ui.Get<Button>("ConnectButton").Text));
         Assert.Equal(Color.Green, Ui.Run(() => Ui.Get<Button>("ConnectButton").BackColor));
         Assert.False(Ui.Run(() => Ui.Form.CommandBox.Enabled));
-        Assert.Equal("1000.000", Ui.Form.ClientId);
+        Assert.Equal("1000.000", Ui.Form.StartOfDayBalance);
         Assert.Equal("0.000", Ui.Run(() => Ui.Get<TextBox>("ProfitBox").Text));
         Ui.Feed("OnMessageReceived", Authorize.Replace("CUR", "BTC"));
         Assert.Equal(1000.5.ToString("F"), Ui.Run(() => Ui.Get<TextBox>("BalanceBox").Text));
@@ -79,7 +79,7 @@ public class TradeTests
             Ui.Get<ComboBox>("ModeSelector").SelectedIndex = 0;
             Ui.Get<ComboBox>("ModeCombo").SelectedIndex = 0;
             Ui.Form.ManualStakeBox.Text = "2";
-            Ui.Form.Toggle11 = false;
+            Ui.Form.IsClientCryptoCurrency = false;
             Ui.Form.TimeWindow1Enabled = false;
             Ui.Form.LogBox.Clear();
         });
@@ -156,12 +156,12 @@ public class TradeTests
 
         Ui.Run(() =>
         {
-            Ui.Form.Toggle11 = true;
-            Ui.Form.AmountText = StringDecoder.Decode("VőɅ");
+            Ui.Form.IsClientCryptoCurrency = true;
+            Ui.Form.ClientCurrencyCode = StringDecoder.Decode("VőɅ");
         });
         Ui.Feed("OnMessageReceived", Buy("508", "-3.00"));
         Copied(true);
-        Ui.Run(() => Ui.Form.Toggle11 = false);
+        Ui.Run(() => Ui.Form.IsClientCryptoCurrency = false);
 
         Ui.Run(() => Ui.Form.NoteBox.Text = "");
         Ui.Feed("OnMessageReceived", Buy("509"));
@@ -202,7 +202,7 @@ public class TradeTests
         Ui.Run(() => Ui.Get<TextBox>("BalanceBox").Text = "1000.000");
         Ui.Feed("OnMessageReceived", "{\"echo_req\":{\"statement\":1,\"req_id\":0,\"passthrough\":{\"account_statement\":1}},\"msg_type\":\"statement\",\"req_id\":0,\"statement\":{\"count\":2,\"transactions\":["
             + "{\"action_type\":\"sell\",\"amount\":\"19.5\",\"balance_after\":\"1000\"},{\"action_type\":\"buy\",\"amount\":\"-10\",\"balance_after\":\"990\"}]}}");
-        Assert.Equal("980.000", Ui.Form.ClientId);
+        Assert.Equal("980.000", Ui.Form.StartOfDayBalance);
         Assert.True(Ui.Form.HasStatementBalance);
         Assert.Contains("💰980.000", Ui.Log);
         Assert.Equal("20.000", Ui.Run(() => Ui.Get<TextBox>("ProfitBox").Text));

@@ -141,7 +141,7 @@ namespace App.Monitoring
 				int num = (int)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds;
 				start = num / 86400 * 86400;
 				end = start + 86400;
-				if (InternetCheckConnection("http://www.google.com", 1L, 0L) && IsAuthorized)
+				if (InternetCheckConnection("http://www.google.com", 1L, 0L) && IsClientAuthorized)
 				{
 					Invoke(new Action(delegate
 					{
@@ -165,7 +165,7 @@ namespace App.Monitoring
 				int num = (int)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds;
 				start = num / 86400 * 86400;
 				end = start + 86400;
-				if (InternetCheckConnection("http://www.google.com", 1L, 0L) && IsAuthorized2)
+				if (InternetCheckConnection("http://www.google.com", 1L, 0L) && IsSignalAuthorized)
 				{
 					Invoke(new Action(delegate
 					{
@@ -184,7 +184,7 @@ namespace App.Monitoring
 		{
 			try
 			{
-				if (InternetCheckConnection("http://www.google.com", 1L, 0L) && IsAuthorized)
+				if (InternetCheckConnection("http://www.google.com", 1L, 0L) && IsClientAuthorized)
 				{
 					RangeSender sender = new();
 					sender.Owner = this;
@@ -240,7 +240,7 @@ namespace App.Monitoring
 			try
 			{
 				NewSocket.Dispose();
-				IsAuthorized2 = false;
+				IsSignalAuthorized = false;
 				Invoke(new Action(delegate
 				{
 					Program.LogMessage("Disconnected");
@@ -273,7 +273,7 @@ namespace App.Monitoring
 		{
 			try
 			{
-				CloseRequested = true;
+				IsClientRestarting = true;
 				Invoke(new Action(delegate
 				{
 					Program.LogMessage("Disconnected");
@@ -312,12 +312,12 @@ namespace App.Monitoring
 			try
 			{
 				ActiveSocket.Dispose();
-				IsAuthorized = false;
+				IsClientAuthorized = false;
 				Invoke(new Action(delegate
 				{
 					Program.LogMessage("Disconnected");
 				}));
-				if (!CloseRequested)
+				if (!IsClientRestarting)
 				{
 					RefreshButton.Text = "START";
 					RefreshButton.BackColor = Color.Red;

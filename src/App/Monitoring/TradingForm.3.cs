@@ -57,14 +57,14 @@ public partial class TradingForm : Form
                     AuthorizeMessage authorizeMessage = JsonConvert.DeserializeObject<AuthorizeMessage>(e.Message);
                     if (authorizeMessage.authorize.currency != StringDecoder.Decode(""))
                     {
-                        AmountText = authorizeMessage.authorize.currency;
+                        ClientCurrencyCode = authorizeMessage.authorize.currency;
                     }
                     else
                     {
-                        AmountText = StringDecoder.Decode("VőɅ");
+                        ClientCurrencyCode = StringDecoder.Decode("VőɅ");
                     }
-                    Toggle11 = StringDecoder.Decode("").Contains(authorizeMessage.authorize.currency);
-                    if (Toggle11)
+                    IsClientCryptoCurrency = StringDecoder.Decode("").Contains(authorizeMessage.authorize.currency);
+                    if (IsClientCryptoCurrency)
                     {
                         Invoke(new Action(delegate
                         {
@@ -82,7 +82,7 @@ public partial class TradingForm : Form
                     {
                         Program.LogMessage(StringDecoder.Decode(""));
                     }));
-                    IsAuthorized = true;
+                    IsClientAuthorized = true;
                     Invoke(new Action(delegate
                     {
                         RefreshButton.Text = StringDecoder.Decode("");
@@ -116,13 +116,13 @@ public partial class TradingForm : Form
             {
                 try
                 {
-                    if (CloseRequested)
+                    if (IsClientRestarting)
                     {
                         Invoke(new Action(delegate
                         {
                             Program.LogMessage(StringDecoder.Decode(""));
                         }));
-                        CloseRequested = false;
+                        IsClientRestarting = false;
                         ActiveSocket.Close();
                         RetryConnectAfterDelay();
                     }
@@ -141,7 +141,7 @@ public partial class TradingForm : Form
                 try
                 {
                     BalanceMessage balanceMessage = JsonConvert.DeserializeObject<BalanceMessage>(e.Message);
-                    if (!Toggle11)
+                    if (!IsClientCryptoCurrency)
                     {
                         Invoke(new Action(delegate
                         {
@@ -155,12 +155,12 @@ public partial class TradingForm : Form
                             BaselineBox.Text = ParseDouble(balanceMessage.balance.balance).ToString(StringDecoder.Decode(""));
                         }));
                     }
-                    if (ParseDouble(EntrySpotText) == 0.0)
+                    if (ParseDouble(ClientHighestBalance) == 0.0)
                     {
-                        EntrySpotText = balanceMessage.balance.balance;
+                        ClientHighestBalance = balanceMessage.balance.balance;
                     }
                     string balanceText = StringDecoder.Decode("");
-                    if (Toggle11)
+                    if (IsClientCryptoCurrency)
                     {
                         balanceText = ParseDouble(balanceMessage.balance.balance).ToString(StringDecoder.Decode(""));
                     }
@@ -207,7 +207,7 @@ public partial class TradingForm : Form
                     }));
                     string contractId = transactionMessage.transaction.contract_id;
                     string balanceText = StringDecoder.Decode("");
-                    if (!Toggle11)
+                    if (!IsClientCryptoCurrency)
                     {
                         balanceText = ParseDouble(transactionMessage.transaction.balance).ToString(StringDecoder.Decode("4ĭȲ̱"));
                     }
@@ -223,7 +223,7 @@ public partial class TradingForm : Form
                         }));
                     }));
                     string amountText = StringDecoder.Decode("");
-                    if (!Toggle11)
+                    if (!IsClientCryptoCurrency)
                     {
                         amountText = ParseDouble(transactionMessage.transaction.amount).ToString(StringDecoder.Decode("4ĭȲ̱"));
                     }
@@ -366,7 +366,7 @@ public partial class TradingForm : Form
                 try
                 {
                     BuyMessage buyMessage = JsonConvert.DeserializeObject<BuyMessage>(e.Message);
-                    if (Toggle11)
+                    if (IsClientCryptoCurrency)
                     {
                         Invoke(new Action(delegate
                         {
@@ -401,7 +401,7 @@ public partial class TradingForm : Form
                     string purchaseTime = transactionMessage.transaction.transaction_time.ToString();
                     string expiryTime = transactionMessage.transaction.date_expiry.ToString();
                     string amount = transactionMessage.transaction.amount;
-                    if (!Toggle11)
+                    if (!IsClientCryptoCurrency)
                     {
                         amount = ParseDouble(amount.Remove(0, 1)).ToString(StringDecoder.Decode("4ĭȲ̱"));
                     }
@@ -538,7 +538,7 @@ public partial class TradingForm : Form
                                 BaseValue = ParseDouble(statementMessage.statement.transactions[count - 1].balance_after).ToString(StringDecoder.Decode("")).Replace(StringDecoder.Decode("/"), StringDecoder.Decode("-"));
                             }
                         }
-                        if (Toggle11)
+                        if (IsClientCryptoCurrency)
                         {
                             Invoke(new Action(delegate
                             {
@@ -552,7 +552,7 @@ public partial class TradingForm : Form
                                 HostBox.Text = (ParseDouble(BaselineBox.Text) - ParseDouble(BaseValue)).ToString(StringDecoder.Decode("4ĭȲ̱"));
                             }));
                         }
-                        if (Toggle11)
+                        if (IsClientCryptoCurrency)
                         {
                             BaseValue = ParseDouble(BaseValue).ToString(StringDecoder.Decode(""));
                         }
@@ -566,7 +566,7 @@ public partial class TradingForm : Form
                         }));
                         if (ParseDouble(BaseValue) != -1.0)
                         {
-                            HasStatementBalance2 = true;
+                            HasClientStatementBalance = true;
                         }
                     }
                 }

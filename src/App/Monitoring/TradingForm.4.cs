@@ -13,7 +13,7 @@ public partial class TradingForm : Form
 {
     private IniData IniSettings;
 
-    public bool Toggle11;
+    public bool IsClientCryptoCurrency;
 
     public bool TimeWindow1Enabled;
 
@@ -93,7 +93,7 @@ public partial class TradingForm : Form
 
     public WebSocket ActiveSocket;
 
-    public bool IsAuthorized2;
+    public bool IsSignalAuthorized;
 
     public bool IsRestarting;
 
@@ -101,17 +101,17 @@ public partial class TradingForm : Form
 
     public string CurrencyCode;
 
-    public string ClientId = "";
+    public string StartOfDayBalance = "";
 
     public bool HasStatementBalance;
 
-    public bool IsAuthorized;
+    public bool IsClientAuthorized;
 
-    public bool CloseRequested;
+    public bool IsClientRestarting;
 
-    public string AmountText;
+    public string ClientCurrencyCode;
 
-    public bool HasStatementBalance2;
+    public bool HasClientStatementBalance;
 
     private TimeWindowsForm TimeWindowsDialog;
 
@@ -191,11 +191,11 @@ public partial class TradingForm : Form
 
     public string BaseValue;
 
-    public string ContractId;
+    public string ClientToken;
 
-    public string AuthMessage;
+    public string SignalToken;
 
-    public string EntrySpotText;
+    public string ClientHighestBalance;
 
     public TradingForm()
     {
@@ -584,8 +584,8 @@ public partial class TradingForm : Form
             {
                 TimeWindow10End = Convert.ToInt32(IniSettings[StringDecoder.Decode("Ş")][StringDecoder.Decode("QłȲ̲х")]);
             }
-            ContractId = NoteBox.Text;
-            AuthMessage = CommandBox.Text;
+            ClientToken = NoteBox.Text;
+            SignalToken = CommandBox.Text;
         }
         catch (Exception ex)
         {
@@ -791,7 +791,7 @@ public partial class TradingForm : Form
         {
             if (BaseValue != StringDecoder.Decode("aîíɷϼѺҴ"))
             {
-                if (Toggle11)
+                if (IsClientCryptoCurrency)
                 {
                     Invoke(new Action(delegate
                     {
@@ -806,9 +806,9 @@ public partial class TradingForm : Form
                     }));
                 }
             }
-            if (ParseDouble(EntrySpotText) < ParseDouble(BaselineBox.Text))
+            if (ParseDouble(ClientHighestBalance) < ParseDouble(BaselineBox.Text))
             {
-                EntrySpotText = BaselineBox.Text;
+                ClientHighestBalance = BaselineBox.Text;
             }
         }
         catch (Exception ex)

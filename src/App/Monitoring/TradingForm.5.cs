@@ -78,8 +78,8 @@ namespace App.Monitoring
 			{
 				if (RefreshButton.Text == "STOP")
 				{
-					CloseRequested = false;
-					if (IsAuthorized)
+					IsClientRestarting = false;
+					if (IsClientAuthorized)
 					{
 						ActiveSocket.Close();
 					}
@@ -107,7 +107,7 @@ namespace App.Monitoring
 				if (Amount3 != dateTime.DayOfYear)
 				{
 					Amount3 = dateTime.DayOfYear;
-					HasStatementBalance2 = false;
+					HasClientStatementBalance = false;
 					HasStatementBalance = false;
 					if (PairsGrid.RowCount > 0)
 					{
@@ -151,13 +151,13 @@ namespace App.Monitoring
 			order.Owner = this;
 			try
 			{
-				if (ContractId != "")
+				if (ClientToken != "")
 				{
 					if (!string.IsNullOrEmpty(order.Quantity) && ParseDouble(order.Quantity) != 0.0)
 					{
 						OrderContext context = new();
 						context.Order = order;
-						if (Toggle11)
+						if (IsClientCryptoCurrency)
 						{
 							context.Order.Quantity = ParseDouble(context.Order.Quantity).ToString("0.00").Replace(StringDecoder.Decode("-"), StringDecoder.Decode("/"));
 						}
@@ -165,7 +165,7 @@ namespace App.Monitoring
 						{
 							context.Order.Quantity = ParseDouble(context.Order.Quantity).ToString(StringDecoder.Decode("4ĭȲ̱")).Replace(StringDecoder.Decode("-"), StringDecoder.Decode("/"));
 						}
-						if ((AmountText == StringDecoder.Decode("Fŗɓ") && ParseDouble(context.Order.Quantity) < ParseDouble(StringDecoder.Decode("3Ĭȴ"))) || (AmountText == StringDecoder.Decode("VőɅ") && ParseDouble(context.Order.Quantity) < ParseDouble(StringDecoder.Decode("3Ĭȴ"))) || (AmountText == StringDecoder.Decode("AŖɂ") && ParseDouble(context.Order.Quantity) < ParseDouble("00:00:00")) || (AmountText == StringDecoder.Decode("FŖɉ") && ParseDouble(context.Order.Quantity) < ParseDouble(StringDecoder.Decode("5Īȳ̲г"))) || (AmountText == StringDecoder.Decode("AŁɉ") && ParseDouble(context.Order.Quantity) < ParseDouble(StringDecoder.Decode("5Īȳ̲а"))) || (AmountText == StringDecoder.Decode("OŖɂ") && ParseDouble(context.Order.Quantity) < ParseDouble(StringDecoder.Decode("4ĭȲ̰"))))
+						if ((ClientCurrencyCode == StringDecoder.Decode("Fŗɓ") && ParseDouble(context.Order.Quantity) < ParseDouble(StringDecoder.Decode("3Ĭȴ"))) || (ClientCurrencyCode == StringDecoder.Decode("VőɅ") && ParseDouble(context.Order.Quantity) < ParseDouble(StringDecoder.Decode("3Ĭȴ"))) || (ClientCurrencyCode == StringDecoder.Decode("AŖɂ") && ParseDouble(context.Order.Quantity) < ParseDouble("00:00:00")) || (ClientCurrencyCode == StringDecoder.Decode("FŖɉ") && ParseDouble(context.Order.Quantity) < ParseDouble(StringDecoder.Decode("5Īȳ̲г"))) || (ClientCurrencyCode == StringDecoder.Decode("AŁɉ") && ParseDouble(context.Order.Quantity) < ParseDouble(StringDecoder.Decode("5Īȳ̲а"))) || (ClientCurrencyCode == StringDecoder.Decode("OŖɂ") && ParseDouble(context.Order.Quantity) < ParseDouble(StringDecoder.Decode("4ĭȲ̰"))))
 						{
 							return;
 						}
@@ -291,7 +291,7 @@ namespace App.Monitoring
 		{
 			try
 			{
-				if (InternetCheckConnection("google.com", 1L, 0L) && IsAuthorized)
+				if (InternetCheckConnection("google.com", 1L, 0L) && IsClientAuthorized)
 				{
 					Invoke(new Action(() =>
 					{
@@ -431,7 +431,7 @@ namespace App.Monitoring
 		{
 			try
 			{
-				if (Program.Counters.LastTimestamp % 86400L > 0L && !HasStatementBalance2)
+				if (Program.Counters.LastTimestamp % 86400L > 0L && !HasClientStatementBalance)
 				{
 					Invoke(new Action(() =>
 					{
@@ -452,7 +452,7 @@ namespace App.Monitoring
 		{
 			try
 			{
-				ContractId = NoteBox.Text;
+				ClientToken = NoteBox.Text;
 			}
 			catch
 			{
@@ -579,7 +579,7 @@ namespace App.Monitoring
 				if (ConnectButton.Text == "STOP")
 				{
 					IsRestarting = false;
-					if (IsAuthorized2)
+					if (IsSignalAuthorized)
 					{
 						NewSocket.Close();
 					}
@@ -601,7 +601,7 @@ namespace App.Monitoring
 		{
 			try
 			{
-				if (!(ClientId != ""))
+				if (!(StartOfDayBalance != ""))
 				{
 					return;
 				}
@@ -609,14 +609,14 @@ namespace App.Monitoring
 				{
 					base.Invoke(new Action(() =>
 					{
-						ProfitBox.Text = (ParseDouble(BalanceBox.Text) - ParseDouble(ClientId)).ToString("0.00");
+						ProfitBox.Text = (ParseDouble(BalanceBox.Text) - ParseDouble(StartOfDayBalance)).ToString("0.00");
 					}));
 				}
 				else
 				{
 					base.Invoke(new Action(() =>
 					{
-						ProfitBox.Text = (ParseDouble(BalanceBox.Text) - ParseDouble(ClientId)).ToString(StringDecoder.Decode("4ĭȲ̱"));
+						ProfitBox.Text = (ParseDouble(BalanceBox.Text) - ParseDouble(StartOfDayBalance)).ToString(StringDecoder.Decode("4ĭȲ̱"));
 					}));
 				}
 			}
@@ -653,7 +653,7 @@ namespace App.Monitoring
 		{
 			try
 			{
-				AuthMessage = CommandBox.Text;
+				SignalToken = CommandBox.Text;
 			}
 			catch
 			{

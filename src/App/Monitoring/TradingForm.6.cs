@@ -48,7 +48,7 @@ namespace App.Monitoring
 
         private void SendNewAuthorize()
         {
-            NewSocket.Send(StringDecoder.Decode(" dx| Sbyȩƺɼɼɔʕ ͗̚ύδψυ ") + AuthMessage + StringDecoder.Decode(" ż"));
+            NewSocket.Send(StringDecoder.Decode(" dx| Sbyȩƺɼɼɔʕ ͗̚ύδψυ ") + SignalToken + StringDecoder.Decode(" ż"));
         }
 
         private void InvokeConnectAsync()
@@ -83,17 +83,17 @@ namespace App.Monitoring
 
         private void UpdateDifferenceB()
         {
-            ProfitBox.Text = (ParseDouble(BalanceBox.Text) - ParseDouble(ClientId)).ToString(StringDecoder.Decode(""));
+            ProfitBox.Text = (ParseDouble(BalanceBox.Text) - ParseDouble(StartOfDayBalance)).ToString(StringDecoder.Decode(""));
         }
 
         private void UpdateDifferenceBFormatted()
         {
-            ProfitBox.Text = (ParseDouble(BalanceBox.Text) - ParseDouble(ClientId)).ToString(StringDecoder.Decode("4ĭȲ̱"));
+            ProfitBox.Text = (ParseDouble(BalanceBox.Text) - ParseDouble(StartOfDayBalance)).ToString(StringDecoder.Decode("4ĭȲ̱"));
         }
 
         private void LogClientId()
         {
-            Program.LogMessage(StringDecoder.Decode("7ĭȨ̨έ̗̔ς͖͖͇͙͙̓̂́̑ͮ͌̏͊ͪͤͪ͒͗͋̂ͪͬͭ͗ͩ͂̚͘̕͝͡   ") + ClientId);
+            Program.LogMessage(StringDecoder.Decode("7ĭȨ̨έ̗̔ς͖͖͇͙͙̓̂́̑ͮ͌̏͊ͪͤͪ͒͗͋̂ͪͬͭ͗ͩ͂̚͘̕͝͡   ") + StartOfDayBalance);
         }
 
         private void InvokeConnectAsync2()
@@ -103,7 +103,7 @@ namespace App.Monitoring
 
         private void SendActiveAuthorize()
         {
-            ActiveSocket.Send(StringDecoder.Decode(" dx| Sbyȩƺɼɼɔʕ ͗̚ύδψυ ") + ContractId + StringDecoder.Decode(" ż"));
+            ActiveSocket.Send(StringDecoder.Decode(" dx| Sbyȩƺɼɼɔʕ ͗̚ύδψυ ") + ClientToken + StringDecoder.Decode(" ż"));
         }
 
         private void InvokeConnectSocket()
@@ -203,12 +203,12 @@ namespace App.Monitoring
 
         private void UpdateDifferenceB2()
         {
-            ProfitBox.Text = (ParseDouble(BalanceBox.Text) - ParseDouble(ClientId)).ToString(StringDecoder.Decode(""));
+            ProfitBox.Text = (ParseDouble(BalanceBox.Text) - ParseDouble(StartOfDayBalance)).ToString(StringDecoder.Decode(""));
         }
 
         private void UpdateDifferenceBFormatted2()
         {
-            ProfitBox.Text = (ParseDouble(BalanceBox.Text) - ParseDouble(ClientId)).ToString(StringDecoder.Decode("4ĭȲ̱"));
+            ProfitBox.Text = (ParseDouble(BalanceBox.Text) - ParseDouble(StartOfDayBalance)).ToString(StringDecoder.Decode("4ĭȲ̱"));
         }
 
         private void InitializeComponent()

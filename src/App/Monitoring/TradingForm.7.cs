@@ -329,16 +329,16 @@ namespace App.Monitoring{
 			{
 				try
 				{
-					if (Owner.IsAuthorized)
+					if (Owner.IsClientAuthorized)
 					{
 						string text = StringDecoder.Decode("");
 						if (Payload == StringDecoder.Decode(""))
 						{
-                            text = StringDecoder.Decode("") + Kind + StringDecoder.Decode("") + Kind + StringDecoder.Decode("") + Receiver + StringDecoder.Decode("") + Owner.AmountText + StringDecoder.Decode("") + Channel + StringDecoder.Decode("") + Checksum + StringDecoder.Decode("") + Sender + StringDecoder.Decode("!ſɼ");
+                            text = StringDecoder.Decode("") + Kind + StringDecoder.Decode("") + Kind + StringDecoder.Decode("") + Receiver + StringDecoder.Decode("") + Owner.ClientCurrencyCode + StringDecoder.Decode("") + Channel + StringDecoder.Decode("") + Checksum + StringDecoder.Decode("") + Sender + StringDecoder.Decode("!ſɼ");
 						}
 						else if (Payload == StringDecoder.Decode(""))
 						{
-                            text = StringDecoder.Decode("") + Kind + StringDecoder.Decode("") + Kind + StringDecoder.Decode("") + Receiver + StringDecoder.Decode("") + Owner.AmountText + StringDecoder.Decode("") + Channel + StringDecoder.Decode("") + Sender + StringDecoder.Decode("!ſɼ");
+                            text = StringDecoder.Decode("") + Kind + StringDecoder.Decode("") + Kind + StringDecoder.Decode("") + Receiver + StringDecoder.Decode("") + Owner.ClientCurrencyCode + StringDecoder.Decode("") + Channel + StringDecoder.Decode("") + Sender + StringDecoder.Decode("!ſɼ");
 						}
                         Owner.ActiveSocket.Send(text);
 					}
@@ -612,7 +612,7 @@ namespace App.Monitoring{
 			{
 				try
 				{
-					if (Order.Owner.IsAuthorized)
+					if (Order.Owner.IsClientAuthorized)
 					{
 						string text = StringDecoder.Decode("");
 						if (Order.Price == StringDecoder.Decode(""))
@@ -626,7 +626,7 @@ namespace App.Monitoring{
 								StringDecoder.Decode(""),
 								Order.Side,
 								StringDecoder.Decode(""),
-								Order.Owner.AmountText,
+								Order.Owner.ClientCurrencyCode,
 								StringDecoder.Decode(""),
 								Order.Account,
 								StringDecoder.Decode(""),
@@ -647,7 +647,7 @@ namespace App.Monitoring{
 								StringDecoder.Decode(""),
 								Order.Side,
 								StringDecoder.Decode(""),
-								Order.Owner.AmountText,
+								Order.Owner.ClientCurrencyCode,
 								StringDecoder.Decode(""),
 								Order.Account,
 								StringDecoder.Decode(""),

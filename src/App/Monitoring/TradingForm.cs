@@ -97,7 +97,7 @@ namespace App.Monitoring
                         {
                             Program.LogMessage("✅" + objmessauth.authorize.currency);
                         }));
-                        IsAuthorized2 = true;
+                        IsSignalAuthorized = true;
                         Invoke(new Action(() =>
                         {
                             ConnectButton.Text = "STOP";
@@ -540,54 +540,54 @@ namespace App.Monitoring
                             int count = Lsonss.statement.count;
                             if (count == 0)
                             {
-                                ClientId = BalanceBox.Text;
+                                StartOfDayBalance = BalanceBox.Text;
                             }
                             if (count > 0)
                             {
                                 if (Lsonss.statement.transactions[count - 1].action_type == "sell")
                                 {
-                                    ClientId = (ParseDouble(Lsonss.statement.transactions[count - 1].balance_after) - ParseDouble(Lsonss.statement.transactions[count - 1].amount)).ToString("").Replace("/", "-");
+                                    StartOfDayBalance = (ParseDouble(Lsonss.statement.transactions[count - 1].balance_after) - ParseDouble(Lsonss.statement.transactions[count - 1].amount)).ToString("").Replace("/", "-");
                                 }
                                 else if (Lsonss.statement.transactions[count - 1].action_type == "buy")
                                 {
-                                    ClientId = (ParseDouble(Lsonss.statement.transactions[count - 1].balance_after) + ParseDouble(Lsonss.statement.transactions[count - 1].amount)).ToString("").Replace("/", "-");
+                                    StartOfDayBalance = (ParseDouble(Lsonss.statement.transactions[count - 1].balance_after) + ParseDouble(Lsonss.statement.transactions[count - 1].amount)).ToString("").Replace("/", "-");
                                 }
                                 else if (Lsonss.statement.transactions[count - 1].action_type == "ask")
                                 {
-                                    ClientId = ParseDouble(Lsonss.statement.transactions[count - 1].balance_after).ToString("").Replace("/", "-");
+                                    StartOfDayBalance = ParseDouble(Lsonss.statement.transactions[count - 1].balance_after).ToString("").Replace("/", "-");
                                 }
                                 else if (Lsonss.statement.transactions[count - 1].action_type == "bid")
                                 {
-                                    ClientId = ParseDouble(Lsonss.statement.transactions[count - 1].balance_after).ToString("").Replace("/", "-");
+                                    StartOfDayBalance = ParseDouble(Lsonss.statement.transactions[count - 1].balance_after).ToString("").Replace("/", "-");
                                 }
                             }
                             if (IsCryptoCurrency)
                             {
                                 Invoke(new Action(() =>
                                 {
-                                    ProfitBox.Text = (ParseDouble(BalanceBox.Text) - ParseDouble(ClientId)).ToString("");
+                                    ProfitBox.Text = (ParseDouble(BalanceBox.Text) - ParseDouble(StartOfDayBalance)).ToString("");
                                 }));
                             }
                             else
                             {
                                 Invoke(new Action(() =>
                                 {
-                                    ProfitBox.Text = (ParseDouble(BalanceBox.Text) - ParseDouble(ClientId)).ToString("F3");
+                                    ProfitBox.Text = (ParseDouble(BalanceBox.Text) - ParseDouble(StartOfDayBalance)).ToString("F3");
                                 }));
                             }
                             if (IsCryptoCurrency)
                             {
-                                ClientId = ParseDouble(ClientId).ToString("F");
+                                StartOfDayBalance = ParseDouble(StartOfDayBalance).ToString("F");
                             }
                             else
                             {
-                                ClientId = ParseDouble(ClientId).ToString("F3");
+                                StartOfDayBalance = ParseDouble(StartOfDayBalance).ToString("F3");
                             }
                             Invoke(new Action(() =>
                             {
-                                Program.LogMessage("💰" + ClientId);
+                                Program.LogMessage("💰" + StartOfDayBalance);
                             }));
-                            if (ParseDouble(ClientId) != -1)
+                            if (ParseDouble(StartOfDayBalance) != -1)
                             {
                                 HasStatementBalance = true;
                             }
