@@ -59,7 +59,7 @@ public class StartTests
     [Fact]
     public void TheMainWindowHoldsItsControlsAndLoadsTheDefaults()
     {
-        string[] controls = { "MainTabs", "HistoryTab", "SettingsTab", "ContractsGrid", "PairsGrid", "LogBox", "CommandBox", "BalanceBox", "ProfitBox", "ConnectButton", "NoteBox", "BaselineBox", "HostBox", "RefreshButton", "AutoScrollCheck", "ModeSelector", "TitleLabel", "StatusLabel", "LimitLabel", "LimitUpDown", "IntervalLabel", "IntervalUpDown", "ModeCombo", "ManualStakeBox", "RetryLabel", "RetryUpDown", "OptionsButton", "DateRangeButton", "linkLabelTelegram", "linkLabelWhatsApp" };
+        string[] controls = { "MainTabs", "HistoryTab", "SettingsTab", "ContractsGrid", "PairsGrid", "LogBox", "CommandBox", "BalanceBox", "ProfitBox", "ConnectButton", "NoteBox", "BaselineBox", "HostBox", "RefreshButton", "CopyTradesCheck", "ModeSelector", "TitleLabel", "StatusLabel", "LimitLabel", "LimitUpDown", "TakeProfitLabel", "TakeProfitUpDown", "ModeCombo", "ManualStakeBox", "StakePercentLabel", "StakePercentUpDown", "OptionsButton", "DateRangeButton", "linkLabelTelegram", "linkLabelWhatsApp" };
         foreach (string name in controls)
         {
             Assert.True(Ui.Run(() => Ui.Get<Control>(name).FindForm() == Ui.Form), name);
@@ -72,12 +72,12 @@ public class StartTests
         Ui.Run(() => Ui.Call(Ui.Form, "TradingForm_Load", Ui.Form, EventArgs.Empty));
         Directory.SetCurrentDirectory(Ui.Folder);
         Assert.NotEmpty(Directory.GetFiles(folder));
-        Assert.False(Ui.Run(() => Ui.Get<CheckBox>("AutoScrollCheck").Checked));
+        Assert.False(Ui.Run(() => Ui.Get<CheckBox>("CopyTradesCheck").Checked));
         Assert.Equal(0, Ui.Run(() => Ui.Get<ComboBox>("ModeSelector").SelectedIndex));
         Assert.Equal(0, Ui.Run(() => Ui.Get<ComboBox>("ModeCombo").SelectedIndex));
         Assert.Equal(10m, Ui.Run(() => Ui.Get<NumericUpDown>("LimitUpDown").Value));
-        Assert.Equal(10m, Ui.Run(() => Ui.Get<NumericUpDown>("IntervalUpDown").Value));
-        Assert.Equal(100m, Ui.Run(() => Ui.Get<NumericUpDown>("RetryUpDown").Value));
+        Assert.Equal(10m, Ui.Run(() => Ui.Get<NumericUpDown>("TakeProfitUpDown").Value));
+        Assert.Equal(100m, Ui.Run(() => Ui.Get<NumericUpDown>("StakePercentUpDown").Value));
         Ui.WaitFor(() => Regex.IsMatch(Ui.Form.Text, Clock + "$"));
     }
 

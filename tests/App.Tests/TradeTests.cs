@@ -75,7 +75,7 @@ public class TradeTests
         Ui.Run(() =>
         {
             Ui.Form.NoteBox.Text = Broker.ClientToken;
-            Ui.Get<CheckBox>("AutoScrollCheck").Checked = true;
+            Ui.Get<CheckBox>("CopyTradesCheck").Checked = true;
             Ui.Get<ComboBox>("ModeSelector").SelectedIndex = 0;
             Ui.Get<ComboBox>("ModeCombo").SelectedIndex = 0;
             Ui.Form.ManualStakeBox.Text = "2";
@@ -103,10 +103,10 @@ public class TradeTests
         Copied(true);
 
         Ui.Run(() => Ui.Get<ComboBox>("ModeCombo").SelectedIndex = 1);
-        Ui.Run(() => Ui.Get<NumericUpDown>("RetryUpDown").Value = 0);
+        Ui.Run(() => Ui.Get<NumericUpDown>("StakePercentUpDown").Value = 0);
         Ui.Feed("OnMessageReceived", Buy("502"));
         Copied(false);
-        Ui.Run(() => Ui.Get<NumericUpDown>("RetryUpDown").Value = 50);
+        Ui.Run(() => Ui.Get<NumericUpDown>("StakePercentUpDown").Value = 50);
         Ui.Feed("OnMessageReceived", Buy("503"));
         Copied(true);
 
@@ -172,7 +172,7 @@ public class TradeTests
     public void ResultsAndBalancesReachTheRowsAndTheBalanceBox()
     {
         Sockets();
-        Ui.Run(() => Ui.Get<CheckBox>("AutoScrollCheck").Checked = false);
+        Ui.Run(() => Ui.Get<CheckBox>("CopyTradesCheck").Checked = false);
         Ui.Feed("OnMessageReceived", Buy("601"));
         Ui.Feed("OnMessageReceived", Buy("602"));
         Ui.Feed("OnMessageReceived", Sell("601", "9.50"));

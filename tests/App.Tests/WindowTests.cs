@@ -153,16 +153,16 @@ public class WindowTests
         {
             var modes = Ui.Get<ComboBox>("ModeCombo");
             modes.SelectedIndex = 1;
-            Assert.True(Ui.Get<NumericUpDown>("RetryUpDown").Enabled);
+            Assert.True(Ui.Get<NumericUpDown>("StakePercentUpDown").Enabled);
             Assert.False(Ui.Get<TextBox>("ManualStakeBox").Enabled);
             modes.SelectedIndex = 0;
-            Assert.False(Ui.Get<NumericUpDown>("RetryUpDown").Enabled);
+            Assert.False(Ui.Get<NumericUpDown>("StakePercentUpDown").Enabled);
             Assert.True(Ui.Get<TextBox>("ManualStakeBox").Enabled);
             var limits = Ui.Get<ComboBox>("ModeSelector");
             limits.SelectedIndex = 1;
-            Assert.True(Ui.Get<NumericUpDown>("LimitUpDown").Enabled && Ui.Get<NumericUpDown>("IntervalUpDown").Enabled && Ui.Get<Label>("TitleLabel").Enabled);
+            Assert.True(Ui.Get<NumericUpDown>("LimitUpDown").Enabled && Ui.Get<NumericUpDown>("TakeProfitUpDown").Enabled && Ui.Get<Label>("TitleLabel").Enabled);
             limits.SelectedIndex = 0;
-            Assert.False(Ui.Get<NumericUpDown>("LimitUpDown").Enabled || Ui.Get<NumericUpDown>("IntervalUpDown").Enabled || Ui.Get<Label>("TitleLabel").Enabled);
+            Assert.False(Ui.Get<NumericUpDown>("LimitUpDown").Enabled || Ui.Get<NumericUpDown>("TakeProfitUpDown").Enabled || Ui.Get<Label>("TitleLabel").Enabled);
         });
     }
 }

@@ -155,9 +155,9 @@ public partial class TradingForm : Form
 
     private Label LimitLabel;
 
-    private Label IntervalLabel;
+    private Label TakeProfitLabel;
 
-    private Label RetryLabel;
+    private Label StakePercentLabel;
 
     private Button OptionsButton;
 
@@ -173,15 +173,15 @@ public partial class TradingForm : Form
 
     public TextBox CommandBox;
 
-    private CheckBox AutoScrollCheck;
+    private CheckBox CopyTradesCheck;
 
     public ComboBox ModeSelector;
 
-    private NumericUpDown IntervalUpDown;
+    private NumericUpDown TakeProfitUpDown;
 
     private NumericUpDown LimitUpDown;
 
-    private NumericUpDown RetryUpDown;
+    private NumericUpDown StakePercentUpDown;
 
     public TextBox ManualStakeBox;
 
@@ -290,11 +290,11 @@ public partial class TradingForm : Form
             }
             if (IniSettings[StringDecoder.Decode("qūɨͧѯ")][StringDecoder.Decode("Řȡ̭ΤϢղױ")] == null)
             {
-                AutoScrollCheck.Checked = false;
+                CopyTradesCheck.Checked = false;
             }
             else
             {
-                AutoScrollCheck.Checked = bool.Parse(IniSettings[StringDecoder.Decode("qūɨͧѯ")][StringDecoder.Decode("Řȡ̭ΤϢղױ")]);
+                CopyTradesCheck.Checked = bool.Parse(IniSettings[StringDecoder.Decode("qūɨͧѯ")][StringDecoder.Decode("Řȡ̭ΤϢղױ")]);
             }
             if (IniSettings[StringDecoder.Decode("gūɷ\u034Fь")][StringDecoder.Decode("Pźɲͤ")] == null)
             {
@@ -314,11 +314,11 @@ public partial class TradingForm : Form
             }
             if (IniSettings[StringDecoder.Decode("gūɷ\u034Fь")][StringDecoder.Decode("Vő")] == null)
             {
-                IntervalUpDown.Value = 10m;
+                TakeProfitUpDown.Value = 10m;
             }
             else
             {
-                IntervalUpDown.Value = Convert.ToDecimal(ParseDouble(IniSettings[StringDecoder.Decode("gūɷ\u034Fь")][StringDecoder.Decode("Vő")]));
+                TakeProfitUpDown.Value = Convert.ToDecimal(ParseDouble(IniSettings[StringDecoder.Decode("gūɷ\u034Fь")][StringDecoder.Decode("Vő")]));
             }
             if (IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("Pźɲͤ")] == null)
             {
@@ -338,11 +338,11 @@ public partial class TradingForm : Form
             }
             if (IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("Ŝȥ̥Ϊϲӹ")] == null)
             {
-                RetryUpDown.Value = 100m;
+                StakePercentUpDown.Value = 100m;
             }
             else
             {
-                RetryUpDown.Value = Convert.ToDecimal(ParseDouble(IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("Ŝȥ̥Ϊϲӹ")]));
+                StakePercentUpDown.Value = Convert.ToDecimal(ParseDouble(IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("Ŝȥ̥Ϊϲӹ")]));
             }
             if (IniSettings[StringDecoder.Decode("ŕ")][StringDecoder.Decode("Ŗȥ̠Ϊϥ")] == null)
             {
@@ -605,13 +605,13 @@ public partial class TradingForm : Form
             PollTimer.Stop();
             IniSettings[StringDecoder.Decode("qūɨͧѯ")][StringDecoder.Decode("ţș˹ήϣҳ")] = NoteBox.Text;
             IniSettings[StringDecoder.Decode("qūɨͧѯ")][StringDecoder.Decode("ŕȟ̡Τϥ")] = CommandBox.Text;
-            IniSettings[StringDecoder.Decode("qūɨͧѯ")][StringDecoder.Decode("Řȡ̭ΤϢղױ")] = AutoScrollCheck.Checked.ToString();
+            IniSettings[StringDecoder.Decode("qūɨͧѯ")][StringDecoder.Decode("Řȡ̭ΤϢղױ")] = CopyTradesCheck.Checked.ToString();
             IniSettings[StringDecoder.Decode("gūɷ\u034Fь")][StringDecoder.Decode("Pźɲͤ")] = ModeSelector.SelectedIndex.ToString();
             IniSettings[StringDecoder.Decode("gūɷ\u034Fь")][StringDecoder.Decode("Qō")] = LimitUpDown.Value.ToString();
-            IniSettings[StringDecoder.Decode("gūɷ\u034Fь")][StringDecoder.Decode("Vő")] = IntervalUpDown.Value.ToString();
+            IniSettings[StringDecoder.Decode("gūɷ\u034Fь")][StringDecoder.Decode("Vő")] = TakeProfitUpDown.Value.ToString();
             IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("Pźɲͤ")] = ModeCombo.SelectedIndex.ToString();
             IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("ŘȠ̪ΩϷҮ")] = ManualStakeBox.Text;
-            IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("Ŝȥ̥Ϊϲӹ")] = RetryUpDown.Value.ToString();
+            IniSettings[StringDecoder.Decode("ŗ")][StringDecoder.Decode("Ŝȥ̥Ϊϲӹ")] = StakePercentUpDown.Value.ToString();
             IniSettings[StringDecoder.Decode("ŕ")][StringDecoder.Decode("Ŗȥ̠Ϊϥ")] = TimeWindow1Enabled.ToString();
             IniSettings[StringDecoder.Decode("ŕ")][StringDecoder.Decode("PŅȳ͔")] = TimeWindow1Start.ToString();
             IniSettings[StringDecoder.Decode("ŕ")][StringDecoder.Decode("PŅȳͅ")] = TimeWindow1End.ToString();

@@ -763,15 +763,15 @@ namespace App.Monitoring
 		{
 			if (ModeCombo.SelectedIndex == 0)
 			{
-				RetryUpDown.Enabled = false;
-				RetryLabel.Enabled = false;
+				StakePercentUpDown.Enabled = false;
+				StakePercentLabel.Enabled = false;
 				ManualStakeBox.Enabled = true;
 				return;
 			}
 			if (ModeCombo.SelectedIndex == 1)
 			{
-				RetryUpDown.Enabled = true;
-				RetryLabel.Enabled = true;
+				StakePercentUpDown.Enabled = true;
+				StakePercentLabel.Enabled = true;
 				ManualStakeBox.Enabled = false;
 			}
 		}
@@ -813,8 +813,8 @@ namespace App.Monitoring
 				TitleLabel.Enabled = false;
 				StatusLabel.Enabled = false;
 				LimitLabel.Enabled = false;
-				IntervalLabel.Enabled = false;
-				IntervalUpDown.Enabled = false;
+				TakeProfitLabel.Enabled = false;
+				TakeProfitUpDown.Enabled = false;
 				LimitUpDown.Enabled = false;
 				return;
 			}
@@ -823,8 +823,8 @@ namespace App.Monitoring
 				TitleLabel.Enabled = true;
 				StatusLabel.Enabled = true;
 				LimitLabel.Enabled = true;
-				IntervalLabel.Enabled = true;
-				IntervalUpDown.Enabled = true;
+				TakeProfitLabel.Enabled = true;
+				TakeProfitUpDown.Enabled = true;
 				LimitUpDown.Enabled = true;
 			}
 		}

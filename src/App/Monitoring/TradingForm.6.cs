@@ -73,7 +73,7 @@ namespace App.Monitoring
 
         private void LogSecondSetting()
         {
-            Program.LogMessage(StringDecoder.Decode("5ĭȨ̨έ̗̔ς͖͖͇͙͙̓̂́̑ͮ͌̏͊ͪͤͪ͒͗͋̂ͪͬͭ͗ͩ͂̚͘̕͝͠͞ͅ  ") + IntervalUpDown.Value.ToString() + StringDecoder.Decode("#ħȡ"));
+            Program.LogMessage(StringDecoder.Decode("5ĭȨ̨έ̗̔ς͖͖͇͙͙̓̂́̑ͮ͌̏͊ͪͤͪ͒͗͋̂ͪͬͭ͗ͩ͂̚͘̕͝͠͞ͅ  ") + TakeProfitUpDown.Value.ToString() + StringDecoder.Decode("#ħȡ"));
         }
 
         private void LogFirstSetting()
@@ -236,18 +236,18 @@ namespace App.Monitoring
             BaselineBox = new TextBox();
             HostBox = new TextBox();
             RefreshButton = new Button();
-            AutoScrollCheck = new CheckBox();
+            CopyTradesCheck = new CheckBox();
             ModeSelector = new ComboBox();
             TitleLabel = new Label();
             StatusLabel = new Label();
             LimitLabel = new Label();
             LimitUpDown = new NumericUpDown();
-            IntervalLabel = new Label();
-            IntervalUpDown = new NumericUpDown();
+            TakeProfitLabel = new Label();
+            TakeProfitUpDown = new NumericUpDown();
             ModeCombo = new ComboBox();
             ManualStakeBox = new TextBox();
-            RetryLabel = new Label();
-            RetryUpDown = new NumericUpDown();
+            StakePercentLabel = new Label();
+            StakePercentUpDown = new NumericUpDown();
             OptionsButton = new Button();
             DateRangeButton = new Button();
             linkLabelTelegram = new LinkLabel();
@@ -349,10 +349,10 @@ namespace App.Monitoring
             HistoryTab.Controls.Add(PairsGrid);
             HistoryTab.Name = "HistoryTab";
             HistoryTab.Text = "Trades";
-            AutoScrollCheck.AutoSize = true;
-            AutoScrollCheck.Location = new Point(12, 12);
-            AutoScrollCheck.Name = "AutoScrollCheck";
-            AutoScrollCheck.Text = "Copy trades";
+            CopyTradesCheck.AutoSize = true;
+            CopyTradesCheck.Location = new Point(12, 12);
+            CopyTradesCheck.Name = "CopyTradesCheck";
+            CopyTradesCheck.Text = "Copy trades";
             ModeSelector.DrawMode = DrawMode.OwnerDrawFixed;
             ModeSelector.DropDownStyle = ComboBoxStyle.DropDownList;
             ModeSelector.Items.AddRange(new object[] { "Limits off", "Limits on" });
@@ -376,13 +376,13 @@ namespace App.Monitoring
             LimitUpDown.Location = new Point(110, 84);
             LimitUpDown.Name = "LimitUpDown";
             LimitUpDown.Size = new Size(60, 20);
-            IntervalLabel.AutoSize = true;
-            IntervalLabel.Location = new Point(12, 114);
-            IntervalLabel.Name = "IntervalLabel";
-            IntervalLabel.Text = "Take profit %";
-            IntervalUpDown.Location = new Point(110, 112);
-            IntervalUpDown.Name = "IntervalUpDown";
-            IntervalUpDown.Size = new Size(60, 20);
+            TakeProfitLabel.AutoSize = true;
+            TakeProfitLabel.Location = new Point(12, 114);
+            TakeProfitLabel.Name = "TakeProfitLabel";
+            TakeProfitLabel.Text = "Take profit %";
+            TakeProfitUpDown.Location = new Point(110, 112);
+            TakeProfitUpDown.Name = "TakeProfitUpDown";
+            TakeProfitUpDown.Size = new Size(60, 20);
             ModeCombo.DrawMode = DrawMode.OwnerDrawFixed;
             ModeCombo.DropDownStyle = ComboBoxStyle.DropDownList;
             ModeCombo.Items.AddRange(new object[] { "Fixed stake", "Percent of the signal's stake" });
@@ -395,26 +395,26 @@ namespace App.Monitoring
             ManualStakeBox.Name = "ManualStakeBox";
             ManualStakeBox.Size = new Size(80, 20);
             ManualStakeBox.KeyPress += ManualStakeBox_KeyPress;
-            RetryLabel.AutoSize = true;
-            RetryLabel.Location = new Point(12, 188);
-            RetryLabel.Name = "RetryLabel";
-            RetryLabel.Text = "Percent";
-            RetryUpDown.Location = new Point(110, 186);
-            RetryUpDown.Maximum = 1000m;
-            RetryUpDown.Name = "RetryUpDown";
-            RetryUpDown.Size = new Size(60, 20);
-            SettingsTab.Controls.Add(AutoScrollCheck);
+            StakePercentLabel.AutoSize = true;
+            StakePercentLabel.Location = new Point(12, 188);
+            StakePercentLabel.Name = "StakePercentLabel";
+            StakePercentLabel.Text = "Percent";
+            StakePercentUpDown.Location = new Point(110, 186);
+            StakePercentUpDown.Maximum = 1000m;
+            StakePercentUpDown.Name = "StakePercentUpDown";
+            StakePercentUpDown.Size = new Size(60, 20);
+            SettingsTab.Controls.Add(CopyTradesCheck);
             SettingsTab.Controls.Add(ModeSelector);
             SettingsTab.Controls.Add(TitleLabel);
             SettingsTab.Controls.Add(StatusLabel);
             SettingsTab.Controls.Add(LimitLabel);
             SettingsTab.Controls.Add(LimitUpDown);
-            SettingsTab.Controls.Add(IntervalLabel);
-            SettingsTab.Controls.Add(IntervalUpDown);
+            SettingsTab.Controls.Add(TakeProfitLabel);
+            SettingsTab.Controls.Add(TakeProfitUpDown);
             SettingsTab.Controls.Add(ModeCombo);
             SettingsTab.Controls.Add(ManualStakeBox);
-            SettingsTab.Controls.Add(RetryLabel);
-            SettingsTab.Controls.Add(RetryUpDown);
+            SettingsTab.Controls.Add(StakePercentLabel);
+            SettingsTab.Controls.Add(StakePercentUpDown);
             SettingsTab.Name = "SettingsTab";
             SettingsTab.Text = "Copy settings";
             SettingsTab.Click += SettingsTab_Click;

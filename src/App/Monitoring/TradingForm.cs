@@ -422,7 +422,7 @@ namespace App.Monitoring
                         {
                             Invoke(new Action(() =>
                             {
-                                if (AutoScrollCheck.Checked)
+                                if (CopyTradesCheck.Checked)
                                 {
                                     string stake = "1";
                                     if (ModeCombo.SelectedIndex == 0)
@@ -431,7 +431,7 @@ namespace App.Monitoring
                                     }
                                     else if (ModeCombo.SelectedIndex == 1)
                                     {
-                                        stake = Math.Round(ParseDouble(amount) * ParseDouble(RetryUpDown.Value.ToString()) / 100, 5).ToString().Replace("-", "/");
+                                        stake = Math.Round(ParseDouble(amount) * ParseDouble(StakePercentUpDown.Value.ToString()) / 100, 5).ToString().Replace("-", "/");
                                     }
                                     if (ModeSelector.SelectedIndex == 1)
                                     {
@@ -449,11 +449,11 @@ namespace App.Monitoring
                                         }
                                         if (FarkTpEsitlenecek2 > 0)
                                         {
-                                            if (Math.Abs(FarkTpEsitlenecek2) > ParseDouble(BaseValue) * ParseDouble(IntervalUpDown.Value.ToString()) / 100)
+                                            if (Math.Abs(FarkTpEsitlenecek2) > ParseDouble(BaseValue) * ParseDouble(TakeProfitUpDown.Value.ToString()) / 100)
                                             {
                                                 Invoke(new Action(() =>
                                                 {
-                                                    Program.LogMessage("tip " + IntervalUpDown.Value.ToString() + " basildi");
+                                                    Program.LogMessage("tip " + TakeProfitUpDown.Value.ToString() + " basildi");
                                                 }));
                                                 return;
                                             }
