@@ -52,7 +52,7 @@ public class ConnectionTests
         Environment.SetEnvironmentVariable("BROKER_URL", Broker.Url);
         Ui.Run(() =>
         {
-            Ui.Form.CommandBox.Text = Broker.SignalToken;
+            Ui.Form.TokenBox.Text = Broker.SignalToken;
             Ui.Get<Button>("ConnectButton").Text = "START";
         });
         string connection = StartAndWaitForFirstRequest("ConnectButton");
@@ -64,7 +64,7 @@ public class ConnectionTests
         Assert.Equal("STOP", Ui.Run(() => Ui.Get<Button>("ConnectButton").Text));
         Assert.Equal(Color.Green, Ui.Run(() => Ui.Get<Button>("ConnectButton").BackColor));
         Ui.Run(() => Ui.Get<Button>("ConnectButton").PerformClick());
-        Ui.WaitFor(() => Ui.Get<Button>("ConnectButton").Text == "START" && Ui.Get<Button>("ConnectButton").BackColor == Color.Red && Ui.Form.CommandBox.Enabled);
+        Ui.WaitFor(() => Ui.Get<Button>("ConnectButton").Text == "START" && Ui.Get<Button>("ConnectButton").BackColor == Color.Red && Ui.Form.TokenBox.Enabled);
         Ui.WaitFor(() => Broker.Requests(connection).Contains("closed"));
     }
 
@@ -74,23 +74,23 @@ public class ConnectionTests
         Environment.SetEnvironmentVariable("BROKER_URL", Broker.Url);
         Ui.Run(() =>
         {
-            Ui.Form.NoteBox.Text = Broker.ClientToken;
-            Ui.Get<Button>("RefreshButton").Text = "START";
-            Ui.Get<Button>("RefreshButton").BackColor = SystemColors.Control;
+            Ui.Form.ClientTokenBox.Text = Broker.ClientToken;
+            Ui.Get<Button>("ClientConnectButton").Text = "START";
+            Ui.Get<Button>("ClientConnectButton").BackColor = SystemColors.Control;
         });
-        string connection = StartAndWaitForFirstRequest("RefreshButton");
+        string connection = StartAndWaitForFirstRequest("ClientConnectButton");
         Assert.NotEmpty(Broker.WaitForRequests(connection, 1));
         string[] handlers = Handlers(Ui.Form.ActiveSocket);
         Assert.Contains("OnSocketMessageReceived", handlers);
         Assert.DoesNotContain("OnMessageReceived", handlers);
         // The stand-in refuses what the hidden strings make of the authorize request; the client's handler then closes the socket.
-        Ui.WaitFor(() => Ui.Get<Button>("RefreshButton").Text == "START" && Ui.Get<Button>("RefreshButton").BackColor == Color.Red && Ui.Form.NoteBox.Enabled);
+        Ui.WaitFor(() => Ui.Get<Button>("ClientConnectButton").Text == "START" && Ui.Get<Button>("ClientConnectButton").BackColor == Color.Red && Ui.Form.ClientTokenBox.Enabled);
         Assert.Contains("Connection Lost...Reconnect....", Ui.Log);
         Ui.WaitFor(() => Broker.Requests(connection).Contains("closed"));
         Ui.FeedCheckingThreads("OnSocketMessageReceived", "{\"authorize\":{\"balance\":200,\"currency\":\"CHF\",\"loginid\":\"CR2000\"},\"echo_req\":{\"authorize\":\"" + Broker.ClientToken + "\"},\"msg_type\":\"authorize\"}");
-        Assert.True(Ui.Run(() => Ui.Get<Button>("RefreshButton").BackColor == Color.Green && !Ui.Form.NoteBox.Enabled));
+        Assert.True(Ui.Run(() => Ui.Get<Button>("ClientConnectButton").BackColor == Color.Green && !Ui.Form.ClientTokenBox.Enabled));
         // Its retry, 30 s on, would find START and open connections in later tests.
-        Ui.Run(() => Ui.Get<Button>("RefreshButton").Text = "STOP");
+        Ui.Run(() => Ui.Get<Button>("ClientConnectButton").Text = "STOP");
     }
 
     [Fact]
@@ -109,7 +109,7 @@ public class ConnectionTests
         Ui.WaitFor(() => Ui.Form.LogBox.Text.Contains("trying to reconnection after 30 seconds"));
         Assert.Contains(StringDecoder.Decode("կɟ߇ލ߷ڤݠ്ۖ ԒլՕޱࣜૄక ܨĉӅদૐૅବ ܸӳڢȄجஞష"), Ui.Log);
         Assert.Equal("START", Ui.Run(() => Ui.Get<Button>("ConnectButton").Text));
-        Assert.True(Ui.Run(() => Ui.Form.CommandBox.Enabled));
+        Assert.True(Ui.Run(() => Ui.Form.TokenBox.Enabled));
         WebSocket before = Ui.Form.NewSocket;
         var broker = new TcpListener(IPAddress.Loopback, port);
         broker.Start();

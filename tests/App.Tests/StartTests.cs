@@ -59,7 +59,7 @@ public class StartTests
     [Fact]
     public void TheMainWindowHoldsItsControlsAndLoadsTheDefaults()
     {
-        string[] controls = { "MainTabs", "HistoryTab", "SettingsTab", "ContractsGrid", "PairsGrid", "LogBox", "CommandBox", "BalanceBox", "ProfitBox", "ConnectButton", "NoteBox", "BaselineBox", "HostBox", "RefreshButton", "CopyTradesCheck", "ModeSelector", "TitleLabel", "StatusLabel", "LimitLabel", "LimitUpDown", "TakeProfitLabel", "TakeProfitUpDown", "ModeCombo", "ManualStakeBox", "StakePercentLabel", "StakePercentUpDown", "OptionsButton", "DateRangeButton", "linkLabelTelegram", "linkLabelWhatsApp" };
+        string[] controls = { "MainTabs", "HistoryTab", "SettingsTab", "ContractsGrid", "PairsGrid", "LogBox", "TokenBox", "BalanceBox", "ProfitBox", "ConnectButton", "ClientTokenBox", "ClientBalanceBox", "ClientProfitBox", "ClientConnectButton", "CopyTradesCheck", "ModeSelector", "TitleLabel", "StatusLabel", "LimitLabel", "LimitUpDown", "TakeProfitLabel", "TakeProfitUpDown", "ModeCombo", "ManualStakeBox", "StakePercentLabel", "StakePercentUpDown", "OptionsButton", "DateRangeButton", "linkLabelTelegram", "linkLabelWhatsApp" };
         foreach (string name in controls)
         {
             Assert.True(Ui.Run(() => Ui.Get<Control>(name).FindForm() == Ui.Form), name);

@@ -61,7 +61,7 @@ public class TradeTests
         Assert.Equal("CHF", Ui.Form.CurrencyCode);
         Assert.Equal("STOP", Ui.Run(() => Ui.Get<Button>("ConnectButton").Text));
         Assert.Equal(Color.Green, Ui.Run(() => Ui.Get<Button>("ConnectButton").BackColor));
-        Assert.False(Ui.Run(() => Ui.Form.CommandBox.Enabled));
+        Assert.False(Ui.Run(() => Ui.Form.TokenBox.Enabled));
         Assert.Equal("1000.000", Ui.Form.StartOfDayBalance);
         Assert.Equal("0.000", Ui.Run(() => Ui.Get<TextBox>("ProfitBox").Text));
         Ui.Feed("OnMessageReceived", Authorize.Replace("CUR", "BTC"));
@@ -74,7 +74,7 @@ public class TradeTests
         var (signal, client) = Sockets();
         Ui.Run(() =>
         {
-            Ui.Form.NoteBox.Text = Broker.ClientToken;
+            Ui.Form.ClientTokenBox.Text = Broker.ClientToken;
             Ui.Get<CheckBox>("CopyTradesCheck").Checked = true;
             Ui.Get<ComboBox>("ModeSelector").SelectedIndex = 0;
             Ui.Get<ComboBox>("ModeCombo").SelectedIndex = 0;
@@ -126,7 +126,7 @@ public class TradeTests
         {
             Ui.Get<ComboBox>("ModeSelector").SelectedIndex = 1;
             Ui.Form.BaseValue = "";
-            Ui.Get<TextBox>("BaselineBox").Text = "100";
+            Ui.Get<TextBox>("ClientBalanceBox").Text = "100";
         });
         // The client's statement for the day, asked for on its socket and answered by the stand-in, gives the start-of-day balance.
         var statement = new TaskCompletionSource<string>();
@@ -142,14 +142,14 @@ public class TradeTests
         Assert.True(statement.Task.Wait(10000), "no statement came");
         Ui.Feed("OnSocketMessageReceived", statement.Task.Result);
         Assert.Equal(100.0.ToString(StringDecoder.Decode("4ĭȲ̱")), Ui.Form.BaseValue);
-        Ui.Run(() => Ui.Get<TextBox>("BaselineBox").Text = "80");
+        Ui.Run(() => Ui.Get<TextBox>("ClientBalanceBox").Text = "80");
         Ui.Feed("OnMessageReceived", Buy("505"));
-        Ui.Run(() => Ui.Get<TextBox>("BaselineBox").Text = "120");
+        Ui.Run(() => Ui.Get<TextBox>("ClientBalanceBox").Text = "120");
         Ui.Feed("OnMessageReceived", Buy("506"));
         Copied(false);
         Assert.Contains("max loss 10 basildi", Ui.Log);
         Assert.Contains("tip 10 basildi", Ui.Log);
-        Ui.Run(() => Ui.Get<TextBox>("BaselineBox").Text = "105");
+        Ui.Run(() => Ui.Get<TextBox>("ClientBalanceBox").Text = "105");
         Ui.Feed("OnMessageReceived", Buy("507"));
         Copied(true);
         Ui.Run(() => Ui.Get<ComboBox>("ModeSelector").SelectedIndex = 0);
@@ -163,7 +163,7 @@ public class TradeTests
         Copied(true);
         Ui.Run(() => Ui.Form.IsClientCryptoCurrency = false);
 
-        Ui.Run(() => Ui.Form.NoteBox.Text = "");
+        Ui.Run(() => Ui.Form.ClientTokenBox.Text = "");
         Ui.Feed("OnMessageReceived", Buy("509"));
         Copied(false);
     }

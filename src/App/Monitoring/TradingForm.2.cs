@@ -45,7 +45,7 @@ namespace App.Monitoring
 					}));
 					ConnectButton.Text = "START";
 					ConnectButton.BackColor = Color.Red;
-					CommandBox.Enabled = true;
+					TokenBox.Enabled = true;
 					ScheduleReconnect();
 				}
 			}
@@ -249,7 +249,7 @@ namespace App.Monitoring
 				{
 					ConnectButton.Text = "START";
 					ConnectButton.BackColor = Color.Red;
-					CommandBox.Enabled = true;
+					TokenBox.Enabled = true;
 				}
 				else
 				{
@@ -319,9 +319,9 @@ namespace App.Monitoring
 				}));
 				if (!IsClientRestarting)
 				{
-					RefreshButton.Text = "START";
-					RefreshButton.BackColor = Color.Red;
-					NoteBox.Enabled = true;
+					ClientConnectButton.Text = "START";
+					ClientConnectButton.BackColor = Color.Red;
+					ClientTokenBox.Enabled = true;
 				}
 				else
 				{

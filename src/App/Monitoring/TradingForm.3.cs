@@ -68,14 +68,14 @@ public partial class TradingForm : Form
                     {
                         Invoke(new Action(delegate
                         {
-                            BaselineBox.Text = ParseDouble(authorizeMessage.authorize.balance).ToString(StringDecoder.Decode(""));
+                            ClientBalanceBox.Text = ParseDouble(authorizeMessage.authorize.balance).ToString(StringDecoder.Decode(""));
                         }));
                     }
                     else
                     {
                         Invoke(new Action(delegate
                         {
-                            BaselineBox.Text = ParseDouble(authorizeMessage.authorize.balance).ToString(StringDecoder.Decode("4ĭȲ̱"));
+                            ClientBalanceBox.Text = ParseDouble(authorizeMessage.authorize.balance).ToString(StringDecoder.Decode("4ĭȲ̱"));
                         }));
                     }
                     Invoke(new Action(delegate
@@ -85,9 +85,9 @@ public partial class TradingForm : Form
                     IsClientAuthorized = true;
                     Invoke(new Action(delegate
                     {
-                        RefreshButton.Text = StringDecoder.Decode("");
-                        RefreshButton.BackColor = Color.Green;
-                        NoteBox.Enabled = false;
+                        ClientConnectButton.Text = StringDecoder.Decode("");
+                        ClientConnectButton.BackColor = Color.Green;
+                        ClientTokenBox.Enabled = false;
                     }));
                     Invoke(new Action(delegate
                     {
@@ -145,14 +145,14 @@ public partial class TradingForm : Form
                     {
                         Invoke(new Action(delegate
                         {
-                            BaselineBox.Text = ParseDouble(balanceMessage.balance.balance).ToString(StringDecoder.Decode("4ĭȲ̱"));
+                            ClientBalanceBox.Text = ParseDouble(balanceMessage.balance.balance).ToString(StringDecoder.Decode("4ĭȲ̱"));
                         }));
                     }
                     else
                     {
                         Invoke(new Action(delegate
                         {
-                            BaselineBox.Text = ParseDouble(balanceMessage.balance.balance).ToString(StringDecoder.Decode(""));
+                            ClientBalanceBox.Text = ParseDouble(balanceMessage.balance.balance).ToString(StringDecoder.Decode(""));
                         }));
                     }
                     if (ParseDouble(ClientHighestBalance) == 0.0)
@@ -219,7 +219,7 @@ public partial class TradingForm : Form
                     {
                         Invoke(new Action(delegate
                         {
-                            BaselineBox.Text = balanceText;
+                            ClientBalanceBox.Text = balanceText;
                         }));
                     }));
                     string amountText = StringDecoder.Decode("");
@@ -370,14 +370,14 @@ public partial class TradingForm : Form
                     {
                         Invoke(new Action(delegate
                         {
-                            BaselineBox.Text = ParseDouble(buyMessage.buy.balance_after).ToString(StringDecoder.Decode(""));
+                            ClientBalanceBox.Text = ParseDouble(buyMessage.buy.balance_after).ToString(StringDecoder.Decode(""));
                         }));
                     }
                     else
                     {
                         Invoke(new Action(delegate
                         {
-                            BaselineBox.Text = ParseDouble(buyMessage.buy.balance_after).ToString(StringDecoder.Decode("4ĭȲ̱"));
+                            ClientBalanceBox.Text = ParseDouble(buyMessage.buy.balance_after).ToString(StringDecoder.Decode("4ĭȲ̱"));
                         }));
                     }
                 }
@@ -517,7 +517,7 @@ public partial class TradingForm : Form
                         int count = statementMessage.statement.count;
                         if (count == 0)
                         {
-                            BaseValue = BaselineBox.Text;
+                            BaseValue = ClientBalanceBox.Text;
                         }
                         if (count > 0)
                         {
@@ -542,14 +542,14 @@ public partial class TradingForm : Form
                         {
                             Invoke(new Action(delegate
                             {
-                                HostBox.Text = (ParseDouble(BaselineBox.Text) - ParseDouble(BaseValue)).ToString(StringDecoder.Decode(""));
+                                ClientProfitBox.Text = (ParseDouble(ClientBalanceBox.Text) - ParseDouble(BaseValue)).ToString(StringDecoder.Decode(""));
                             }));
                         }
                         else
                         {
                             Invoke(new Action(delegate
                             {
-                                HostBox.Text = (ParseDouble(BaselineBox.Text) - ParseDouble(BaseValue)).ToString(StringDecoder.Decode("4ĭȲ̱"));
+                                ClientProfitBox.Text = (ParseDouble(ClientBalanceBox.Text) - ParseDouble(BaseValue)).ToString(StringDecoder.Decode("4ĭȲ̱"));
                             }));
                         }
                         if (IsClientCryptoCurrency)

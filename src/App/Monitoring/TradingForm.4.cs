@@ -119,13 +119,13 @@ public partial class TradingForm : Form
 
     private TabControl MainTabs;
 
-    private TextBox HostBox;
+    private TextBox ClientProfitBox;
 
     public Timer ClockTimer;
 
-    private TextBox BaselineBox;
+    private TextBox ClientBalanceBox;
 
-    public TextBox NoteBox;
+    public TextBox ClientTokenBox;
 
     private TabPage HistoryTab;
 
@@ -147,7 +147,7 @@ public partial class TradingForm : Form
 
     private Button ConnectButton;
 
-    private Button RefreshButton;
+    private Button ClientConnectButton;
 
     private Label TitleLabel;
 
@@ -171,7 +171,7 @@ public partial class TradingForm : Form
 
     public Timer PollTimer;
 
-    public TextBox CommandBox;
+    public TextBox TokenBox;
 
     private CheckBox CopyTradesCheck;
 
@@ -274,19 +274,19 @@ public partial class TradingForm : Form
             MainTabs.SelectedTab = HistoryTab;
             if (IniSettings[StringDecoder.Decode("qūɨͧѯ")][StringDecoder.Decode("ţș˹ήϣҳ")] == null)
             {
-                NoteBox.Text = StringDecoder.Decode("5");
+                ClientTokenBox.Text = StringDecoder.Decode("5");
             }
             else
             {
-                NoteBox.Text = IniSettings[StringDecoder.Decode("qūɨͧѯ")][StringDecoder.Decode("ţș˹ήϣҳ")];
+                ClientTokenBox.Text = IniSettings[StringDecoder.Decode("qūɨͧѯ")][StringDecoder.Decode("ţș˹ήϣҳ")];
             }
             if (IniSettings[StringDecoder.Decode("qūɨͧѯ")][StringDecoder.Decode("ŕȟ̡Τϥ")] == null)
             {
-                CommandBox.Text = StringDecoder.Decode("https://t.me/example_channel");
+                TokenBox.Text = StringDecoder.Decode("https://t.me/example_channel");
             }
             else
             {
-                CommandBox.Text = IniSettings[StringDecoder.Decode("qūɨͧѯ")][StringDecoder.Decode("ŕȟ̡Τϥ")];
+                TokenBox.Text = IniSettings[StringDecoder.Decode("qūɨͧѯ")][StringDecoder.Decode("ŕȟ̡Τϥ")];
             }
             if (IniSettings[StringDecoder.Decode("qūɨͧѯ")][StringDecoder.Decode("Řȡ̭ΤϢղױ")] == null)
             {
@@ -584,8 +584,8 @@ public partial class TradingForm : Form
             {
                 TimeWindow10End = Convert.ToInt32(IniSettings[StringDecoder.Decode("Ş")][StringDecoder.Decode("QłȲ̲х")]);
             }
-            ClientToken = NoteBox.Text;
-            SignalToken = CommandBox.Text;
+            ClientToken = ClientTokenBox.Text;
+            SignalToken = TokenBox.Text;
         }
         catch (Exception ex)
         {
@@ -603,8 +603,8 @@ public partial class TradingForm : Form
         {
             ClockTimer.Stop();
             PollTimer.Stop();
-            IniSettings[StringDecoder.Decode("qūɨͧѯ")][StringDecoder.Decode("ţș˹ήϣҳ")] = NoteBox.Text;
-            IniSettings[StringDecoder.Decode("qūɨͧѯ")][StringDecoder.Decode("ŕȟ̡Τϥ")] = CommandBox.Text;
+            IniSettings[StringDecoder.Decode("qūɨͧѯ")][StringDecoder.Decode("ţș˹ήϣҳ")] = ClientTokenBox.Text;
+            IniSettings[StringDecoder.Decode("qūɨͧѯ")][StringDecoder.Decode("ŕȟ̡Τϥ")] = TokenBox.Text;
             IniSettings[StringDecoder.Decode("qūɨͧѯ")][StringDecoder.Decode("Řȡ̭ΤϢղױ")] = CopyTradesCheck.Checked.ToString();
             IniSettings[StringDecoder.Decode("gūɷ\u034Fь")][StringDecoder.Decode("Pźɲͤ")] = ModeSelector.SelectedIndex.ToString();
             IniSettings[StringDecoder.Decode("gūɷ\u034Fь")][StringDecoder.Decode("Qō")] = LimitUpDown.Value.ToString();
@@ -762,17 +762,17 @@ public partial class TradingForm : Form
         }
     }
 
-    private void HostBox_TextChanged(object sender, EventArgs e)
+    private void ClientProfitBox_TextChanged(object sender, EventArgs e)
     {
         try
         {
-            if (HostBox.Text.Contains(StringDecoder.Decode(",")))
+            if (ClientProfitBox.Text.Contains(StringDecoder.Decode(",")))
             {
-                HostBox.BackColor = Color.Red;
+                ClientProfitBox.BackColor = Color.Red;
             }
             else
             {
-                HostBox.BackColor = Color.Green;
+                ClientProfitBox.BackColor = Color.Green;
             }
         }
         catch (Exception ex)
@@ -785,7 +785,7 @@ public partial class TradingForm : Form
         }
     }
 
-    private void BaselineBox_TextChanged(object sender, EventArgs e)
+    private void ClientBalanceBox_TextChanged(object sender, EventArgs e)
     {
         try
         {
@@ -795,20 +795,20 @@ public partial class TradingForm : Form
                 {
                     Invoke(new Action(delegate
                     {
-                        HostBox.Text = (ParseDouble(BaselineBox.Text) - ParseDouble(BaseValue)).ToString(StringDecoder.Decode("4ů"));
+                        ClientProfitBox.Text = (ParseDouble(ClientBalanceBox.Text) - ParseDouble(BaseValue)).ToString(StringDecoder.Decode("4ů"));
                     }));
                 }
                 else
                 {
                     Invoke(new Action(delegate
                     {
-                        HostBox.Text = (ParseDouble(BaselineBox.Text) - ParseDouble(BaseValue)).ToString(StringDecoder.Decode("4ĭȲ̱"));
+                        ClientProfitBox.Text = (ParseDouble(ClientBalanceBox.Text) - ParseDouble(BaseValue)).ToString(StringDecoder.Decode("4ĭȲ̱"));
                     }));
                 }
             }
-            if (ParseDouble(ClientHighestBalance) < ParseDouble(BaselineBox.Text))
+            if (ParseDouble(ClientHighestBalance) < ParseDouble(ClientBalanceBox.Text))
             {
-                ClientHighestBalance = BaselineBox.Text;
+                ClientHighestBalance = ClientBalanceBox.Text;
             }
         }
         catch (Exception ex)

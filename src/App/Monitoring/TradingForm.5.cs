@@ -72,11 +72,11 @@ namespace App.Monitoring
 			}
 		}
 
-		private void RefreshButton_Click(object? sender, EventArgs e)
+		private void ClientConnectButton_Click(object? sender, EventArgs e)
 		{
 			try
 			{
-				if (RefreshButton.Text == "STOP")
+				if (ClientConnectButton.Text == "STOP")
 				{
 					IsClientRestarting = false;
 					if (IsClientAuthorized)
@@ -84,7 +84,7 @@ namespace App.Monitoring
 						ActiveSocket.Close();
 					}
 				}
-				else if (RefreshButton.Text == "START")
+				else if (ClientConnectButton.Text == "START")
 				{
 					Invoke(new Action(ConnectSocket));
 				}
@@ -238,7 +238,7 @@ namespace App.Monitoring
 				{
 					Invoke(new Action(() =>
 					{
-						RefreshButton.PerformClick();
+						ClientConnectButton.PerformClick();
 					}));
 				}
 			}
@@ -259,7 +259,7 @@ namespace App.Monitoring
 				{
 					Invoke(new Action(() =>
 					{
-						RefreshButton.PerformClick();
+						ClientConnectButton.PerformClick();
 					}));
 				}
 			}
@@ -331,7 +331,7 @@ namespace App.Monitoring
 					Program.LogMessage("Connection Lost...Reconnect....");
 				}));
 				await Task.Delay(30000);
-				if (RefreshButton.Text == "START")
+				if (ClientConnectButton.Text == "START")
 				{
 					Invoke(new Action(ConnectSocket));
 				}
@@ -371,9 +371,9 @@ namespace App.Monitoring
 				{
 					Program.LogMessage("Connection Lost...Reconnect....");
 				}));
-				RefreshButton.Text = "START";
-				RefreshButton.BackColor = Color.Red;
-				NoteBox.Enabled = true;
+				ClientConnectButton.Text = "START";
+				ClientConnectButton.BackColor = Color.Red;
+				ClientTokenBox.Enabled = true;
 				RetryConnectAfterDelay();
 				return;
 			}
@@ -448,11 +448,11 @@ namespace App.Monitoring
 			}
 		}
 
-		private void NoteBox_TextChanged(object? sender, EventArgs e)
+		private void ClientTokenBox_TextChanged(object? sender, EventArgs e)
 		{
 			try
 			{
-				ClientToken = NoteBox.Text;
+				ClientToken = ClientTokenBox.Text;
 			}
 			catch
 			{
@@ -649,11 +649,11 @@ namespace App.Monitoring
 			}
 		}
 
-		private void CommandBox_TextChanged(object? sender, EventArgs e)
+		private void TokenBox_TextChanged(object? sender, EventArgs e)
 		{
 			try
 			{
-				SignalToken = CommandBox.Text;
+				SignalToken = TokenBox.Text;
 			}
 			catch
 			{

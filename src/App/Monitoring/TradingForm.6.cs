@@ -133,12 +133,12 @@ namespace App.Monitoring
 
         private void UpdateDifferenceA()
         {
-            HostBox.Text = (ParseDouble(BaselineBox.Text) - ParseDouble(BaseValue)).ToString(StringDecoder.Decode(""));
+            ClientProfitBox.Text = (ParseDouble(ClientBalanceBox.Text) - ParseDouble(BaseValue)).ToString(StringDecoder.Decode(""));
         }
 
         private void UpdateDifferenceAFormatted()
         {
-            HostBox.Text = (ParseDouble(BaselineBox.Text) - ParseDouble(BaseValue)).ToString(StringDecoder.Decode("4ĭȲ̱"));
+            ClientProfitBox.Text = (ParseDouble(ClientBalanceBox.Text) - ParseDouble(BaseValue)).ToString(StringDecoder.Decode("4ĭȲ̱"));
         }
 
         private void LogBaseValue()
@@ -148,12 +148,12 @@ namespace App.Monitoring
 
         private void UpdateDifferenceA2()
         {
-            HostBox.Text = (ParseDouble(BaselineBox.Text) - ParseDouble(BaseValue)).ToString(StringDecoder.Decode(""));
+            ClientProfitBox.Text = (ParseDouble(ClientBalanceBox.Text) - ParseDouble(BaseValue)).ToString(StringDecoder.Decode(""));
         }
 
         private void UpdateDifferenceAFormatted2()
         {
-            HostBox.Text = (ParseDouble(BaselineBox.Text) - ParseDouble(BaseValue)).ToString(StringDecoder.Decode("4ĭȲ̱"));
+            ClientProfitBox.Text = (ParseDouble(ClientBalanceBox.Text) - ParseDouble(BaseValue)).ToString(StringDecoder.Decode("4ĭȲ̱"));
         }
 
         private void InvokeConnectSocket2()
@@ -173,12 +173,12 @@ namespace App.Monitoring
 
         private void ClickStartButton()
         {
-            RefreshButton.PerformClick();
+            ClientConnectButton.PerformClick();
         }
 
         private void ClickStartButton2()
         {
-            RefreshButton.PerformClick();
+            ClientConnectButton.PerformClick();
         }
 
         private void InvokeConnectSocket3()
@@ -228,14 +228,14 @@ namespace App.Monitoring
             PairsMenu = new ContextMenuStrip(components);
             ClearHistoryItem = new ToolStripMenuItem();
             LogBox = new TextBox();
-            CommandBox = new TextBox();
+            TokenBox = new TextBox();
             BalanceBox = new TextBox();
             ProfitBox = new TextBox();
             ConnectButton = new Button();
-            NoteBox = new TextBox();
-            BaselineBox = new TextBox();
-            HostBox = new TextBox();
-            RefreshButton = new Button();
+            ClientTokenBox = new TextBox();
+            ClientBalanceBox = new TextBox();
+            ClientProfitBox = new TextBox();
+            ClientConnectButton = new Button();
             CopyTradesCheck = new CheckBox();
             ModeSelector = new ComboBox();
             TitleLabel = new Label();
@@ -267,10 +267,10 @@ namespace App.Monitoring
             signalLabel.AutoSize = true;
             signalLabel.Location = new Point(8, 27);
             signalLabel.Text = "Signal";
-            CommandBox.Location = new Point(90, 24);
-            CommandBox.Name = "CommandBox";
-            CommandBox.Size = new Size(260, 20);
-            CommandBox.TextChanged += CommandBox_TextChanged;
+            TokenBox.Location = new Point(90, 24);
+            TokenBox.Name = "TokenBox";
+            TokenBox.Size = new Size(260, 20);
+            TokenBox.TextChanged += TokenBox_TextChanged;
             BalanceBox.Location = new Point(360, 24);
             BalanceBox.Name = "BalanceBox";
             BalanceBox.ReadOnly = true;
@@ -289,25 +289,25 @@ namespace App.Monitoring
             clientLabel.AutoSize = true;
             clientLabel.Location = new Point(8, 55);
             clientLabel.Text = "Client";
-            NoteBox.Location = new Point(90, 52);
-            NoteBox.Name = "NoteBox";
-            NoteBox.Size = new Size(260, 20);
-            NoteBox.TextChanged += NoteBox_TextChanged;
-            BaselineBox.Location = new Point(360, 52);
-            BaselineBox.Name = "BaselineBox";
-            BaselineBox.ReadOnly = true;
-            BaselineBox.Size = new Size(90, 20);
-            BaselineBox.TextChanged += BaselineBox_TextChanged;
-            HostBox.Location = new Point(460, 52);
-            HostBox.Name = "HostBox";
-            HostBox.ReadOnly = true;
-            HostBox.Size = new Size(90, 20);
-            HostBox.TextChanged += HostBox_TextChanged;
-            RefreshButton.Location = new Point(560, 50);
-            RefreshButton.Name = "RefreshButton";
-            RefreshButton.Size = new Size(90, 24);
-            RefreshButton.Text = "START";
-            RefreshButton.Click += RefreshButton_Click;
+            ClientTokenBox.Location = new Point(90, 52);
+            ClientTokenBox.Name = "ClientTokenBox";
+            ClientTokenBox.Size = new Size(260, 20);
+            ClientTokenBox.TextChanged += ClientTokenBox_TextChanged;
+            ClientBalanceBox.Location = new Point(360, 52);
+            ClientBalanceBox.Name = "ClientBalanceBox";
+            ClientBalanceBox.ReadOnly = true;
+            ClientBalanceBox.Size = new Size(90, 20);
+            ClientBalanceBox.TextChanged += ClientBalanceBox_TextChanged;
+            ClientProfitBox.Location = new Point(460, 52);
+            ClientProfitBox.Name = "ClientProfitBox";
+            ClientProfitBox.ReadOnly = true;
+            ClientProfitBox.Size = new Size(90, 20);
+            ClientProfitBox.TextChanged += ClientProfitBox_TextChanged;
+            ClientConnectButton.Location = new Point(560, 50);
+            ClientConnectButton.Name = "ClientConnectButton";
+            ClientConnectButton.Size = new Size(90, 24);
+            ClientConnectButton.Text = "START";
+            ClientConnectButton.Click += ClientConnectButton_Click;
             OptionsButton.Location = new Point(680, 22);
             OptionsButton.Name = "OptionsButton";
             OptionsButton.Size = new Size(120, 24);
@@ -449,15 +449,15 @@ namespace App.Monitoring
             Controls.Add(balanceLabel);
             Controls.Add(profitLabel);
             Controls.Add(signalLabel);
-            Controls.Add(CommandBox);
+            Controls.Add(TokenBox);
             Controls.Add(BalanceBox);
             Controls.Add(ProfitBox);
             Controls.Add(ConnectButton);
             Controls.Add(clientLabel);
-            Controls.Add(NoteBox);
-            Controls.Add(BaselineBox);
-            Controls.Add(HostBox);
-            Controls.Add(RefreshButton);
+            Controls.Add(ClientTokenBox);
+            Controls.Add(ClientBalanceBox);
+            Controls.Add(ClientProfitBox);
+            Controls.Add(ClientConnectButton);
             Controls.Add(OptionsButton);
             Controls.Add(DateRangeButton);
             Controls.Add(MainTabs);

@@ -43,13 +43,13 @@ namespace App.Monitoring{
 			{
 				Owner.Invoke(new Action(delegate()
 				{
-                    Owner.BaselineBox.Text = StatusText;
+                    Owner.ClientBalanceBox.Text = StatusText;
 				}));
 			}
 
 			internal void ShowStatus()
 			{
-				Owner.BaselineBox.Text = StatusText;
+				Owner.ClientBalanceBox.Text = StatusText;
 			}
 		}
 
@@ -146,12 +146,12 @@ namespace App.Monitoring{
 
 			internal void ShowBalance()
 			{
-                Owner.BaselineBox.Text = TradingForm.ParseDouble(BuyResult.buy.balance_after).ToString(StringDecoder.Decode(""));
+                Owner.ClientBalanceBox.Text = TradingForm.ParseDouble(BuyResult.buy.balance_after).ToString(StringDecoder.Decode(""));
 			}
 
 			internal void ShowBalanceFormatted()
 			{
-                Owner.BaselineBox.Text = TradingForm.ParseDouble(BuyResult.buy.balance_after).ToString(StringDecoder.Decode("4ĭȲ̱"));
+                Owner.ClientBalanceBox.Text = TradingForm.ParseDouble(BuyResult.buy.balance_after).ToString(StringDecoder.Decode("4ĭȲ̱"));
 			}
 		}
 

@@ -102,7 +102,7 @@ namespace App.Monitoring
                         {
                             ConnectButton.Text = "STOP";
                             ConnectButton.BackColor = Color.Green;
-                            CommandBox.Enabled = false;
+                            TokenBox.Enabled = false;
                         }));
                         Invoke(new Action(() =>
                         {
@@ -435,7 +435,7 @@ namespace App.Monitoring
                                     }
                                     if (ModeSelector.SelectedIndex == 1)
                                     {
-                                        double FarkTpEsitlenecek2 = ParseDouble(BaselineBox.Text) - ParseDouble(BaseValue);
+                                        double FarkTpEsitlenecek2 = ParseDouble(ClientBalanceBox.Text) - ParseDouble(BaseValue);
                                         if (FarkTpEsitlenecek2 < 0)
                                         {
                                             if (Math.Abs(FarkTpEsitlenecek2) > ParseDouble(BaseValue) * ParseDouble(LimitUpDown.Value.ToString()) / 100)
