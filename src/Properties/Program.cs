@@ -29,7 +29,7 @@ namespace Properties
 {
     [GeneratedCode("System.Resources.Tools.StronglyTypedResourceBuilder", "15.0.0.0")]
     [DebuggerNonUserCode]
-    internal class Resources2
+    internal class Resources
     {
         private static ResourceManager resourceManager;
 
@@ -42,7 +42,7 @@ namespace Properties
             {
                 if (resourceManager == null)
                 {
-                    resourceManager = new ResourceManager(StringDecoder.Decode(""), typeof(Resources2).Assembly);
+                    resourceManager = new ResourceManager(StringDecoder.Decode(""), typeof(Resources).Assembly);
                 }
                 return resourceManager;
             }
@@ -60,7 +60,7 @@ namespace Properties
             }
         }
 
-        internal Resources2()
+        internal Resources()
         {
         }
     }

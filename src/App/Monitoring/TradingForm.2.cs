@@ -77,14 +77,14 @@ namespace App.Monitoring
 			}
 		}
 
-		private static double ParseDouble(string string_10)
+		private static double ParseDouble(string text)
 		{
 			try
 			{
-				string_10 = string_10.Trim('(', ')', ' ');
+				text = text.Trim('(', ')', ' ');
 				double result = 0.0;
 				NumberFormatInfo numberFormatInfo = new NumberFormatInfo();
-				if (double.TryParse(string_10, NumberStyles.Float, numberFormatInfo, out result))
+				if (double.TryParse(text, NumberStyles.Float, numberFormatInfo, out result))
 				{
 					return result;
 				}
@@ -96,7 +96,7 @@ namespace App.Monitoring
 				{
 					numberFormatInfo.NumberDecimalSeparator = StringDecoder.Decode("-");
 				}
-				if (!double.TryParse(string_10, NumberStyles.Float, numberFormatInfo, out result))
+				if (!double.TryParse(text, NumberStyles.Float, numberFormatInfo, out result))
 				{
 					return -1.0;
 				}

@@ -75,7 +75,7 @@ public partial class TradingForm : Form
 
     public int TimeWindow10End;
 
-    public int Amount3;
+    public int CurrentDayOfYear;
 
     public double StatsProfit;
 

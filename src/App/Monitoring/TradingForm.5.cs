@@ -104,9 +104,9 @@ namespace App.Monitoring
 				Program.Counters.LastTimestamp = (int)(DateTime.UtcNow - new DateTime(1970, 1, 1)).TotalSeconds;
 				DateTime dateTime = new DateTime(1970, 1, 1, 0, 0, 0, 0);
 				dateTime = dateTime.AddSeconds(Program.Counters.LastTimestamp);
-				if (Amount3 != dateTime.DayOfYear)
+				if (CurrentDayOfYear != dateTime.DayOfYear)
 				{
-					Amount3 = dateTime.DayOfYear;
+					CurrentDayOfYear = dateTime.DayOfYear;
 					HasClientStatementBalance = false;
 					HasStatementBalance = false;
 					if (PairsGrid.RowCount > 0)

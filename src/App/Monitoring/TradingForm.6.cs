@@ -14,7 +14,7 @@ namespace App.Monitoring
     {
         public static decimal DefaultDecimal = default(decimal);
 
-        public static string ActiveContractId = CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+        public static string DecimalSeparator = CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
 
         private void linkLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
