@@ -17,7 +17,6 @@ namespace BotBinaryCopier
         {
             try
             {
-                var linkLabel = (LinkLabel)sender;
                 var linkName  = ((Control)sender).Name;
                 // Matches the designer's Name strings; a renamed control falls through silently
                 // and its click does nothing.

@@ -601,7 +601,7 @@ namespace App.Monitoring
 		{
 			try
 			{
-				if (!(StartOfDayBalance != ""))
+				if (StartOfDayBalance == "")
 				{
 					return;
 				}

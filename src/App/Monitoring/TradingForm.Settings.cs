@@ -825,7 +825,7 @@ public partial class TradingForm : Form
     {
         try
         {
-            if (sender is ComboBox comboBox && comboBox != null)
+            if (sender is ComboBox comboBox)
             {
                 e.DrawBackground();
                 if (e.Index >= 0)
