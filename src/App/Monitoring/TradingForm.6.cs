@@ -91,7 +91,7 @@ namespace App.Monitoring
             ProfitBox.Text = (ParseDouble(BalanceBox.Text) - ParseDouble(StartOfDayBalance)).ToString(StringDecoder.Decode("4ĭȲ̱"));
         }
 
-        private void LogClientId()
+        private void LogStartOfDayBalance()
         {
             Program.LogMessage(StringDecoder.Decode("7ĭȨ̨έ̗̔ς͖͖͇͙͙̓̂́̑ͮ͌̏͊ͪͤͪ͒͗͋̂ͪͬͭ͗ͩ͂̚͘̕͝͡   ") + StartOfDayBalance);
         }
